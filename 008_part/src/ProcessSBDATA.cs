@@ -1,0 +1,37 @@
+using System.Threading;
+using Util;
+using Utils;
+
+public static class ProcessSBDATA
+{
+    public static void Process(ConfigData.Bot bot, ConfigData.Parms parms)
+    {
+        Zalvimex.Core.Decoders.Contracts.Sport i_SL = bot.Sport;
+        int? newHashCode = i_SL == null ? null : Util.Util.GetIntHashCode(i_SL);
+        if (newHashCode != null && newHashCode.GetValueOrDefault() != bot.OldIntSportHashCode)
+        {
+            // Push Outgoing data to Monitoring Utility
+            Utils.WebSocketService.PushDataToWebSocketServer(WebSocketTagType.SBDATA, new string(bot.sbdata));
+
+            // Notify Local Client waiting threads
+            for (int i = 0; i < bot.SBData_Lock_Local.Count; i++)
+            {
+                // Waiters are released only while the count is zero, so repeated state changes
+                // wake a waiting client at most once instead of piling up permits.
+                SemaphoreSlim x_SSL = (SemaphoreSlim)bot.SBData_Lock_Local[i];
+                try { if (x_SSL.CurrentCount == 0) x_SSL.Release(); } catch { };
+            }
+
+            // Notify NET Client waiting threads
+            try
+            {
+                bot.SBData_Lock_Net.Release();
+            }
+            catch { };
+
+            // The hash is stored only after every waiter has been notified. A null sport never
+            // replaces it, so the next non-null state is still compared against the last one sent.
+            bot.OldIntSportHashCode = (int)newHashCode;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using MQTTnet;
+using MQTTnet.Client;
+
+namespace Utils
+{
+    /// <summary>
+    /// Set by the BrokerService client events. Send publishes only in Connected.
+    /// </summary>
+    public enum MqttConnectionStatus
+    {
+        Disconnected,
+        Connecting,
+        Connected
+    }
+
+}

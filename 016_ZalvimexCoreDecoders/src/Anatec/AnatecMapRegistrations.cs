@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using Zalvimex.Core.Decoders.Anatec.Main;
+using Zalvimex.Core.Decoders.Utilities;
+using Zalvimex.Core.Entities;
+
+namespace Zalvimex.Core.Decoders.Anatec
+{
+    internal static class AnatecMapRegistrations
+    {
+        /// <summary>
+        /// The AnatecBasketball entry builds a baseball decoder, so that vendor code yields
+        /// baseball state.
+        /// </summary>
+        internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
+        {
+            {VendorSport.AnatecBasketball,() => new AnatecProtocol(new BaseballDecoder())},
+            {VendorSport.GenericBasketball,() => new AnatecProtocol(new BasketballDecoder())},
+            {VendorSport.WirelessBasketball,() => new AnatecWirelessProtocol(new BasketballDecoder())},
+            {VendorSport.WirelessBaseball,() => new AnatecWirelessProtocol(new BaseballDecoder())}
+        };
+    }
+}

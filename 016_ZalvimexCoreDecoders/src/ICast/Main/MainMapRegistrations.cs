@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using Zalvimex.Core.Entities;
+
+namespace Zalvimex.Core.Decoders.ICast.Main
+{
+    /// <summary>
+    /// Registers ICast vendor/sport codes; each lookup builds a new protocol with its own decoder.
+    /// </summary>
+    class MainMapRegistrations
+    {
+        internal static readonly Dictionary<VendorSport, Func<IProtocol>> ProtocolMapRegistrations = new Dictionary<VendorSport, Func<IProtocol>>()
+        {
+            {
+                VendorSport.V370_ICastBasketball,
+                () => new ICastProtocol(new BasketballDecoder())
+            }
+        };
+    }
+}

@@ -1,0 +1,15 @@
+namespace Zalvimex.Core.Decoders.MajorDisplay
+{
+    using System;
+    using System.Collections.Generic;
+    using Zalvimex.Core.Entities;
+
+    internal static class MajorDisplayMapRegistrations
+    {
+        // Sport specific packet decoders
+        internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
+        {
+            { VendorSport.MajorDisplayBasesballProtocolVersion1, () => new Main.MajorDisplayProtocol(new Main.BaseballDecoder()) }
+        };
+    }
+}

@@ -1,0 +1,16 @@
+namespace Zalvimex.Core.Decoders.Mondo
+{
+    using System;
+    using System.Collections.Generic;
+    using Main;
+    using Zalvimex.Core.Entities;
+
+    internal static class MondoMapRegistrations
+    {
+        internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
+        {
+            { VendorSport.MondoBasketball, () => new Main.MondoProtocol(new Main.BasketballDecoder())},
+            { VendorSport.MondoFootball, () => new Main.MondoProtocol(new Main.BasketballDecoder())},
+        };
+    }
+}

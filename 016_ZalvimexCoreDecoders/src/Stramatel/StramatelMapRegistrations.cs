@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using Zalvimex.Core.Decoders.Stramatel.BE04030;
+using Zalvimex.Core.Decoders.Stramatel.Main;
+using Zalvimex.Core.Decoders.Stramatel.Shared;
+using Zalvimex.Core.Entities;
+
+namespace Zalvimex.Core.Decoders.Stramatel
+{
+    internal static class StramatelMapRegistrations
+    {
+        /// <summary>
+        /// Each entry builds a new protocol and decoder, so every call yields independent sport
+        /// state. BE04030 variants use a separate framing protocol but can share the basketball
+        /// decoder.
+        /// </summary>
+        internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
+        {
+            {VendorSport.Basketball, () => new StramatelProtocol(new BasketballDecoder())},
+            {VendorSport.Hockey, () => new StramatelProtocol(new HockeyDecoder())},
+            {VendorSport.IceHockey, () => new StramatelProtocol(new IceHockeyDecoder())},
+            {VendorSport.GenericHockey, () => new StramatelProtocol(new Hockey452Decoder())},
+            {VendorSport.HockeyBe04030, () => new BE04030Protocol(new IceHockeyBE04030Decoder())},
+            {VendorSport.BasketballBe04030, () => new BE04030Protocol(new BasketballDecoder())}
+        };
+    }
+}

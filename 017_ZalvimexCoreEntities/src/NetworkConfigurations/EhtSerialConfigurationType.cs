@@ -1,0 +1,38 @@
+namespace Zalvimex.Core.Entities.NetworkConfigurations
+{
+    /// <summary>
+    /// Each member name packs a full preset: mode, delay, start character, then stop character or
+    /// packet length, then interrupt mode. Numeric values are explicit and not in name order, so
+    /// new presets take the next free number and existing ones never move.
+    /// </summary>
+    public enum EhtSerialConfigurationType
+    {
+        MODE16_17_DELAY2_STRTCHR16_STPCHR17_INT4C = 0,
+        MODE55aa_DELAY2_STRTCHR02_STPCHR04_INT4D = 1,
+        MODEDELAY_DELAY2_STRTCHR02_STPCHR03_INT4C = 2,
+        MODEDELAY_DELAY2_STRTCHR04_STPCHR05_INT4C = 3,
+        MODEDELAY_DELAY3_STRTCHR01_STPCHR1D_INT4D = 4,
+        MODEDELAY_DELAY3_STRTCHR02_STPCHR04_INT4C = 5,
+        MODEDELAY_DELAY3_STRTCHR02_STPCHR04_INT4D = 6,
+        MODEDELAY_DELAY3_STRTCHRFC_STPCHR20_INT4C = 7,
+        MODEDELAY_DELAY3_STRTCHRFC_STPCHR20_INT4D = 8,
+        MODEDELAY_DELAY6_STRTCHR02_STPCHR04_INT4D = 9,
+        MODEDELAY_DELAY8_STRTCHR02_STPCHR04_INT4D = 10,
+        MODED_F_DELAY2_STRTCHR02_STPCHR03_INT4D = 11,
+        MODED_F_DELAY2_STRTCHRAA_STPCHRAB_INT4D = 12,
+        MODESTARTEND_DELAY2_STRTCHR0D_STPCHR0A_INT4C = 13,
+        MODESTARTEND_DELAY4_STRTCHR02_STPCHR0D_INT4C = 14,
+        MODESTARTLENGTH_DELAY2_STRTCHRFC_STPCHR20_INT4D = 15,
+        MODEDELAY_DELAY2_STRTCHR04_STPCHR05_INT4D = 16,
+        MODEDELAY_DELAY1_STRTCHR02_STPCHR04_INT4C = 17,
+        /// <summary>
+        /// Start/length presets name a packet length in place of a stop character.
+        /// </summary>
+        MODESTARTLENGTH_DELAY2_STRTCHRFF_LENGTH19_INT4D = 18,
+        MODESTARTLENGTH_DELAY2_STRTCHRFC_LENGTH20_INT4D = 19,
+        MODESTARTLENGTH_DELAY2_STRTCHRFC_LENGTH20_INT4C = 20,
+        MODEDELAY_DELAY5_STRTCHR02_STPCHR03_INT4D = 21,
+        MODEDELAY_DELAY5_STRTCHR02_STPCHR03_INT4C = 22,
+        MODEDELAY_DELAY50_STRTCHR02_STPCHR03_INT4D = 23     
+    }
+}
