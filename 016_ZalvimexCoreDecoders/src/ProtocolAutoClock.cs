@@ -1,6 +1,7 @@
 using System;
 using Zalvimex.Core.Decoders.Configuration;
 using Zalvimex.Core.Decoders.Contracts;
+using Zalvimex.Core.Decoders.Utilities;
 using Zalvimex.Core.Entities;
 
 namespace Zalvimex.Core.Decoders

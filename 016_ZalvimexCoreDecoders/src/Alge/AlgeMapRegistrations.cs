@@ -14,15 +14,15 @@ namespace Zalvimex.Core.Decoders.Alge
         /// </summary>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            { VendorSport.Controls, () =>
+            { VendorSport.Alge_Timing, () =>
                 {
                     // The timing decoder is tagged with EventType.Timing for the Controls entry.
                     const EventType eventId = EventType.Timing;
                     return new Protocol(new TimingDecoder(eventId));
                 }
             },
-            { VendorSport.Canon1Basketball, () => new Ckn.ProtocolV1(new Ckn.BasketballDecoder(1)) },
-            { VendorSport.Canon2Basketball, () => new Ckn.ProtocolV2(new Ckn.BasketballDecoder(2)) }
+            { VendorSport.AlgeTimingCKN_V1_Basketball, () => new Ckn.ProtocolV1(new Ckn.BasketballDecoder(1)) },
+            { VendorSport.AlgeTimingCKN_V2_Basketball, () => new Ckn.ProtocolV2(new Ckn.BasketballDecoder(2)) }
         };
     }
 }

@@ -14,10 +14,10 @@ namespace Zalvimex.Core.Decoders.Anatec
         /// </summary>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            {VendorSport.AnatecBasketball,() => new AnatecProtocol(new BaseballDecoder())},
-            {VendorSport.GenericBasketball,() => new AnatecProtocol(new BasketballDecoder())},
-            {VendorSport.WirelessBasketball,() => new AnatecWirelessProtocol(new BasketballDecoder())},
-            {VendorSport.WirelessBaseball,() => new AnatecWirelessProtocol(new BaseballDecoder())}
+            {VendorSport.Anatec_Baseball,() => new AnatecProtocol(new BaseballDecoder())},
+            {VendorSport.Anatec_Basketball,() => new AnatecProtocol(new BasketballDecoder())},
+            {VendorSport.Anatec_Wireless_Basketball,() => new AnatecWirelessProtocol(new BasketballDecoder())},
+            {VendorSport.Anatec_Wireless_Baseball,() => new AnatecWirelessProtocol(new BaseballDecoder())}
         };
     }
 }

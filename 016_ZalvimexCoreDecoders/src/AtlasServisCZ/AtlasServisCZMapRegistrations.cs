@@ -12,7 +12,7 @@ namespace Zalvimex.Core.Decoders.AtlasServisCZ
         internal static readonly Dictionary<Entities.VendorSport, Func<IProtocol>> VendorCodes 
             = new Dictionary<Entities.VendorSport, Func<IProtocol>>
             {
-                { VendorSport.AtlasServisCZBasketball, ()=> new AtlasServisCZProtocol(new BasketballDecoder()) }
+                { VendorSport.AtlasServisCZ_Basketball, ()=> new AtlasServisCZProtocol(new BasketballDecoder()) }
             };
     }
 }

@@ -11,7 +11,7 @@ namespace Zalvimex.Core.Decoders.Baybor
         internal static readonly Dictionary<Entities.VendorSport, Func<IProtocol>> VendorCodes 
             = new Dictionary<Entities.VendorSport, Func<IProtocol>>
             {
-                { Entities.VendorSport.BayborBasketball, ()=> new BayborProtocol(new BasketballDecoder()) }
+                { Entities.VendorSport.Baybor_Basketball, ()=> new BayborProtocol(new BasketballDecoder()) }
             };
     }
 }

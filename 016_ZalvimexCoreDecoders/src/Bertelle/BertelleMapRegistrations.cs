@@ -15,7 +15,7 @@ namespace Zalvimex.Core.Decoders.Bertelle
         internal static readonly Dictionary<Entities.VendorSport, Func<IProtocol>> VendorCodes 
             = new Dictionary<Entities.VendorSport, Func<IProtocol>>
             {
-                { Entities.VendorSport.BertelleBasketball, ()=> new BertelleProtocol(new BasketballDecoder()) }
+                { Entities.VendorSport.Bertelle_Basketball, ()=> new BertelleProtocol(new BasketballDecoder()) }
             };
     }
 }

@@ -14,7 +14,7 @@ namespace Zalvimex.Core.Decoders.Bodet
         // Value = protocol factory
         internal static readonly Dictionary<VendorCode, Func<IProtocol>> VendorCodes = new Dictionary<VendorCode, Func<IProtocol>>()
         {
-            { VendorCode.BODET, () => new Main.BodetProtocol(new Main.BasketballDecoder()) },
+            { VendorCode.Bodet_Basketball, () => new Main.BodetProtocol(new Main.BasketballDecoder()) },
         };
     }
 }

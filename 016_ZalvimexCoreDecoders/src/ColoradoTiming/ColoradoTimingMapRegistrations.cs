@@ -17,10 +17,10 @@ namespace Zalvimex.Core.Decoders.ColoradoTiming
         // Value = protocol factory
         internal static readonly Dictionary<VendorCode, Func<IProtocol>> VendorCodes = new Dictionary<VendorCode, Func<IProtocol>>()
         {
-            { VendorCode.COLORADOSWIMSPORTOLD, () => new Main.ColoradoTimingProtocol(new Main.WaterpoloDecoder()) },
-            { VendorCode.COLORADOSWIMSPORTOLD2, () => new Main.ColoradoTimingProtocol(new Main.SwimmingDecoder()) },
-            { VendorCode.COLORADOSWIMSPORT, () => new Main.ColoradoTimingProtocolV2(new Main.WaterpoloDecoder()) },
-            { VendorCode.COLORADOSWIMSPORT2, () => new Main.ColoradoTimingProtocolV2(new Main.SwimmingDecoder()) },
+            { VendorCode.ColoradoTiming_Waterpolo, () => new Main.ColoradoTimingProtocol(new Main.WaterpoloDecoder()) },
+            { VendorCode.ColoradoTiming_Swimming, () => new Main.ColoradoTimingProtocol(new Main.SwimmingDecoder()) },
+            { VendorCode.ColoradoTimingV2_Waterpolo, () => new Main.ColoradoTimingProtocolV2(new Main.WaterpoloDecoder()) },
+            { VendorCode.ColoradoTimingV2_Swimming, () => new Main.ColoradoTimingProtocolV2(new Main.SwimmingDecoder()) },
         };
     }
 }

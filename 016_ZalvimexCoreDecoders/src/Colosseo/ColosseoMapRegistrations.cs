@@ -13,7 +13,7 @@ namespace Zalvimex.Core.Decoders.Colosseo
     {
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            { VendorSport.ColosseoBasketball,
+            { VendorSport.Colosseo_basketball,
             () => {return new ColosseoProtocol(new BasketballDecoder()); }},
 
         };

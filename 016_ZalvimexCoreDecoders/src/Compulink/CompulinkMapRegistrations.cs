@@ -14,10 +14,10 @@ namespace Zalvimex.Core.Decoders.Compulink
     {
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            { VendorSport.CompulinkDragRacing,
+            { VendorSport.Compulink_DragRacing,
             () => { return new Protocol(new DragRacingDecoder(false)); } },
 
-            { VendorSport.CompulinkDragRacingV2,
+            { VendorSport.Compulink_DragRacingDetail,
             () => { return new Protocol(new DragRacingDecoder(true)); } }
 
         };

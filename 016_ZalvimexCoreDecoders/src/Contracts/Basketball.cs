@@ -13,6 +13,11 @@ namespace Zalvimex.Core.Decoders.Contracts
         #region Clock
 
         /// <summary>
+        /// Gets or sets the game clock's hours digit.
+        /// </summary>
+        public char ClockHours { get; set; }
+
+        /// <summary>
         /// Gets or sets the shot clock second ten's place.
         /// </summary>
         /// <value>

@@ -14,7 +14,7 @@ namespace Zalvimex.Core.Decoders.ElakEmk
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes =
             new Dictionary<VendorSport, Func<IProtocol>>
             {
-                {VendorSport.EmkBasketball, () => new Protocol(new BasketballDecoder())}
+                {VendorSport.ElakEmk_Basketball, () => new Protocol(new BasketballDecoder())}
             };
     }
 }

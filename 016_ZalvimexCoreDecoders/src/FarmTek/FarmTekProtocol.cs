@@ -13,7 +13,7 @@ namespace Zalvimex.Core.Decoders.FarmTek
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes =
             new Dictionary<VendorSport, Func<IProtocol>>
             {
-                { VendorSport.FarmTekTiming ,() => new FarmTekProtocol(new TimingDecoder()) }
+                { VendorSport.Farmtek_Timing ,() => new FarmTekProtocol(new TimingDecoder()) }
             };
     }
 }

@@ -13,7 +13,7 @@ namespace Zalvimex.Core.Decoders.Favero
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes =
             new Dictionary<VendorSport, Func<IProtocol>>
             {
-                { VendorSport.FaveroBasketball ,() => new FaveroProtocol(new BasketballDecoder()) }
+                { VendorSport.Favero_Basketball ,() => new FaveroProtocol(new BasketballDecoder()) }
             };
     }
 }

@@ -13,7 +13,7 @@ namespace Zalvimex.Core.Decoders.HamiltonDigital
     {
 		internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>()
 		{
-			{ VendorSport.HamiltonDigitalHockey, () => new HamiltonDigitalProtocol(new HockeyDecoder()) },
+			{ VendorSport.HamiltonDigital_Hockey, () => new HamiltonDigitalProtocol(new HockeyDecoder()) },
 		};
 	}
 }

@@ -13,8 +13,8 @@ namespace Zalvimex.Core.Decoders.HarrisTime
     {
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>()
         {
-            { VendorSport.HarrisTimeBasketball, () => new HarrisTimeProtocol(new BasketballDecoder()) },
-            { VendorSport.HarrisTimeHockey, () => new HarrisTimeProtocol(new HockeyDecoder()) },
+            { VendorSport.HarrisTime_Basketball, () => new HarrisTimeProtocol(new BasketballDecoder()) },
+            { VendorSport.HarrisTime_Hockey, () => new HarrisTimeProtocol(new HockeyDecoder()) },
         };
     }
 }

@@ -14,7 +14,7 @@ namespace Zalvimex.Core.Decoders.MacFinish
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
             {
-                VendorSport.V300_MacFinishBasketball,
+                VendorSport.MacFinish_Basketball,
                 () => new MacFinishProtocol(new BasketballDecoder())
             }
         };

@@ -9,7 +9,7 @@ namespace Zalvimex.Core.Decoders.MajorDisplay
         // Sport specific packet decoders
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            { VendorSport.MajorDisplayBasesballProtocolVersion1, () => new Main.MajorDisplayProtocol(new Main.BaseballDecoder()) }
+            { VendorSport.MajorDisplay_Baseball, () => new Main.MajorDisplayProtocol(new Main.BaseballDecoder()) }
         };
     }
 }

@@ -9,8 +9,7 @@ namespace Zalvimex.Core.Decoders.Mondo
     {
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            { VendorSport.MondoBasketball, () => new Main.MondoProtocol(new Main.BasketballDecoder())},
-            { VendorSport.MondoFootball, () => new Main.MondoProtocol(new Main.BasketballDecoder())},
+            { VendorSport.Mondo_Basketball, () => new Main.MondoProtocol(new Main.BasketballDecoder())},
         };
     }
 }

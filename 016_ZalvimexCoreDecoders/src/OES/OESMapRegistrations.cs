@@ -20,79 +20,79 @@ namespace Zalvimex.Core.Decoders.OES
             new Dictionary<VendorSport, Func<IProtocol>>
             {
                 {
-                    VendorSport.Baseball9000Code50,
+                    VendorSport.OES_Baseball9000Code50,
                     () => new Protocol(new Baseball9000Code50Decoder())
                 },
                 {
-                    VendorSport.BaseballLongformat53,
+                    VendorSport.OES_BaseballLongFormat53,
                     () => new Protocol(new BaseballLongFormat53Decoder())
                 },
                 {
-                    VendorSport.BaseballProLongFormat,
+                    VendorSport.OES_BaseballProLongFormat,
                     () => new Protocol(new BaseballProLongFormatDecoder())
                 },
                 {
-                    VendorSport.BaseballProStandardLongFormat,
+                    VendorSport.OES_BaseballProStandardLongFormat,
                     () => new Protocol(new BaseballProStandardLongFormatDecoder())
                 },
                 {
-                    VendorSport.Baseball,
+                    VendorSport.OES_Football,
                     () => new Protocol(new FootBallDecoder())
                 },
                 {
-                    VendorSport.Basketball,
+                    VendorSport.OES_Basketball,
                     () => new Protocol(new BasketBallDecoder())
                 },
                 {
-                    VendorSport.Hockey,
+                    VendorSport.OES_HockeyStandard,
                     () => new Protocol(new HockeyStandardDecoder())
                 },
                 {
-                    VendorSport.Lacrosse,
+                    VendorSport.OES_Lacrosse,
                     () => new Protocol(new LacrosseDecoder())
                 },
                 {
-                    VendorSport.HockeyPro,
+                    VendorSport.OES_HockeyPro,
                     () => new Protocol(new HockeyProDecoder())
                 },
                 {
-                    VendorSport.SoccerPro,
+                    VendorSport.OES_SoccerPro,
                     () => new Protocol(new SoccerProDecoder())
                 },
                 {
-                    VendorSport.Baseball85Longformat85,
+                    VendorSport.OES_BaseballLongFormat85,
                     () => new Protocol(new BaseballLongFormat85Decoder())
                 },
                 {
-                    VendorSport.BaseBall9000,
+                    VendorSport.OES_Baseball9000,
                     () => new Protocol(new BaseBall9000Decoder())
                 },
                 {
-                    VendorSport.BaseballISC85XFormat,
+                    VendorSport.OES_BaseballISC85X,
                     () => new Protocol(new BaseballISC85XDecoder())
                 },
                 {
-                    VendorSport.FootballWireless,
+                    VendorSport.OES_FootballWireless,
                     () => new Protocol(new FootballWirelessDecoder())
                 },
                 {
-                    VendorSport.Hockey34InningISC85X,
+                    VendorSport.OES_ShortHockeyStandard,
                     () => new Protocol(new ShortHockeyStandardDecoder())
                 },
                 {
-                    VendorSport.AutoDetect,
+                    VendorSport.OES_AutoDetect,
                     () => new Protocol(new Autodetect())
                 },
                 {
-                    VendorSport.Volleyball,
+                    VendorSport.OES_Volleyball,
                     () => new Protocol(new VolleyballDecoder())
                 },
                 {
-                    VendorSport.Wrestling,
+                    VendorSport.OES_Wrestling,
                     () => new Protocol(new WrestlingDecoder())
                 },
                 {
-                    VendorSport.HockeyISC85X,
+                    VendorSport.OES_Hockey_ISC85X,
                     () => new Protocol(new HockeyISC85XDecoder())
                 }
             };

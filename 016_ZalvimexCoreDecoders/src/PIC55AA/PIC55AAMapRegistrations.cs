@@ -20,7 +20,7 @@ namespace Zalvimex.Core.Decoders.PIC55AA
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>()
             {
                 // fairplay mp70 main
-                {VendorSport.Fairplay_Main, () => new PIC55AAFairplayMp70Protocol(new Autodetect())},
+                {VendorSport.PIC55AA_FairplayMP70_AutoDetect, () => new PIC55AAFairplayMp70Protocol(new Autodetect())},
             }
             .AddRange(NevcoDecoderMapRegistrations.ProtocolMapRegistrations)
             .AddRange(FairplayMp69DecoderMapRegistrations.ProtocolMapRegistrations)

@@ -18,7 +18,7 @@ namespace Zalvimex.Core.Decoders.PannoneScore
             new Dictionary<DecoderCode, Func<IProtocol>>
             {
                 {
-                    DecoderCode.Code700, () => new Protocol(new Autodetect())
+                    DecoderCode.PannoneScore_Autodetect, () => new Protocol(new Autodetect())
                 }
             };
     }

@@ -14,7 +14,7 @@ namespace Zalvimex.Core.Decoders.Prospecta
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
             // Prospecta
-            { VendorSport.Prospecta_BasketBall     ,() => new  ProtocolV1(new  BasketballDecoder(1))},
+            { VendorSport.Prospecta_Basketball     ,() => new  ProtocolV1(new  BasketballDecoder(1))},
         };
     }
 }

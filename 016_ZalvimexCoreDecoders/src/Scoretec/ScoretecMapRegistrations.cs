@@ -13,7 +13,7 @@ namespace Zalvimex.Core.Decoders.Scoretec
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
             //Scoretec
-            { VendorSport.Scoretec_BasketBall, () => new ScoretecProtocol(new BasketballDecoder())},
+            { VendorSport.ScoreTec_Basketball, () => new ScoretecProtocol(new BasketballDecoder())},
         
         };
     }

@@ -16,17 +16,17 @@ namespace Zalvimex.Core.Decoders.Spectrum
     {
         internal static readonly Dictionary<VendorSport, Func<IProtocol >> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            {VendorSport.Basketball, () => new Main.Protocol(new Main.BasketballDecoder() )},
-            {VendorSport.BasketballV2W, () => new Zalvimex.Core.Decoders.Spectrum.V2W.Protocol(new Basketball80Decoder())},
-            {VendorSport.FootballV2W, () => new Zalvimex.Core.Decoders.Spectrum.V2W.Protocol(new Football81Decoder())},
-            {VendorSport.SoccerV2W, () => new Zalvimex.Core.Decoders.Spectrum.V2W.Protocol(new Soccer84Decoder())},
-            {VendorSport.VolleyballV2W, () => new Zalvimex.Core.Decoders.Spectrum.V2W.Protocol(new V2W.VolleyballDecoder())},
-            {VendorSport.BaseballV2W, () => new Zalvimex.Core.Decoders.Spectrum.V2W.Protocol(new Main.BaseballDecoder())},
-            {VendorSport.FootballV2E, () => new Zalvimex.Core.Decoders.Spectrum.V2E.Protocol(new Football82Decoder())},
-            {VendorSport.SoccerV2E, () => new Zalvimex.Core.Decoders.Spectrum.V2E.Protocol(new Soccer83Decoder())},
-            {VendorSport.BasketballV2E, () => new Zalvimex.Core.Decoders.Spectrum.V2E.Protocol(new Basketball88Decoder())},
-            {VendorSport.BaseballV2E, () => new Zalvimex.Core.Decoders.Spectrum.V2E.Protocol(new Main.BaseballDecoder())},
-            {VendorSport.BaseballMs250,() => new MS250.Protocol(new MS250.BaseballDecoder())}
+            {VendorSport.SpectrumV2_Basketball, () => new Main.Protocol(new Main.BasketballDecoder() )},
+            {VendorSport.SpectrumV2W_Basketball, () => new Zalvimex.Core.Decoders.Spectrum.V2W.Protocol(new Basketball80Decoder())},
+            {VendorSport.SpectrumV2W_Football, () => new Zalvimex.Core.Decoders.Spectrum.V2W.Protocol(new Football81Decoder())},
+            {VendorSport.SpectrumV2W_Soccer, () => new Zalvimex.Core.Decoders.Spectrum.V2W.Protocol(new Soccer84Decoder())},
+            {VendorSport.SpectrumV2W_Volleyball, () => new Zalvimex.Core.Decoders.Spectrum.V2W.Protocol(new V2W.VolleyballDecoder())},
+            {VendorSport.SpectrumV2W_Baseball, () => new Zalvimex.Core.Decoders.Spectrum.V2W.Protocol(new Main.BaseballDecoder())},
+            {VendorSport.SpectrumV2E_Football, () => new Zalvimex.Core.Decoders.Spectrum.V2E.Protocol(new Football82Decoder())},
+            {VendorSport.SpectrumV2E_Soccer, () => new Zalvimex.Core.Decoders.Spectrum.V2E.Protocol(new Soccer83Decoder())},
+            {VendorSport.SpectrumV2E_Basketball, () => new Zalvimex.Core.Decoders.Spectrum.V2E.Protocol(new Basketball88Decoder())},
+            {VendorSport.SpectrumV2E_Baseball, () => new Zalvimex.Core.Decoders.Spectrum.V2E.Protocol(new Main.BaseballDecoder())},
+            {VendorSport.SpectrumMS250_Baseball,() => new MS250.Protocol(new MS250.BaseballDecoder())}
         };
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zalvimex.Core.Decoders.Stramatel.BE04030;
 using Zalvimex.Core.Decoders.Stramatel.Main;
-using Zalvimex.Core.Decoders.Stramatel.Shared;
 using Zalvimex.Core.Entities;
 
 namespace Zalvimex.Core.Decoders.Stramatel
@@ -16,12 +15,12 @@ namespace Zalvimex.Core.Decoders.Stramatel
         /// </summary>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            {VendorSport.Basketball, () => new StramatelProtocol(new BasketballDecoder())},
-            {VendorSport.Hockey, () => new StramatelProtocol(new HockeyDecoder())},
-            {VendorSport.IceHockey, () => new StramatelProtocol(new IceHockeyDecoder())},
-            {VendorSport.GenericHockey, () => new StramatelProtocol(new Hockey452Decoder())},
-            {VendorSport.HockeyBe04030, () => new BE04030Protocol(new IceHockeyBE04030Decoder())},
-            {VendorSport.BasketballBe04030, () => new BE04030Protocol(new BasketballDecoder())}
+            {VendorSport.Stramatel_Basketball, () => new StramatelProtocol(new BasketballDecoder())},
+            {VendorSport.Stramatel_Hockey, () => new StramatelProtocol(new HockeyDecoder())},
+            {VendorSport.Stramatel_IceHockey, () => new StramatelProtocol(new IceHockeyDecoder())},
+            {VendorSport.Stramatel_Hockey452, () => new StramatelProtocol(new Hockey452Decoder())},
+            {VendorSport.Stramatel_IceHockeyBE04030, () => new BE04030Protocol(new Main.IceHockeyBE04030Decoder())},
+            {VendorSport.Stramatel_BasketballBE04030, () => new BE04030Protocol(new BasketballDecoder())}
         };
     }
 }

@@ -15,7 +15,7 @@ namespace Zalvimex.Core.Decoders.Tissot
         /// </summary>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            {VendorSport.TissotBasketball, () => new Protocol(new BasketballDecoder())}
+            {VendorSport.Tissot_Basketball, () => new Protocol(new BasketballDecoder())}
         };
     }
 }

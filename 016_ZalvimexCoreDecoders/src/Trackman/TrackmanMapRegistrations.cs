@@ -15,7 +15,7 @@ namespace Zalvimex.Core.Decoders.Trackman
 		/// </summary>
 		internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
 		{
-			{VendorSport.TrackmanBaseball, () => new Protocol(new BaseballDecoder())}
+			{VendorSport.Trackman_BaseballPitchSpeed, () => new Protocol(new BaseballDecoder())}
 		};
 	}
 }

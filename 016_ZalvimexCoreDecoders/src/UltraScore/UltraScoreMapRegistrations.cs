@@ -16,7 +16,7 @@ namespace Zalvimex.Core.Decoders.UltraScore
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
                                                                                          {
                                                                                              {
-                                                                                                 VendorSport.UltraScoreBasketball,
+                                                                                                 VendorSport.UltraScore,
                                                                                                  () =>
                                                                                                      new Protocol(new BasketballDecoder())
                                                                                              }

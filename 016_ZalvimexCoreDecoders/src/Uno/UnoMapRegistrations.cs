@@ -15,8 +15,8 @@ namespace Zalvimex.Core.Decoders.Uno
         /// </summary>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            {VendorSport.UnoGeneric, () => new UnoProtocol(new GenericDecoder())},
-            {VendorSport.UnoBasketball, () => new UnoProtocol(new BasketballDecoder())}
+            {VendorSport.Uno_Generic, () => new UnoProtocol(new GenericDecoder())},
+            {VendorSport.Uno_Basketball, () => new UnoProtocol(new BasketballDecoder())}
         };
     }
 }

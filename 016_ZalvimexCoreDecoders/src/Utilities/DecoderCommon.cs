@@ -5,7 +5,6 @@ using System.Text;
 
 using Zalvimex.Core.Decoders.Configuration;
 using Zalvimex.Core.Decoders.Contracts;
-using Zalvimex.Core.Entities.GameStatistic;
 
 namespace Zalvimex.Core.Decoders.Utilities
 {
@@ -258,19 +257,19 @@ namespace Zalvimex.Core.Decoders.Utilities
 
         /// <summary>
         /// Formats d with at least `digits` characters and returns position n counted from the
-        /// right, with n=0 being the last. With blankleft, leading zeros become spaces, but the
+        /// right, with n=0 being the last. With dashIfZero (the default), leading zeros become spaces, but the
         /// last position is never blanked, so a zero value still shows one '0'. Example: d=7,
         /// digits=3 gives "  7"; n=0 returns '7' and n=2 returns ' '. A position outside the string
         /// is caught and returns a blank.
         /// </summary>
-        public static char Dec(byte d, int n, int digits, bool blankleft)
+        public static char Dec(byte d, int n, int digits, bool dashIfZero = true)
         {
             try
             {
                 var format = "D" + digits;
                 var a = d.ToString(format).ToCharArray();
 
-                if (blankleft && digits > 1)
+                if (dashIfZero && digits > 1)
                 {
                     var i = 0;
                     bool found = false;
@@ -944,7 +943,7 @@ namespace Zalvimex.Core.Decoders.Utilities
             char s;
             if (useBCD)
             {
-                s = Bcd(d, p);
+                s = BcdRaw(d, p);
             }
             else
             {
@@ -1287,6 +1286,31 @@ namespace Zalvimex.Core.Decoders.Utilities
 
             return c;
         }
+
+        public const char Space = ' ';
+        public const char _Blank = ' ';
+        public const char Zero = '0';
+        public const char Star = '*';
+        public const byte COLON = (byte)':';
+
+        /// <summary>
+        /// The low nibble, as Bcd(d, 0).
+        /// </summary>
+        public static char Bcd(byte d) => Bcd(d, 0);
+
+        /// <summary>
+        /// The high nibble when high is set, else the low one.
+        /// </summary>
+        public static char Bcd(byte d, bool high) => Bcd(d, high ? 1 : 0);
+
+        /// <summary>
+        /// The ones digit, as Dec(d, 0).
+        /// </summary>
+        public static char Dec(byte d) => Dec(d, 0);
+
+        public static char BcdZeroBlank(byte d) => BcdZeroBlank(d, 0);
+
+        public static char NevcoDigit(byte d) => NevcoDigit(d, 0);
 
         /// <summary>
         /// Nibbles A to F read as '0' rather than blank, so 0x3B gives '0' for i=0.

@@ -16,6 +16,12 @@ namespace Zalvimex.Core.Decoders.Utilities
 
     public static class Util
     {
+        public const byte LINE_FEED = 0x0A;
+
+        /// <summary>
+        /// A '0' becomes a blank; any other character is returned unchanged.
+        /// </summary>
+        public static char BlankZero(this char c) => c == '0' ? ' ' : c;
 
         public static string GetEnumDescription(this Enum value)
         {

@@ -13,7 +13,7 @@ namespace Zalvimex.Core.Decoders.ViewAll
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
           {
-              VendorSport.ViewAllBasketball,
+              VendorSport.ViewAll_Basketball,
               () => new ViewAllProtocol(new BasketballDecoder())
           },
         };

@@ -20,12 +20,12 @@ namespace Zalvimex.Core.Decoders.Westerstrand
    = new Dictionary<VendorSport, Func<IProtocol>>
    {
           {
-           VendorSport.WesterstrandBasketball,
+           VendorSport.Westerstrand_Basketball,
            () => new WesterstrandProtocol(new Zalvimex.Core.Decoders.Westerstrand.Main.BasketballDecoder())
           },
 
     {
-     VendorSport.WesterstrandModel200Basketball,
+     VendorSport.Westerstrand200_basketball,
      () => new Westerstrand200Protocol(new Zalvimex.Core.Decoders.Westerstrand.Model200.BasketballDecoder())
     }
    };

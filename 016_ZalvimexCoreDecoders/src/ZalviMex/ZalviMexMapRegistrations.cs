@@ -19,19 +19,19 @@ internal static class ZalviMexMapRegistrations
     /// </summary>
     internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new()
     {
-        {VendorSport.AutoDetection, () => new Protocol(new Autodetect())},
-        {VendorSport.Baseball, () => new Protocol(new BaseballSoftballDecoder(EventType.Baseball))},
-        {VendorSport.Football, () => new Protocol(new FootballDecoder())},
-        {VendorSport.Basketball, () => new Protocol(new BasketballDecoder())},
-        {VendorSport.Softball, () => new Protocol(new BaseballSoftballDecoder(EventType.Softball))},
-        {VendorSport.Hockey, () => new Protocol(new HockeyLacrosseDecoder(EventType.Hockey))},
-        {VendorSport.Lacrosse, () => new Protocol(new HockeyLacrosseDecoder(EventType.Lacrosse))},
-        {VendorSport.Soccer, () => new Protocol(new SoccerDecoder())},
-        {VendorSport.WaterPolo, () => new Protocol(new WaterPoloDecoder())},
-        {VendorSport.Tennis, () => new Protocol(new TennisDecoder())},
-        {VendorSport.Volleyball, () => new Protocol(new VolleyballDecoder())},
-        {VendorSport.Wrestling, () => new Protocol(new WrestlingDecoder())},
-        {VendorSport.Swimming, () => new Protocol(new SwimmingDecoder())},
-        {VendorSport.VBot, () => new VirtualBot.Protocol(new VirtualBot.Decoder())}
+        {VendorSport.ZalvimexSBData_Autodetect, () => new Protocol(new Autodetect())},
+        {VendorSport.ZalvimexSBData_Baseball, () => new Protocol(new BaseballSoftballDecoder(EventType.Baseball))},
+        {VendorSport.ZalvimexSBData_Football, () => new Protocol(new FootballDecoder())},
+        {VendorSport.ZalvimexSBData_Basketball, () => new Protocol(new BasketballDecoder())},
+        {VendorSport.ZalvimexSBData_Softball, () => new Protocol(new BaseballSoftballDecoder(EventType.Softball))},
+        {VendorSport.ZalvimexSBData_Hockey, () => new Protocol(new HockeyLacrosseDecoder(EventType.Hockey))},
+        {VendorSport.ZalvimexSBData_Lacrosse, () => new Protocol(new HockeyLacrosseDecoder(EventType.Lacrosse))},
+        {VendorSport.ZalvimexSBData_Soccer, () => new Protocol(new SoccerDecoder())},
+        {VendorSport.ZalvimexSBData_Waterpolo, () => new Protocol(new WaterPoloDecoder())},
+        {VendorSport.ZalvimexSBData_Tennis, () => new Protocol(new TennisDecoder())},
+        {VendorSport.ZalvimexSBData_Volleyball, () => new Protocol(new VolleyballDecoder())},
+        {VendorSport.ZalvimexSBData_Wrestling, () => new Protocol(new WrestlingDecoder())},
+        {VendorSport.ZalvimexSBData_Swimming, () => new Protocol(new SwimmingDecoder())},
+        {VendorSport.Zalvimex_VirtualBot, () => new VirtualBot.Protocol(new VirtualBot.Decoder())}
     };
 }

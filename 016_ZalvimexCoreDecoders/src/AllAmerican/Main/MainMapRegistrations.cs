@@ -15,11 +15,11 @@ namespace Zalvimex.Core.Decoders.AllAmerican.Main
         /// </summary>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            { VendorSport.AllAmericanBaseball, () => new Protocol(new BaseballDecoder()) },
-            { VendorSport.AllAmericanFootball, () => new Protocol(new FootballDecoder()) },
-            { VendorSport.AllAmericanBasketball, () => new Protocol(new BasketballDecoder()) },
-            { VendorSport.AllAmericanVolleyball, () => new Protocol(new VolleyballDecoder()) },
-            { VendorSport.AllAmericanHockey, () => new Protocol(new HockeyDecoder()) }
+            { VendorSport.AllAmerican_Baseball, () => new Protocol(new BaseballDecoder()) },
+            { VendorSport.AllAmerican_Football, () => new Protocol(new FootballDecoder()) },
+            { VendorSport.AllAmerican_Basketeball, () => new Protocol(new BasketballDecoder()) },
+            { VendorSport.AllAmerican_Volleyball, () => new Protocol(new VolleyballDecoder()) },
+            { VendorSport.AllAmerican_Hockey, () => new Protocol(new HockeyDecoder()) }
         };
     }
 }

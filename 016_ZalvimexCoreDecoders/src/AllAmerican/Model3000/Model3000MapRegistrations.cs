@@ -11,13 +11,13 @@ namespace Zalvimex.Core.Decoders.AllAmerican.Model3000
     internal static class Model3000MapRegistrations
     {
         /// <summary>
-        /// Registered under FootballModel3000, so it does not clash with the Model9000 Football
+        /// Registered under AllAmerican3000_Football, so it does not clash with the Model9000 Football
         /// key.
         /// </summary>
         internal static readonly ProtocolPair VendorCodes = new ProtocolPair
         {            
             {
-                FootballModel3000,
+                AllAmerican3000_Football,
                 () => new Protocol(new FootballDecoder())
             },
             

@@ -17,11 +17,11 @@ namespace Zalvimex.Core.Decoders.AllAmerican.Model9000
         internal static readonly ProtocolPair VendorCodes = new ProtocolPair
         {
             {
-                Football,
+                AllAmerican9000_Football,
                 () => new Protocol(new FootballDecoder())
             },
             {
-                Basketball,
+                AllAmerican9000_Baskteball,
                 () => new Protocol(new BasketballDecoder())
             },
         };

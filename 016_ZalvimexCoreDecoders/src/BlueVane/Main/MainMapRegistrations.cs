@@ -15,8 +15,8 @@ namespace Zalvimex.Core.Decoders.BlueVane.Main
         internal static readonly Dictionary<Entities.VendorSport, Func<IProtocol>> 
             ProtocolMapRegistrations = new Dictionary<Entities.VendorSport, Func<IProtocol>>
             {
-                { Entities.VendorSport.BlueVaneBasketball, ()=> new BlueVaneProtocol(new BasketballDecoder()) },
-                { Entities.VendorSport.BlueVaneBasketballV2, ()=> new BlueVaneProtocol(new BasketBallDecoderSwappedTeamsInfo()) }
+                { Entities.VendorSport.BlueVane_Basketball, ()=> new BlueVaneProtocol(new BasketballDecoder()) },
+                { Entities.VendorSport.BlueVane_Basketball_SwappedTeamsInfo, ()=> new BlueVaneProtocol(new BasketBallDecoderSwappedTeamsInfo()) }
             };
     }
 }

@@ -12,13 +12,13 @@ namespace Zalvimex.Core.Decoders.Daktronics.AllSportCG
         internal static readonly Dictionary<VendorSport, System.Func<IProtocol>> ProtocolMapRegistrations =
             new()
             {
-                { VendorSport.Daktronics_AllSportCG_FootBall, () => new Protocol(new FootBallDecoder()) },
-                { VendorSport.Daktronics_AllSportCG_BasketBall, () => new Protocol(new BasketBallDecoder()) },
-                { VendorSport.Daktronics_AllSportCG_icehockeyLAX, () => new Protocol(new HockeyDecoder()) },
-                { VendorSport.Daktronics_AllSportCG_VolleyBall, () => new Protocol(new VolleyBallDecoder()) },
-                { VendorSport.Daktronics_AllSportCG_BaseBall, () => new Protocol(new BaseBallDecoder()) },
+                { VendorSport.DaktronicsAllSportsCG_Football, () => new Protocol(new FootBallDecoder()) },
+                { VendorSport.DaktronicsAllSportsCG_Basketball, () => new Protocol(new BasketBallDecoder()) },
+                { VendorSport.DaktronicsAllSportsCG_Hockey, () => new Protocol(new HockeyDecoder()) },
+                { VendorSport.DaktronicsAllSportsCG_Volleyball, () => new Protocol(new VolleyBallDecoder()) },
+                { VendorSport.DaktronicsAllSportsCG_Baseball, () => new Protocol(new BaseBallDecoder()) },
                 {
-                    VendorSport.Daktronics_AllSportCG_BasketBall_FENRENEXSpeedScorer,
+                    VendorSport.DaktronicsAllSportsCG_BasketballFENRENEX,
                     () => new Protocol(new BasketBallFENRENEXDecoder())
                 }
             };

@@ -26,29 +26,29 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
         private readonly Dictionary<VendorSport, Func<IDecoder>> _autoDetectDecoderMapRegistrations =
             new Dictionary<VendorSport, Func<IDecoder>>()
             {
-                { VendorSport.Baseball, () => new BaseballSoftballDecoder(EventType.Baseball) },
-                { VendorSport.Softball, () => new BaseballSoftballDecoder(EventType.Softball) },
-                { VendorSport.Football, () => new FootballDecoder() },
-                { VendorSport.Basketball5500, () => new Basketball5500Decoder() },
-                { VendorSport.BaseballPitchSpeed, () => new BaseballPitchSpeedDecoder() },
-                { VendorSport.Basketball, () => new BasketballDecoder() },
-                { VendorSport.Swimming, () => new SwimmingDecoder() },
-                { VendorSport.Hockey5000, () => new HockeyLacrosse5000Decoder(EventType.Hockey) },
-                { VendorSport.Lacrosse5000, () => new HockeyLacrosse5000Decoder(EventType.Lacrosse) },
-                { VendorSport.Wrestling, () => new Wrestling3000Decoder() },
-                { VendorSport.Soccer, () => new SoccerDecoder() },
-                { VendorSport.Volleyball, () => new VolleyballDecoder() },
-                { VendorSport.Baseball1600, () => new Baseball1600Decoder() },
-                { VendorSport.Rodeo, () => new Rodeo2000Decoder() },
-                { VendorSport.Volleyball5500, () => new Volleyball5500Decoder() },
-                { VendorSport.Football3000, () => new Football3000Decoder() },
-                { VendorSport.JVCPracticeFootball, () => new JvcPracticeFootballDecoder() },
-                { VendorSport.Football1600, () => new Football1600Decoder() },
-                { VendorSport.Basketball9122, () => new Basketball9122Decoder()},
-                { VendorSport.Baseball5601, () => new Baseball5601Decoder()},
-                { VendorSport.Timer8601, () => new Timer8601Decoder()},
-                { VendorSport.Hockey4103, () => new HockeyLacrosse4103Decoder(EventType.Hockey) },
-                { VendorSport.Lacrosse4103, () => new HockeyLacrosse4103Decoder(EventType.Lacrosse) },
+                { VendorSport.Daktronics_Baseball, () => new BaseballSoftballDecoder(EventType.Baseball) },
+                { VendorSport.Daktronics_Softball, () => new BaseballSoftballDecoder(EventType.Softball) },
+                { VendorSport.Daktronics_Football, () => new FootballDecoder() },
+                { VendorSport.Daktronics_Basketball5500, () => new Basketball5500Decoder() },
+                { VendorSport.Daktronics_BaseBall_Pitch_Speed, () => new BaseballPitchSpeedDecoder() },
+                { VendorSport.Daktronics_Basketball, () => new BasketballDecoder() },
+                { VendorSport.Daktronics_Swimming, () => new SwimmingDecoder() },
+                { VendorSport.Daktronics_Hockey5000, () => new HockeyLacrosse5000Decoder(EventType.Hockey) },
+                { VendorSport.Daktronics_Lacrosse5000, () => new HockeyLacrosse5000Decoder(EventType.Lacrosse) },
+                { VendorSport.Daktronics_Wrestling3000, () => new Wrestling3000Decoder() },
+                { VendorSport.Daktronics_Soccer, () => new SoccerDecoder() },
+                { VendorSport.Daktronics_Volleyball, () => new VolleyballDecoder() },
+                { VendorSport.Daktronics_Baseball1600, () => new Baseball1600Decoder() },
+                { VendorSport.Daktronics_Rodeo2000, () => new Rodeo2000Decoder() },
+                { VendorSport.Daktronics_Volleyball5500, () => new Volleyball5500Decoder() },
+                { VendorSport.Daktronics_Football3000, () => new Football3000Decoder() },
+                { VendorSport.Daktronics_JvcPracticeFootball, () => new JvcPracticeFootballDecoder() },
+                { VendorSport.Daktronics_Football1600, () => new Football1600Decoder() },
+                { VendorSport.Daktronics_Basketball9122, () => new Basketball9122Decoder()},
+                { VendorSport.Daktronics_Baseball5601, () => new Baseball5601Decoder()},
+                { VendorSport.Daktronics_Timer8601, () => new Timer8601Decoder()},
+                { VendorSport.Daktronics_Hockey5000Code4103, () => new HockeyLacrosse4103Decoder(EventType.Hockey) },
+                { VendorSport.Daktronics_Lacrosse5000Code4103, () => new HockeyLacrosse4103Decoder(EventType.Lacrosse) },
             };
 
         /// <summary>
@@ -57,17 +57,17 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
         /// </summary>
         private readonly Dictionary<string, VendorSport> _dakCodes = new Dictionary<string, VendorSport>()
         {
-            { "1101", VendorSport.Basketball },
-            { "1103", VendorSport.Basketball },
-            { "6601", VendorSport.Football },
-            { "4401", VendorSport.Hockey5000 },
-            { "4402", VendorSport.Hockey5000 },
-            { "2101", VendorSport.Volleyball },
-            { "5501", VendorSport.Baseball },
-            { "7701", VendorSport.Soccer },
-            { "0003", VendorSport.Baseball1600 },
-            { "3101", VendorSport.Wrestling },
-            { "3102", VendorSport.Wrestling }
+            { "1101", VendorSport.Daktronics_Basketball },
+            { "1103", VendorSport.Daktronics_Basketball },
+            { "6601", VendorSport.Daktronics_Football },
+            { "4401", VendorSport.Daktronics_Hockey5000 },
+            { "4402", VendorSport.Daktronics_Hockey5000 },
+            { "2101", VendorSport.Daktronics_Volleyball },
+            { "5501", VendorSport.Daktronics_Baseball },
+            { "7701", VendorSport.Daktronics_Soccer },
+            { "0003", VendorSport.Daktronics_Baseball1600 },
+            { "3101", VendorSport.Daktronics_Wrestling3000 },
+            { "3102", VendorSport.Daktronics_Wrestling3000 }
         };
 
         private VendorSport _selectedVendorSport;
@@ -79,7 +79,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
             var selectedVendorSport = (VendorSport) GetVendorSportIdFromPacket(packet);
             // A switch happens only for a known, different and registered sport, so repeated codes
             // keep the existing decoder and its state.
-            if (selectedVendorSport != VendorSport.Unk && selectedVendorSport != _selectedVendorSport &&
+            if (selectedVendorSport != 0 && selectedVendorSport != _selectedVendorSport &&
                 _autoDetectDecoderMapRegistrations.TryGetValue(selectedVendorSport, out Func<IDecoder> selectedParser))
             {
                 _selectedVendorSport = selectedVendorSport;

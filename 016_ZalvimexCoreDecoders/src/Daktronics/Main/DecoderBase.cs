@@ -9,7 +9,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
     /// returns on every Decode call.
     /// </summary>
     public class DecoderBase<T>
-      : DecoderCommon
+      : DecoderCommon, IDecoder
         where T : Sport, new()
     {
         protected T Sport;
@@ -18,6 +18,8 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
         {
             Sport = new T();
         }
+
+        public virtual Sport Decode(byte[] packet) => Sport;
 
         /// <summary>
         /// Converts column bytes of the board's pixel font in packet[start..end] into text. Zero

@@ -16,7 +16,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
         /// </summary>
         /// <param name="packet"></param>
         /// <returns></returns>
-        public Sport Decode(byte[] packet)
+        public override Sport Decode(byte[] packet)
         {
             // Set event type
             Sport.EventId = EventType.WaterPolo;

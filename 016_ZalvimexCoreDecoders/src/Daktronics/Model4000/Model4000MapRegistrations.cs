@@ -19,14 +19,14 @@ namespace Zalvimex.Core.Decoders.Daktronics.Model4000
         /// </remarks>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> ProtocolMapRegistrations = new Dictionary<VendorSport, Func<IProtocol>>
 		{
-            { VendorSport.Football,         () => new ProtocolV2(new FootballDecoder()) },
-            { VendorSport.Football27,       () => new ProtocolV2(new FootballCode27Decoder()) },
-            { VendorSport.Hockey,           () => new ProtocolV2(new HockeyDecoder()) },
-            { VendorSport.Baseball,         () => new ProtocolV2(new BaseballSoftballDecoder()) },
-            { VendorSport.Volleyball,       () => new ProtocolV2(new VolleyballDecoder()) },
-            { VendorSport.Soccer,           () => new ProtocolV2(new SoccerDecoder()) },
-            { VendorSport.Basketball,       () => new ProtocolV2(new BasketballDecoder()) },
-            { VendorSport.BasketballShock,  () => new ProtocolV2(new BasketballDecoder()) },
+            { VendorSport.Daktronics4000_Football,         () => new ProtocolV2(new FootballDecoder()) },
+            { VendorSport.Daktronics4000_Football_Code27,       () => new ProtocolV2(new FootballCode27Decoder()) },
+            { VendorSport.Daktronics4000_Hockey,           () => new ProtocolV2(new HockeyDecoder()) },
+            { VendorSport.Daktronics4000_BaseballSoftball,         () => new ProtocolV2(new BaseballSoftballDecoder()) },
+            { VendorSport.Daktronics4000_Volleyball,       () => new ProtocolV2(new VolleyballDecoder()) },
+            { VendorSport.Daktronics4000_Soccer,           () => new ProtocolV2(new SoccerDecoder()) },
+            { VendorSport.Daktronics4000_Basketball_Code3,       () => new ProtocolV2(new BasketballDecoder()) },
+            { VendorSport.Daktronics4000_Basketball_Code4,  () => new ProtocolV2(new BasketballDecoder()) },
         };
 
     }

@@ -18,43 +18,43 @@ namespace Zalvimex.Core.Decoders.Daktronics.Public
             new Dictionary<VendorSport, Func<IProtocol>>
             {
                 {
-                    VendorSport.DaktronicsBaseballPublic,
+                    VendorSport.DaktronicsPublic_Baseball,
                     () => new Protocol(new BaseballSoftballPublicDecoder(EventType.Baseball))
                 },
                 {
-                    VendorSport.DaktronicsSoftballPublic,
+                    VendorSport.DaktronicsPublic_Softball,
                     () => new Protocol(new BaseballSoftballPublicDecoder(EventType.Softball))
                 },
                 {
-                    VendorSport.DaktronicsFootballPublic,
+                    VendorSport.DaktronicsPublic_Football,
                     () => new Protocol(new FootballPublicDecoder())
                 },
                 {
-                    VendorSport.DaktronicsBasketballPublic,
+                    VendorSport.DaktronicsPublic_Basketball,
                     () => new Protocol(new BasketballPublicDecoder())
                 },
                 {
-                    VendorSport.DaktronicsHockeyPublic,
+                    VendorSport.DaktronicsPublic_Hockey,
                     () => new Protocol(new HockeyLacrossePublicDecoder(EventType.Hockey))
                 },
                 {
-                    VendorSport.DaktronicsLacrossePublic,
+                    VendorSport.DaktronicsPublic_Lacrosse,
                     () => new Protocol(new HockeyLacrossePublicDecoder(EventType.Lacrosse))
                 },
                 {
-                    VendorSport.DaktronicsVolleyballPublic,
+                    VendorSport.DaktronicsPublic_Volleyball,
                     () => new Protocol(new VolleyballPublicDecoder())
                 },
                 {
-                    VendorSport.DaktronicsSoccerPublic,
+                    VendorSport.DaktronicsPublic_Soccer,
                     () => new Protocol(new SoccerPublicDecoder())
                 },
                 {
-                    VendorSport.DaktronicsSwimmingPublic,
+                    VendorSport.DaktronicsPublic_Swimming,
                     () => new Protocol(new SwimmingPublicDecoder())
                 },
                 {
-                    VendorSport.DaktronicsRodeoPublic,
+                    VendorSport.DaktronicsPublic_Rodeo,
                     () => new Protocol(new RodeoPublicDecoder())
                 },
             };

@@ -25,7 +25,7 @@ namespace Zalvimex.Core.Decoders.Eversan.Main
                 // forced to 0x81.
                 byte packetType = (byte)bot.VendorCode;
 
-                if (bot.VendorSport == Entities.VendorSport.Football2)
+                if (bot.VendorSport == Entities.VendorSport.EversanV2_Football)
                 {
                     packetType = 0x81;
                 }

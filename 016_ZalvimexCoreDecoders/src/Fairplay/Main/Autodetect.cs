@@ -23,31 +23,31 @@ namespace Zalvimex.Core.Decoders.Fairplay.Main
         /// so a code missing here is never decoded.
         /// </summary>
         public static readonly Dictionary<byte, Entities.VendorSport> FairPlayCodes = new Dictionary<byte, Entities.VendorSport>() {
-            {0x00, Entities.VendorSport.BasketballCode0},
-            {0x01, Entities.VendorSport.Basketball},
-            {0x02, Entities.VendorSport.Basketball9},
-            {0x04, Entities.VendorSport.Basketball4},
-            {0x05, Entities.VendorSport.BasketballCode5},
-            {0x06, Entities.VendorSport.BasketballCode6},
-            {0x09, Entities.VendorSport.Basketball2},
-            {0x0A, Entities.VendorSport.Basketball10},
-            {0x0B, Entities.VendorSport.BaseballSoftball29},
-            {0x0C, Entities.VendorSport.Basketball8},
-            {0x1E, Entities.VendorSport.BaseballSoftball30},
-            {0x1F, Entities.VendorSport.BaseballSoftball31}, //BASEBALL soutside 95+ = .73 AVG
-            {0x20, Entities.VendorSport.BaseballSoftball32},
-            {0x21, Entities.VendorSport.BaseballSoftball33},
-            {0x22, Entities.VendorSport.BaseballSoftball35},
-            {0x23, Entities.VendorSport.BaseballSoftball36},
-            {0x17, Entities.VendorSport.Basketball5},
-            {0x18, Entities.VendorSport.Football},
-            {0x19, Entities.VendorSport.Football1},
-            {0x1A, Entities.VendorSport.Football2},
-            {0x1B, Entities.VendorSport.Football3},
-            {0x15, Entities.VendorSport.Lacrosse},
-            {0x0E, Entities.VendorSport.Hockey},
-            {0x16, Entities.VendorSport.Soccer},
-            {0x24, Entities.VendorSport.Soccer1},
+            {0x00, Entities.VendorSport.Fairplay_Basketball_Code0},
+            {0x01, Entities.VendorSport.Fairplay_Basketball_Code1},
+            {0x02, Entities.VendorSport.Fairplay_Basketball_Code2},
+            {0x04, Entities.VendorSport.Fairplay_Basketball_Code4},
+            {0x05, Entities.VendorSport.Fairplay_Basketball_Code5},
+            {0x06, Entities.VendorSport.Fairplay_Basketball_Code6},
+            {0x09, Entities.VendorSport.Fairplay_Basketball_Code9},
+            {0x0A, Entities.VendorSport.Fairplay_Basketball_Code10},
+            {0x0B, Entities.VendorSport.Fairplay_Basketball_Code11},
+            {0x0C, Entities.VendorSport.Fairplay_Basketball_Code12},
+            {0x1E, Entities.VendorSport.Fairplay_Baseball_Code30},
+            {0x1F, Entities.VendorSport.Fairplay_Baseball_Code31}, //BASEBALL soutside 95+ = .73 AVG
+            {0x20, Entities.VendorSport.Fairplay_Baseball_Code32},
+            {0x21, Entities.VendorSport.Fairplay_Baseball_Code33},
+            {0x22, Entities.VendorSport.Fairplay_BaseballSoftball_Code34},
+            {0x23, Entities.VendorSport.Fairplay_BaseballSoftball_Code35},
+            {0x17, Entities.VendorSport.Fairplay_Football_Code23},
+            {0x18, Entities.VendorSport.Fairplay_Football_Code24},
+            {0x19, Entities.VendorSport.Fairplay_Football_Code25},
+            {0x1A, Entities.VendorSport.Fairplay_Football_Code26},
+            {0x1B, Entities.VendorSport.Fairplay_Football_Code27},
+            {0x15, Entities.VendorSport.Fairplay_Lacrosse},
+            {0x0E, Entities.VendorSport.Fairplay_Hockey_Code14},
+            {0x16, Entities.VendorSport.Fairplay_Soccer_Code22},
+            {0x24, Entities.VendorSport.Fairplay_Soccer_Code36},
         };
 
         public ISubject<int> AutodetectCode { get; set; } = new Subject<int>();
@@ -57,32 +57,32 @@ namespace Zalvimex.Core.Decoders.Fairplay.Main
         /// decoder is currently active.
         /// </summary>
         private readonly Dictionary<Entities.VendorSport, Func<IDecoder>> _sportDecoder = new Dictionary<Entities.VendorSport, Func<IDecoder>> {
-            {Entities.VendorSport.Football, () => new FootballDecoder()},                       //0x18
-            {Entities.VendorSport.BaseballSoftball31, () => new BaseballSoftball31Decoder()},   //0x1F, Baseball Outside 89 >= .74
-            {Entities.VendorSport.BaseballSoftball, () => new BaseballSoftball31Decoder()},
-            {Entities.VendorSport.BasketballCode5, () => new BasketballCode5Code6Decoder()},    //0x05
-            {Entities.VendorSport.Lacrosse, () => new LacrosseDecoder()},                       //0x15
-            {Entities.VendorSport.Soccer, () => new Soccer22Decoder()},                         //0x16
-            {Entities.VendorSport.BaseballSoftball35, () => new BaseballSoftball34Decoder()},   //0x22
-            {Entities.VendorSport.BaseballSoftball36, () => new BaseballSoftball35Decoder()},   //0x23
-            {Entities.VendorSport.Basketball, () => new BasketballDecoder()},                   //0x01
-            {Entities.VendorSport.Basketball2, () => new BasketballDecoder()},                  //0x09
-            {Entities.VendorSport.Basketball4, () => new Basketball4Decoder()},                 //0x04
-            {Entities.VendorSport.BasketballCode6, () => new BasketballCode5Code6Decoder()},    //0x06
-            {Entities.VendorSport.Basketball5, () => new FootballDecoder()},                    //0x17
-            {Entities.VendorSport.Basketball10, () => new BasketballDecoder()},                 //0x0A
-            {Entities.VendorSport.Basketball8, () => new BasketballDecoder()},                  //0x0C
-            {Entities.VendorSport.Basketball9, () => new BasketballDecoder()},                  //0x02
-            {Entities.VendorSport.BaseballSoftball33, () => new BaseballSoftball33Decoder()},   //0x21, Mode 21 baseball Varsity
-            {Entities.VendorSport.BaseballSoftball32, () => new BaseballSoftball32Decoder()},   //0x20, - 46 of 50 passed = .97 AVG, most received = 1.32
-            {Entities.VendorSport.Soccer1, () => new Soccer36Decoder()},                        //0x24
-            {Entities.VendorSport.Hockey, () => new Hockey14Decoder()},                         //0x0E
-            {Entities.VendorSport.BasketballCode0, () => new Basketball0Decoder()},             //0x00 BASKETBALL Varsity 234-245  
-            {Entities.VendorSport.BaseballSoftball29, () => new BasketballDecoder()},           //0x0B // The Doc said err on the side of caution, sending it back as the original basketball decoder.  Review many times to find the best match in the future
-            {Entities.VendorSport.Football1, () => new FootballDecoder()},                      //0x19 Mode 19 is an exact duplicate of Mode 17, but the DECODE software program did not decode this mode at all.
-            {Entities.VendorSport.Football2, () => new FootballDecoder()},                      //0x1A  Mode 26 is an exact duplicate of 17, the decode program does convert the digital data into analog(active)
-            {Entities.VendorSport.Football3, () => new FootballDecoder()},                      //0x1B
-            {Entities.VendorSport.BaseballSoftball30, () => new BaseballSoftball30Decoder()},   //0x1E
+            {Entities.VendorSport.Fairplay_Football_Code24, () => new FootballDecoder()},                       //0x18
+            {Entities.VendorSport.Fairplay_Baseball_Code31, () => new BaseballSoftball31Decoder()},   //0x1F, Baseball Outside 89 >= .74
+            {Entities.VendorSport.Fairplay_Softball_Code31, () => new BaseballSoftball31Decoder()},
+            {Entities.VendorSport.Fairplay_Basketball_Code5, () => new BasketballCode5Code6Decoder()},    //0x05
+            {Entities.VendorSport.Fairplay_Lacrosse, () => new LacrosseDecoder()},                       //0x15
+            {Entities.VendorSport.Fairplay_Soccer_Code22, () => new Soccer22Decoder()},                         //0x16
+            {Entities.VendorSport.Fairplay_BaseballSoftball_Code34, () => new BaseballSoftball34Decoder()},   //0x22
+            {Entities.VendorSport.Fairplay_BaseballSoftball_Code35, () => new BaseballSoftball35Decoder()},   //0x23
+            {Entities.VendorSport.Fairplay_Basketball_Code1, () => new BasketballDecoder()},                   //0x01
+            {Entities.VendorSport.Fairplay_Basketball_Code9, () => new BasketballDecoder()},                  //0x09
+            {Entities.VendorSport.Fairplay_Basketball_Code4, () => new Basketball4Decoder()},                 //0x04
+            {Entities.VendorSport.Fairplay_Basketball_Code6, () => new BasketballCode5Code6Decoder()},    //0x06
+            {Entities.VendorSport.Fairplay_Football_Code23, () => new FootballDecoder()},                    //0x17
+            {Entities.VendorSport.Fairplay_Basketball_Code10, () => new BasketballDecoder()},                 //0x0A
+            {Entities.VendorSport.Fairplay_Basketball_Code12, () => new BasketballDecoder()},                  //0x0C
+            {Entities.VendorSport.Fairplay_Basketball_Code2, () => new BasketballDecoder()},                  //0x02
+            {Entities.VendorSport.Fairplay_Baseball_Code33, () => new BaseballSoftball33Decoder()},   //0x21, Mode 21 baseball Varsity
+            {Entities.VendorSport.Fairplay_Baseball_Code32, () => new BaseballSoftball32Decoder()},   //0x20, - 46 of 50 passed = .97 AVG, most received = 1.32
+            {Entities.VendorSport.Fairplay_Soccer_Code36, () => new Soccer36Decoder()},                        //0x24
+            {Entities.VendorSport.Fairplay_Hockey_Code14, () => new Hockey14Decoder()},                         //0x0E
+            {Entities.VendorSport.Fairplay_Basketball_Code0, () => new Basketball0Decoder()},             //0x00 BASKETBALL Varsity 234-245  
+            {Entities.VendorSport.Fairplay_Basketball_Code11, () => new BasketballDecoder()},           //0x0B // The Doc said err on the side of caution, sending it back as the original basketball decoder.  Review many times to find the best match in the future
+            {Entities.VendorSport.Fairplay_Football_Code25, () => new FootballDecoder()},                      //0x19 Mode 19 is an exact duplicate of Mode 17, but the DECODE software program did not decode this mode at all.
+            {Entities.VendorSport.Fairplay_Football_Code26, () => new FootballDecoder()},                      //0x1A  Mode 26 is an exact duplicate of 17, the decode program does convert the digital data into analog(active)
+            {Entities.VendorSport.Fairplay_Football_Code27, () => new FootballDecoder()},                      //0x1B
+            {Entities.VendorSport.Fairplay_Baseball_Code30, () => new BaseballSoftball30Decoder()},   //0x1E
         };
 
         #endregion //public

@@ -26,16 +26,16 @@ namespace Zalvimex.Core.Decoders.Fairplay.Main
             {
                 // Byte 8 holds the inning and ball counts packed together; byte 9 holds strikes in
                 // its high nibble and outs in its low nibble.
-                _sport.Balls = FairplayABC(packet[8], false);
-                _sport.Strikes = FairplayABC(packet[9]);
-                _sport.Outs = FairplayABC(packet[9], false);
+                _sport.Balls = FairplayABC(packet[8], 0);
+                _sport.Strikes = FairplayABC(packet[9], 1);
+                _sport.Outs = FairplayABC(packet[9], 0);
 
-                _sport.InningTens = Bcd(packet[8]);
+                _sport.InningTens = Bcd(packet[8], true);
                 _sport.InningOnes = Bcd(packet[8], false);
 
-                _sport.HomeRunTens = Bcd(packet[6]);
+                _sport.HomeRunTens = Bcd(packet[6], true);
                 _sport.HomeRunOnes = Bcd(packet[6], false);
-                _sport.GuestRunTens = Bcd(packet[7]);
+                _sport.GuestRunTens = Bcd(packet[7], true);
                 _sport.GuestRunOnes = Bcd(packet[7], false);
 
                 // The low nibble of byte 10 gives top or bottom, and the high nibble gives the
@@ -53,7 +53,7 @@ namespace Zalvimex.Core.Decoders.Fairplay.Main
                     _sport.TopBottomInning = 'T';
                     _sport.TopOfInning = '.';
                     _sport.BottomOfInning = ' ';
-                    _sport.PitchCount = $"0{Bcd(packet[13])}{Bcd(packet[13], false)}";
+                    _sport.PitchCount = $"0{Bcd(packet[13], true)}{Bcd(packet[13], false)}";
                 }
                 else if (temp1 == '8')
                 {
@@ -61,7 +61,7 @@ namespace Zalvimex.Core.Decoders.Fairplay.Main
                     _sport.TopBottomInning = 'B';
                     _sport.TopOfInning = ' ';
                     _sport.BottomOfInning = '.';
-                    _sport.PitchCount = $"0{Bcd(packet[12])}{Bcd(packet[12], false)}";
+                    _sport.PitchCount = $"0{Bcd(packet[12], true)}{Bcd(packet[12], false)}";
                     
                 }
                 // Any other value leaves the previous ErrorFlag in place.

@@ -25,14 +25,14 @@ namespace Zalvimex.Core.Decoders.Fairplay.Main
             {
                 // This nibble order differs from mode 0x1E: balls are in the high nibble of byte
                 // 8, outs in the high nibble of byte 9, and strikes in the low nibble.
-                _sport.Balls = Bcd(packet[8]);
+                _sport.Balls = Bcd(packet[8], true);
                 _sport.Strikes = Bcd(packet[9], false);
-                _sport.Outs = Bcd(packet[9]);
+                _sport.Outs = Bcd(packet[9], true);
 
                 _sport.InningOnes = Bcd(packet[8], false);
-                _sport.HomeRunTens = Bcd(packet[6]);
+                _sport.HomeRunTens = Bcd(packet[6], true);
                 _sport.HomeRunOnes = Bcd(packet[6], false);
-                _sport.GuestRunTens = Bcd(packet[7]);
+                _sport.GuestRunTens = Bcd(packet[7], true);
                 _sport.GuestRunOnes = Bcd(packet[7], false);
 
                 _sport.ErrorFlag = ' ';
@@ -58,7 +58,7 @@ namespace Zalvimex.Core.Decoders.Fairplay.Main
                     _sport.BottomOfInning = '.';
                 }
 
-                _sport.AtBatTens = Bcd(packet[5]);
+                _sport.AtBatTens = Bcd(packet[5], true);
                 _sport.AtBatOnes = Bcd(packet[5], false);
             }
 

@@ -24,12 +24,12 @@ namespace Zalvimex.Core.Decoders.Fairplay.Mp69
             {
                 _sport.InningOnes = Bcd(packet[2], false);
                 // Byte 6 packs balls in its high nibble and strikes in its low nibble.
-                _sport.Balls = Bcd(packet[6]);
+                _sport.Balls = Bcd(packet[6], true);
                 _sport.Strikes = Bcd(packet[6], false);
                 _sport.Outs = Bcd(packet[5], false);
-                _sport.HomeRunTens = Bcd(packet[4]);
+                _sport.HomeRunTens = Bcd(packet[4], true);
                 _sport.HomeRunOnes = Bcd(packet[4], false);
-                _sport.GuestRunTens = Bcd(packet[3]);
+                _sport.GuestRunTens = Bcd(packet[3], true);
                 _sport.GuestRunOnes = Bcd(packet[3], false);
                 // Bits 2 and 3 of byte 1 are tested independently, so both flags can be set at
                 // once.

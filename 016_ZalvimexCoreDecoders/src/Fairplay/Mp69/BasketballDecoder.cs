@@ -21,11 +21,11 @@ namespace Zalvimex.Core.Decoders.Fairplay.Mp69
                 // A score hundreds digit can only be '1' or blank, taken from bits 7 and 6 of byte
                 // 1; this caps displayed scores at 199.
                 _sport.HomeScoreHundreds = ((packet[1] & 0x80) == 0x80) ? '1' : ' ';
-                _sport.HomeScoreTens = Bcd(packet[4]);
+                _sport.HomeScoreTens = Bcd(packet[4], true);
                 _sport.HomeScoreOnes = Bcd(packet[4], false);
 
                 _sport.GuestScoreHundreds = ((packet[1] & 0x40) == 0x40) ? '1' : ' ';
-                _sport.GuestScoreTens = Bcd(packet[3]);
+                _sport.GuestScoreTens = Bcd(packet[3], true);
                 _sport.GuestScoreOnes = Bcd(packet[3], false);
 
                 // A low nibble of 0xF in byte 5 signals tenths mode: byte 6 holds the seconds and
@@ -35,18 +35,18 @@ namespace Zalvimex.Core.Decoders.Fairplay.Mp69
                     _sport.ClockMode = '.';
                     _sport.ClockMinutesTens = ' ';
                     _sport.ClockMinutesOnes = ' ';
-                    _sport.ClockSecondTens = Bcd(packet[6]);
+                    _sport.ClockSecondTens = Bcd(packet[6], true);
                     _sport.ClockSecondOnes = Bcd(packet[6], false);
-                    _sport.ClockTenthsSecond = Bcd(packet[5]);
+                    _sport.ClockTenthsSecond = Bcd(packet[5], true);
                 }
                 else
                 {
                     // Otherwise byte 6 is minutes and byte 5 is seconds, for example 0x12 0x34
                     // shows 12:34.
                     _sport.ClockMode = ':';
-                    _sport.ClockMinutesTens = Bcd(packet[6]);
+                    _sport.ClockMinutesTens = Bcd(packet[6], true);
                     _sport.ClockMinutesOnes = Bcd(packet[6], false);
-                    _sport.ClockSecondTens = Bcd(packet[5]);
+                    _sport.ClockSecondTens = Bcd(packet[5], true);
                     _sport.ClockSecondOnes = Bcd(packet[5], false);
                     _sport.ClockTenthsSecond = ' ';
                 }

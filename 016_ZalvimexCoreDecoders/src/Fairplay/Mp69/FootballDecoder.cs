@@ -30,24 +30,24 @@ namespace Zalvimex.Core.Decoders.Fairplay.Mp69
                     _sport.ClockMode = '.';
                     _sport.ClockMinutesTens = ' ';
                     _sport.ClockMinutesOnes = ' ';
-                    _sport.ClockSecondTens = Bcd(packet[6]);
+                    _sport.ClockSecondTens = Bcd(packet[6], true);
                     _sport.ClockSecondOnes = Bcd(packet[6], false);
-                    _sport.ClockTenthsSecond = Bcd(packet[5]);
+                    _sport.ClockTenthsSecond = Bcd(packet[5], true);
                 }
                 else
                 {
                     _sport.ClockMode = ':';
-                    _sport.ClockMinutesTens = Bcd(packet[6]);
+                    _sport.ClockMinutesTens = Bcd(packet[6], true);
                     _sport.ClockMinutesOnes = Bcd(packet[6], false);
-                    _sport.ClockSecondTens = Bcd(packet[5]);
+                    _sport.ClockSecondTens = Bcd(packet[5], true);
                     _sport.ClockSecondOnes = Bcd(packet[5], false);
                     _sport.ClockTenthsSecond = ' ';
                     
                 }
 
-                _sport.HomeScoreTens = Bcd(packet[4]);
+                _sport.HomeScoreTens = Bcd(packet[4], true);
                 _sport.HomeScoreOnes = Bcd(packet[4], false);
-                _sport.GuestScoreTens = Bcd(packet[3]);
+                _sport.GuestScoreTens = Bcd(packet[3], true);
                 _sport.GuestScoreOnes = Bcd(packet[3], false);
                 _sport.Horn = ((packet[0] & 0x60) == 0x60) ? 'H' : ' ';
                 _sport.HomePossession = ((packet[1] & 8) == 8) ? '<' : ' ';

@@ -12,13 +12,13 @@ namespace Zalvimex.Core.Decoders.Fairplay.Mp80
         /// </summary>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            { VendorSport.Baseball,  () => new Protocol(new BaseballDecoder()) },
-            { VendorSport.Football,  () => new Protocol(new FootballDecoder()) },
-            { VendorSport.Basketball, () => new Protocol(new BasketballDecoder()) },
-            { VendorSport.Soccer, () => new Protocol(new SoccerDecoder()) },
-            { VendorSport.Hockey, () => new Protocol(new HockeyDecoder()) },
-            { VendorSport.BaseballInline, () => new Protocol(new BaseBallMp70InlineDecoder()) },
-            { VendorSport.Volleyball, () => new Protocol(new VolleyballDecoder()) }
+            { VendorSport.FairplayMP80_Baseball,  () => new Protocol(new BaseballDecoder()) },
+            { VendorSport.FairplayMP80_Football,  () => new Protocol(new FootballDecoder()) },
+            { VendorSport.FairplayMP80_Basketball, () => new Protocol(new BasketballDecoder()) },
+            { VendorSport.FairplayMP80_Soccer, () => new Protocol(new SoccerDecoder()) },
+            { VendorSport.FairplayMP80_Hockey, () => new Protocol(new HockeyDecoder()) },
+            { VendorSport.FairPlayMP70_BaseBallInLine, () => new Protocol(new BaseBallMp70InlineDecoder()) },
+            { VendorSport.FairPlayMP80_Volleyball, () => new Protocol(new VolleyballDecoder()) }
         };
     }
 }

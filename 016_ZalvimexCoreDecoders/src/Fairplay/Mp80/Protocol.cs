@@ -41,7 +41,7 @@ namespace Zalvimex.Core.Decoders.Fairplay.Mp80
 
                     // Summed over everything except the final two bytes, keeping only the low 16
                     // bits.
-                    var checkSum1 = CheckSum2(buffer, 0, 2);
+                    var checkSum1 = DecoderCommon.CheckSum2(buffer, 0, 2);
 
                     //	initialize the result array
                     var checkSum2 = new byte[2];

@@ -20,13 +20,13 @@ namespace Zalvimex.Core.Decoders.Fairplay.Proline
 		/// </summary>
 		internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>()
 		{
-			{ VendorSport.Football, () => new Protocol(new FootballDecoder())},
-			{ VendorSport.Soccer, () => new Protocol(new SoccerDecoder())},
-			{ VendorSport.Lacrosse, () => new Protocol(new LacrosseDecoder())},
-			{ VendorSport.Hockey, () => new Protocol(new HockeyDecoder())},
-			{ VendorSport.Baseball, () => new Protocol(new BaseballDecoder())},
-			{ VendorSport.Basketball, () => new Protocol(new BasketballDecoder())},
-			{ VendorSport.Volleyball, () => new Protocol(new VolleyballDecoder())}
+			{ VendorSport.FairplayProline_Football, () => new Protocol(new FootballDecoder())},
+			{ VendorSport.FairplayProline_Soccer, () => new Protocol(new SoccerDecoder())},
+			{ VendorSport.FairplayProline_Lacrosse, () => new Protocol(new LacrosseDecoder())},
+			{ VendorSport.FairplayProline_Hockey, () => new Protocol(new HockeyDecoder())},
+			{ VendorSport.FairplayProline_Baseball, () => new Protocol(new BaseballDecoder())},
+			{ VendorSport.FairplayProline_Basketball, () => new Protocol(new BasketballDecoder())},
+			{ VendorSport.FairplayProline_Volleyball, () => new Protocol(new VolleyballDecoder())}
 		};
 	}
 }

@@ -17,10 +17,10 @@ namespace Zalvimex.Core.Decoders.Fairplay.Proline
 		    {
 			    // Handles every complete frame now in the buffer. Bytes after the last ETX are
 			    // kept for the next call.
-			    int etxPos = bot.Buffer.Find(myconsts.ETX);
+			    int etxPos = Util.Find(bot.Buffer, myconsts.ETX);
 			    while (etxPos >= 0)
 			    {
-				    int stxPos = bot.Buffer.Find(myconsts.STX);
+				    int stxPos = Util.Find(bot.Buffer, myconsts.STX);
 				    // An ETX with no earlier STX is dropped without counting an error.
 				    if (stxPos >= 0 && stxPos < etxPos)
 				    {
@@ -54,7 +54,7 @@ namespace Zalvimex.Core.Decoders.Fairplay.Proline
 				    System.Array.Copy(bot.Buffer, etxPos + 1, tempBuffer, 0, size);
 				    bot.Buffer = new byte[size];
 				    System.Array.Copy(tempBuffer, 0, bot.Buffer, 0, size);
-				    etxPos = bot.Buffer.Find(myconsts.ETX);
+				    etxPos = Util.Find(bot.Buffer, myconsts.ETX);
 			    }
 		    }
 		    catch (System.Exception ex)

@@ -8,7 +8,7 @@ namespace Zalvimex.Core.Decoders.Fairplay.Proline
     /// Each packet updates only its own fields, so the full game state builds up over several
     /// packets.
     /// </summary>
-    public class VolleyballDecoder : DecoderBase<Volleyball>
+    public class VolleyballDecoder : DecoderBase<Volleyball>, IDecoder
     {
         /// <summary>
         /// packet[1] picks the packet kind and packet[2] picks the team. An unknown pair of bytes

@@ -9,7 +9,7 @@ namespace Zalvimex.Core.Decoders.Funtronix.Main
 	{
 		internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>()
         {
-            { VendorSport.FuntronixAutodetct, () => new Protocol(new Autodetect()) },
+            { VendorSport.Funtronix_Autodetect, () => new Protocol(new Autodetect()) },
         };
 	}
 }

@@ -21,7 +21,7 @@ namespace Zalvimex.Core.Decoders.Funtronix.Main
 				while (bot.Buffer.Length >= 16)
 				{
 					// Iterate through the buffer that contains assumed packet data
-					var index = bot.Buffer.Find(0x80, true); // HAX munch the 1st byte and look for the 2nd
+					var index = Util.Find(bot.Buffer, 0x80, true); // HAX munch the 1st byte and look for the 2nd
 					// A start byte too close to the end leaves the buffer intact, so the partial
 					// frame completes on a later call.
 					if (index < 0 || ((bot.Buffer.Length - index) < 16))

@@ -16,7 +16,7 @@ namespace Zalvimex.Core.Decoders.HamiltonDigital.Main
 		{
 			try
 			{
-				var i = bot.Buffer.Find(0x0A); // DEC 10 start looking for a LF from the beginning
+				var i = Util.Find(bot.Buffer, 0x0A); // DEC 10 start looking for a LF from the beginning
 				while (i >= 0)
 				{
 					// extract the bytes up to the LF from the buffer
@@ -48,7 +48,7 @@ namespace Zalvimex.Core.Decoders.HamiltonDigital.Main
 					Array.Copy(bot.Buffer,  (i + 1), buff, 0, buff_length);
 					Array.Resize(ref bot.Buffer, buff_length);
 					Array.Copy(buff, 0, bot.Buffer, 0, buff_length);
-					i = bot.Buffer.Find(0x0A); // look for more
+					i = Util.Find(bot.Buffer, 0x0A); // look for more
 				}
 			}
 			catch (Exception exc)

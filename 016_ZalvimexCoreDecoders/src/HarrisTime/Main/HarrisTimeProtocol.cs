@@ -18,11 +18,11 @@ namespace Zalvimex.Core.Decoders.HarrisTime.Main
 			// 70 character + 1 LF + 1 CR + HOST checksum(:)
 			try
 			{
-				var lf_pos = bot.Buffer.Find(10);
+				var lf_pos = Util.Find(bot.Buffer, 10);
 				while (lf_pos >= 0)
 				{
 					// Check if we have a ':' with in the buffer
-					var checksum_host_pos = bot.Buffer.Find(58);
+					var checksum_host_pos = Util.Find(bot.Buffer, 58);
 					// If no ':' comes before the first LF, framing stops and the bytes stay in the
 					// buffer until more data arrives.
 					if (checksum_host_pos >= 0 && checksum_host_pos < lf_pos)
@@ -57,7 +57,7 @@ namespace Zalvimex.Core.Decoders.HarrisTime.Main
 						Array.Copy(bot.Buffer, lf_pos + 1, buff, 0, buff_length);
 						bot.Buffer = new byte[buff_length];
 						Array.Copy(buff, 0, bot.Buffer, 0, buff_length);
-						lf_pos = bot.Buffer.Find(10); // look for more LF
+						lf_pos = Util.Find(bot.Buffer, 10); // look for more LF
 					}
 					else
 					{

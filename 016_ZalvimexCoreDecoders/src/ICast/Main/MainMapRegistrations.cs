@@ -12,7 +12,7 @@ namespace Zalvimex.Core.Decoders.ICast.Main
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> ProtocolMapRegistrations = new Dictionary<VendorSport, Func<IProtocol>>()
         {
             {
-                VendorSport.V370_ICastBasketball,
+                VendorSport.ICast_Basketball,
                 () => new ICastProtocol(new BasketballDecoder())
             }
         };

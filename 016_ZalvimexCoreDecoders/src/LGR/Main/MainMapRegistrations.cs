@@ -13,7 +13,7 @@ namespace Zalvimex.Core.Decoders.LGR.Main
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> ProtocolMapRegistrations = new Dictionary<VendorSport, Func<IProtocol>>()
         {
             {
-                VendorSport.V340_LGROoBasket,
+                VendorSport.LGR_Basketball,
                 () => new LGRProtocol(new BasketballDecoder())
             }
         };

@@ -12,8 +12,8 @@ namespace Zalvimex.Core.Decoders.Nautronic.Main
         /// </summary>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            { VendorSport.NautronicHockey, () => new Protocol(new HockeyDecoder()) },
-            { VendorSport.NautronicBasketball, () => new Protocol(new BasketballDecoder()) },
+            { VendorSport.Nautronic_Hockey, () => new Protocol(new HockeyDecoder()) },
+            { VendorSport.Nautronic_Basketball, () => new Protocol(new BasketballDecoder()) },
         };
     }
 }

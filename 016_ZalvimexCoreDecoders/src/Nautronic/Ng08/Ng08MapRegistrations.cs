@@ -14,8 +14,8 @@ namespace Zalvimex.Core.Decoders.Nautronic.Ng08
         /// </summary>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            { VendorSport.BasketballEmb, () => new Protocol(new BasketBallDecoder()) },
-            { VendorSport.BasketballNTPult, () => new Protocol(new BasketballNTPultDecoder()) },
+            { VendorSport.NautronicNg08_Basketball, () => new Protocol(new BasketBallDecoder()) },
+            { VendorSport.NautronicNTPult_Basketball, () => new Protocol(new BasketballNTPultDecoder()) },
         };
     }
 }

@@ -14,7 +14,7 @@ namespace Zalvimex.Core.Decoders.Nisasport.Main
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
             {
-                VendorSport.NISASTAT_351,
+                VendorSport.Nisasport_Basketball,
                 () =>
                 {
                     return new NisaSportProtocol(new BasketBallDecoder());

@@ -14,7 +14,7 @@ namespace Zalvimex.Core.Decoders.Nisasport.Tv
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes =
             new Dictionary<VendorSport, Func<IProtocol>>
             {
-                {VendorSport.NisasportTvBasketball, () => new NisasportTvProtocol(new BasketballDecoder())}
+                {VendorSport.NisasportTv_Basketball, () => new NisasportTvProtocol(new BasketballDecoder())}
             };
     }
 }

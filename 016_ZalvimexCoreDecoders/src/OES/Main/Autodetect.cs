@@ -24,18 +24,18 @@ namespace Zalvimex.Core.Decoders.OES.Main
         private readonly Dictionary<int, Tuple<Func<IDecoder>, VendorSport>> _autoDetectDecoderMapRegistrations = new Dictionary<int, Tuple<Func<IDecoder>, VendorSport>>
         {
 
-            {21, Tuple.Create(new Func<IDecoder>(() => new FootballWirelessDecoder()), VendorSport.FootballWireless)},
-            {23, Tuple.Create(new Func<IDecoder>(() => new BasketBallDecoder()), VendorSport.Basketball)},
-            {25, Tuple.Create(new Func<IDecoder>(() => new FootBallDecoder()), VendorSport.Baseball)},
-            {31, Tuple.Create(new Func<IDecoder>(() => new VolleyballDecoder()), VendorSport.Volleyball)},
-            {32, Tuple.Create(new Func<IDecoder>(() => new SoccerProDecoder()), VendorSport.SoccerPro)},
-            {36, Tuple.Create(new Func<IDecoder>(() => new ShortHockeyStandardDecoder()), VendorSport.Hockey34InningISC85X)},
-            {44, Tuple.Create(new Func<IDecoder>(() => new HockeyStandardDecoder()), VendorSport.Hockey)},
-            {45, Tuple.Create(new Func<IDecoder>(() => new HockeyProDecoder()), VendorSport.HockeyPro)},
-            {47, Tuple.Create(new Func<IDecoder>(() => new LacrosseDecoder()), VendorSport.Lacrosse)},
-            {48, Tuple.Create(new Func<IDecoder>(() => new BaseballLongFormat85Decoder()), VendorSport.Baseball85Longformat85)},
-            {52, Tuple.Create(new Func<IDecoder>(() => new BaseballISC85XDecoder()), VendorSport.BaseballISC85XFormat)},
-            {72, Tuple.Create(new Func<IDecoder>(() => new BaseBall9000Decoder()), VendorSport.BaseBall9000)}
+            {21, Tuple.Create(new Func<IDecoder>(() => new FootballWirelessDecoder()), VendorSport.OES_FootballWireless)},
+            {23, Tuple.Create(new Func<IDecoder>(() => new BasketBallDecoder()), VendorSport.OES_Basketball)},
+            {25, Tuple.Create(new Func<IDecoder>(() => new FootBallDecoder()), VendorSport.OES_Football)},
+            {31, Tuple.Create(new Func<IDecoder>(() => new VolleyballDecoder()), VendorSport.OES_Volleyball)},
+            {32, Tuple.Create(new Func<IDecoder>(() => new SoccerProDecoder()), VendorSport.OES_SoccerPro)},
+            {36, Tuple.Create(new Func<IDecoder>(() => new ShortHockeyStandardDecoder()), VendorSport.OES_ShortHockeyStandard)},
+            {44, Tuple.Create(new Func<IDecoder>(() => new HockeyStandardDecoder()), VendorSport.OES_HockeyStandard)},
+            {45, Tuple.Create(new Func<IDecoder>(() => new HockeyProDecoder()), VendorSport.OES_HockeyPro)},
+            {47, Tuple.Create(new Func<IDecoder>(() => new LacrosseDecoder()), VendorSport.OES_Lacrosse)},
+            {48, Tuple.Create(new Func<IDecoder>(() => new BaseballLongFormat85Decoder()), VendorSport.OES_BaseballLongFormat85)},
+            {52, Tuple.Create(new Func<IDecoder>(() => new BaseballISC85XDecoder()), VendorSport.OES_BaseballISC85X)},
+            {72, Tuple.Create(new Func<IDecoder>(() => new BaseBall9000Decoder()), VendorSport.OES_Baseball9000)}
 
         };
         /// <summary>

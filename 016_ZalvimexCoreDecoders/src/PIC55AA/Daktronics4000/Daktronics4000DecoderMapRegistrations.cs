@@ -20,25 +20,25 @@ namespace Zalvimex.Core.Decoders.PIC55AA.Daktronics4000
                     new Dictionary<DecoderCode, Func<IProtocol>>
                     {
                         {
-                            DecoderCode.Code129, () => new PIC55AADaktronics4000Protocol(new HockeyDecoder())
+                            DecoderCode.PIC55AA_Daktronics4000_Hockey, () => new PIC55AADaktronics4000Protocol(new HockeyDecoder())
                         },
                         {
-                            DecoderCode.Code144, () => new PIC55AADaktronics4000Protocol(new BaseballSoftballDecoder())
+                            DecoderCode.PIC55AA_Daktronics4000_BaseballSoftball, () => new PIC55AADaktronics4000Protocol(new BaseballSoftballDecoder())
                         },
                         {
-                            DecoderCode.Code145, () => new PIC55AADaktronics4000Protocol(new FootballDecoder())
+                            DecoderCode.PIC55AA_Daktronics4000_Football, () => new PIC55AADaktronics4000Protocol(new FootballDecoder())
                         },
                         {
-                            DecoderCode.Code146, () => new PIC55AADaktronics4000Protocol(new BasketballDecoder())
+                            DecoderCode.PIC55AA_Daktronics4000_Basketball, () => new PIC55AADaktronics4000Protocol(new BasketballDecoder())
                         },
                         {
-                            DecoderCode.Code147, () => new PIC55AADaktronics4000Protocol(new VolleyballDecoder())
+                            DecoderCode.PIC55AA_Daktronics4000_Volleyball, () => new PIC55AADaktronics4000Protocol(new VolleyballDecoder())
                         },
                         {
-                            DecoderCode.Code148, () => new PIC55AADaktronics4000Protocol(new SoccerDecoder())
+                            DecoderCode.PIC55AA_Daktronics4000_Soccer, () => new PIC55AADaktronics4000Protocol(new SoccerDecoder())
                         },
                         {
-                            DecoderCode.Code167, () => new PIC55AADaktronics4000Protocol(new FootballCode27Decoder())
+                            DecoderCode.PIC55AA_Daktronics4000_Football_Code27, () => new PIC55AADaktronics4000Protocol(new FootballCode27Decoder())
                         }
                     };
     }

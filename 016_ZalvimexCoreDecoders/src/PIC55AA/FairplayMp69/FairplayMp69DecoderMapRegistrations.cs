@@ -20,16 +20,16 @@ namespace Zalvimex.Core.Decoders.PIC55AA.FairplayMp69
                     new Dictionary<DecoderCode, Func<IProtocol>>
                     {
                         {
-                            DecoderCode.Code140, () => new PIC55AAFairplayMp69Protocol(new BasketballDecoder())
+                            DecoderCode.PIC55AA_FairplayMP69_Basketball_Code0, () => new PIC55AAFairplayMp69Protocol(new BasketballDecoder())
                         },
                         {
-                            DecoderCode.Code141, () => new PIC55AAFairplayMp69Protocol(new BasketballDecoder())
+                            DecoderCode.PIC55AA_FairplayMP69_Basketball_Code42, () => new PIC55AAFairplayMp69Protocol(new BasketballDecoder())
                         },
                         {
-                            DecoderCode.Code142, () => new PIC55AAFairplayMp69Protocol(new BaseballDecoder())
+                            DecoderCode.PIC55AA_FairplayMP69_Baseball, () => new PIC55AAFairplayMp69Protocol(new BaseballDecoder())
                         },
                         {
-                            DecoderCode.Code143, () => new PIC55AAFairplayMp69Protocol(new FootballDecoder())
+                            DecoderCode.PIC55AA_FairplayMP69_Football, () => new PIC55AAFairplayMp69Protocol(new FootballDecoder())
                         }
                     };
     }

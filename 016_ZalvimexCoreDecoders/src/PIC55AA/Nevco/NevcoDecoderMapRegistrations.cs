@@ -26,73 +26,73 @@ namespace Zalvimex.Core.Decoders.PIC55AA.Nevco
                 new Dictionary<DecoderCode, Func<IProtocol>>
                 {
                     {
-                        DecoderCode.Code40, () => new PIC55AANevcoProtocol(new BaseBallDecoder())
+                        DecoderCode.PIC55AA_Nevco_Baseball, () => new PIC55AANevcoProtocol(new BaseBallDecoder())
                     },
                     {
-                        DecoderCode.Code41, () => new PIC55AANevcoProtocol(new FootBallDecoder())
+                        DecoderCode.PIC55AA_Nevco_Football, () => new PIC55AANevcoProtocol(new FootBallDecoder())
                     },
                     {
-                        DecoderCode.Code42, () => new PIC55AANevcoProtocol(new BasketballDecoder())
+                        DecoderCode.PIC55AA_Nevco_Basketball, () => new PIC55AANevcoProtocol(new BasketballDecoder())
                     },
                     {
-                        DecoderCode.Code70, () => new PIC55AANevcoProtocol(new Basketball2745Decoder())
+                        DecoderCode.PIC55AA_Nevco_Basketball_2745, () => new PIC55AANevcoProtocol(new Basketball2745Decoder())
                     },
                     {
-                        DecoderCode.Code44, () => new PIC55AANevcoProtocol(new HockeyDecoder())
+                        DecoderCode.PIC55AA_Nevco_Hockey, () => new PIC55AANevcoProtocol(new HockeyDecoder())
                     },
                     {
-                        DecoderCode.Code751, () => new PIC55AANevcoProtocol(new HockeyDecoder())
+                        DecoderCode.PIC55AA_Nevco_HockeyMPC7, () => new PIC55AANevcoProtocol(new HockeyDecoder())
                     },
                     {
-                        DecoderCode.Code45, () => new PIC55AANevcoProtocol(new SoccerDecoder())
+                        DecoderCode.PIC55AA_Nevco_Soccer, () => new PIC55AANevcoProtocol(new SoccerDecoder())
                     },
                     {
-                        DecoderCode.Code46, () => new PIC55AANevcoProtocol(new VolleyballDecoder())
+                        DecoderCode.PIC55AA_Nevco_Volleyball, () => new PIC55AANevcoProtocol(new VolleyballDecoder())
                     },
                     {
-                        DecoderCode.Code47, () => new PIC55AANevcoProtocol(new Football827Decoder())
+                        DecoderCode.PIC55AA_Nevco_Football_Code827, () => new PIC55AANevcoProtocol(new Football827Decoder())
                     },
                     {
-                        DecoderCode.Code48, () => new PIC55AANevcoProtocol(new WrestlingDecoder())
+                        DecoderCode.PIC55AA_Nevco_Wrestling, () => new PIC55AANevcoProtocol(new WrestlingDecoder())
                     },
                     {
-                        DecoderCode.Code49, () => new PIC55AANevcoProtocol(new FootballMPC7Decoder())
+                        DecoderCode.PIC55AA_Nevco_FootballMPC7, () => new PIC55AANevcoProtocol(new FootballMPC7Decoder())
                     },
                     {
-                        DecoderCode.Code69, () => new PIC55AANevcoProtocol(new Soccer761Decoder())
+                        DecoderCode.PIC55AA_Nevco_Soccer_Code761, () => new PIC55AANevcoProtocol(new Soccer761Decoder())
                     },
                     {
-                        DecoderCode.Code169, () => new PIC55AANevcoProtocol(new SimpleBaseBall925Decoder())
+                        DecoderCode.PIC55AA_Nevco_SimpleBaseball_Code925, () => new PIC55AANevcoProtocol(new SimpleBaseBall925Decoder())
                     },
                     {
-                        DecoderCode.Code170, () => new PIC55AANevcoProtocol(new SimpleBaseBallMPC7Decoder())
+                        DecoderCode.PIC55AA_Nevco_SimpleBaseballMPC7, () => new PIC55AANevcoProtocol(new SimpleBaseBallMPC7Decoder())
                     },
                     {
-                        DecoderCode.Code171, () => new PIC55AANevcoProtocol(new BasketBallMPC7Decoder())
+                        DecoderCode.PIC55AA_Nevco_BasketballMPC7, () => new PIC55AANevcoProtocol(new BasketBallMPC7Decoder())
                     },
                     {
-                        DecoderCode.Code172, () => new PIC55AANevcoProtocol(new VolleyballMPC7Decoder())
+                        DecoderCode.PIC55AA_Nevco_VolleyballMPC7, () => new PIC55AANevcoProtocol(new VolleyballMPC7Decoder())
                     },
                     {
-                        DecoderCode.Code173, () => new PIC55AANevcoProtocol(new FootballMPC7Code1Decoder())
+                        DecoderCode.PIC55AA_Nevco_FootballMPC7_Code1, () => new PIC55AANevcoProtocol(new FootballMPC7Code1Decoder())
                     },
                     {
-                        DecoderCode.Code175, () => new PIC55AANevcoProtocol(new SoccerMPCXDecoder())
+                        DecoderCode.PIC55AA_Nevco_SoccerMPCX, () => new PIC55AANevcoProtocol(new SoccerMPCXDecoder())
                     },
                     {
-                        DecoderCode.Code176, () => new PIC55AANevcoProtocol(new BasketBallMPC7Code1Decoder())
+                        DecoderCode.PIC55AA_Nevco_BasketballMPC7_Code1, () => new PIC55AANevcoProtocol(new BasketBallMPC7Code1Decoder())
                     },
                     {
-                        DecoderCode.Code177, () => new PIC55AANevcoProtocol(new LacrosseMPC7Decoder())
+                        DecoderCode.PIC55AA_Nevco_LacrosseMPC7, () => new PIC55AANevcoProtocol(new LacrosseMPC7Decoder())
                     },
                     {
-                        DecoderCode.Code185, () => new PIC55AANevcoProtocol(new SimpleBaseBall673Decoder())
+                        DecoderCode.PIC55AA_Nevco_SimpleBaseball_Code673, () => new PIC55AANevcoProtocol(new SimpleBaseBall673Decoder())
                     },
                     {
-                        DecoderCode.Code186, () => new PIC55AANevcoProtocol(new HandheldBaseBall673Decoder())
+                        DecoderCode.PIC55AA_Nevco_HandheldBaseball_Code673, () => new PIC55AANevcoProtocol(new HandheldBaseBall673Decoder())
                     },
                     {
-                        DecoderCode.Code750, () => new PIC55AANevcoProtocol(new BaseballMPCXCode706Decoder())
+                        DecoderCode.PIC55AA_Nevco_Baseball_MPCX_Code706, () => new PIC55AANevcoProtocol(new BaseballMPCXCode706Decoder())
                     },
                 };
 

@@ -10,7 +10,7 @@ namespace Zalvimex.Core.Decoders.Skorled.Main
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> ProtocolMapRegistrations = new Dictionary<VendorSport, Func<IProtocol>>
         {
             // Skorled
-            { VendorSport.Skorled_BasketBall       ,() => new SkorledProtocol(new Skorled.Main.BasketBallDecoder())},
+            { VendorSport.Skorled_Basketball       ,() => new SkorledProtocol(new Skorled.Main.BasketBallDecoder())},
         };
     }
 }

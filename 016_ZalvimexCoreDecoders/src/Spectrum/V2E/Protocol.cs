@@ -6,7 +6,7 @@ namespace Zalvimex.Core.Decoders.Spectrum.V2E
     /// Splits the V2E byte stream on the two-byte terminator 0x0A 0x00 and decodes each complete
     /// frame.
     /// </summary>
-    public class Protocol : Utilities.ProtocolCommonDecoder
+    public class Protocol : ProtocolCommonDecoder
     {
         public Protocol(Utilities.IDecoder decoder) : base(decoder) { }
 

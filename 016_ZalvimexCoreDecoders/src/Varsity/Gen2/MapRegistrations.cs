@@ -12,11 +12,11 @@ namespace Zalvimex.Core.Decoders.Varsity.Gen2 {
         /// </summary>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> ProtocolMapRegistrations = new Dictionary<VendorSport, Func<IProtocol>>()
         {
-            { VendorSport.Baseball, () => new Protocol(new BaseballDecoder()) },
-            { VendorSport.Basketball, () => new Protocol(new BasketballDecoder()) },
-            { VendorSport.Football, () => new Protocol(new FootballDecoder()) },
-            { VendorSport.Volleyball, () => new Protocol(new VolleyballDecoder()) },
-            { VendorSport.Hockey, () => new Protocol(new HockeyDecoder()) },
+            { VendorSport.VarsityGen2_Baseball, () => new Protocol(new BaseballDecoder()) },
+            { VendorSport.VarsityGen2_Basketball, () => new Protocol(new BasketballDecoder()) },
+            { VendorSport.VarsityGen2_Football, () => new Protocol(new FootballDecoder()) },
+            { VendorSport.VarsityGen2_Volleyball, () => new Protocol(new VolleyballDecoder()) },
+            { VendorSport.VarsityGen2_Hockey, () => new Protocol(new HockeyDecoder()) },
        };
     }
 }

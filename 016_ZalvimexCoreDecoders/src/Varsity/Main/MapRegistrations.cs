@@ -14,8 +14,8 @@ namespace Zalvimex.Core.Decoders.Varsity.Main
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> ProtocolMapRegistrations =
             new Dictionary<VendorSport, Func<IProtocol>>
             {
-                { VendorSport.ClocklessBasketball,          () => new Protocol(new BasketballDecoder()) },
-                { VendorSport.ClocklessBaseball,            () => new Protocol(new BaseballDecoder()) },
+                { VendorSport.Varsity_Basketball,          () => new Protocol(new BasketballDecoder()) },
+                { VendorSport.Varsity_Baseball,            () => new Protocol(new BaseballDecoder()) },
             };
     }
 }

@@ -22,19 +22,19 @@ namespace Zalvimex.Core.Decoders.ZalviMex.Main
     /// </summary>
     private readonly Dictionary<string, Tuple<Func<IDecoder>, VendorSport>> _decoders = new Dictionary<string, Tuple<Func<IDecoder>, VendorSport>>
     {
-      {"01", new Tuple<Func<IDecoder>, VendorSport>(() => new BaseballSoftballDecoder(EventType.Baseball), VendorSport.Baseball)},
-      {"02", new Tuple<Func<IDecoder>, VendorSport>(() => new FootballDecoder(), VendorSport.Football)},
-      {"03", new Tuple<Func<IDecoder>, VendorSport>(() => new BasketballDecoder(), VendorSport.Basketball)},
-      {"04", new Tuple<Func<IDecoder>, VendorSport>(() => new BaseballSoftballDecoder(EventType.Softball), VendorSport.Softball)},
-      {"05", new Tuple<Func<IDecoder>, VendorSport>(() => new HockeyLacrosseDecoder(EventType.Hockey), VendorSport.Hockey)},
-      {"06", new Tuple<Func<IDecoder>, VendorSport>(() => new VolleyballDecoder(), VendorSport.Volleyball)},
-      {"07", new Tuple<Func<IDecoder>, VendorSport>(() => new HockeyLacrosseDecoder(EventType.Lacrosse), VendorSport.Lacrosse)},
-      {"08", new Tuple<Func<IDecoder>, VendorSport>(() => new SoccerDecoder(), VendorSport.Soccer)},
-      {"12", new Tuple<Func<IDecoder>, VendorSport>(() => new WrestlingDecoder(), VendorSport.Wrestling)},
-      {"13", new Tuple<Func<IDecoder>, VendorSport>(() => new SwimmingDecoder(), VendorSport.Swimming)},
-      {"16", new Tuple<Func<IDecoder>, VendorSport>(() => new TennisDecoder(), VendorSport.Tennis)},
-      {"24", new Tuple<Func<IDecoder>, VendorSport>(() => new WaterPoloDecoder(), VendorSport.WaterPolo)},
-      {"28", new Tuple<Func<IDecoder>, VendorSport>(() => new GenericDecoder(), VendorSport.Generic)}
+      {"01", new Tuple<Func<IDecoder>, VendorSport>(() => new BaseballSoftballDecoder(EventType.Baseball), VendorSport.ZalvimexSBData_Baseball)},
+      {"02", new Tuple<Func<IDecoder>, VendorSport>(() => new FootballDecoder(), VendorSport.ZalvimexSBData_Football)},
+      {"03", new Tuple<Func<IDecoder>, VendorSport>(() => new BasketballDecoder(), VendorSport.ZalvimexSBData_Basketball)},
+      {"04", new Tuple<Func<IDecoder>, VendorSport>(() => new BaseballSoftballDecoder(EventType.Softball), VendorSport.ZalvimexSBData_Softball)},
+      {"05", new Tuple<Func<IDecoder>, VendorSport>(() => new HockeyLacrosseDecoder(EventType.Hockey), VendorSport.ZalvimexSBData_Hockey)},
+      {"06", new Tuple<Func<IDecoder>, VendorSport>(() => new VolleyballDecoder(), VendorSport.ZalvimexSBData_Volleyball)},
+      {"07", new Tuple<Func<IDecoder>, VendorSport>(() => new HockeyLacrosseDecoder(EventType.Lacrosse), VendorSport.ZalvimexSBData_Lacrosse)},
+      {"08", new Tuple<Func<IDecoder>, VendorSport>(() => new SoccerDecoder(), VendorSport.ZalvimexSBData_Soccer)},
+      {"12", new Tuple<Func<IDecoder>, VendorSport>(() => new WrestlingDecoder(), VendorSport.ZalvimexSBData_Wrestling)},
+      {"13", new Tuple<Func<IDecoder>, VendorSport>(() => new SwimmingDecoder(), VendorSport.ZalvimexSBData_Swimming)},
+      {"16", new Tuple<Func<IDecoder>, VendorSport>(() => new TennisDecoder(), VendorSport.ZalvimexSBData_Tennis)},
+      {"24", new Tuple<Func<IDecoder>, VendorSport>(() => new WaterPoloDecoder(), VendorSport.ZalvimexSBData_Waterpolo)},
+      {"28", new Tuple<Func<IDecoder>, VendorSport>(() => new GenericDecoder(), VendorSport.ZalvimexSBData_Generic)}
     };
 
     public Sport Decode(byte[] packet)

@@ -11,8 +11,8 @@ namespace Zalvimex.Core.Decoders.Eversan.Model9xxx.Model9364
     {
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            {VendorSport.Lacrosse, () => new Protocol(new LacrosseDecoder())},
-            {VendorSport.Football, () => new Protocol(new FootballDecoder())}
+            {VendorSport.EversanModel9364_Lacrosse, () => new Protocol(new LacrosseDecoder())},
+            {VendorSport.EversanModel9364_Football, () => new Protocol(new FootballDecoder())}
         };
     }
 }

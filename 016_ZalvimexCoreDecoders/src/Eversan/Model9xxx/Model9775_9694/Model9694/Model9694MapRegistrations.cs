@@ -11,7 +11,7 @@ namespace Zalvimex.Core.Decoders.Eversan.Model9xxx.Model9775_9694.Model9694
     {
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            {VendorSport.Hockey2, () => new Protocol(new HockeyDecoder())}
+            {VendorSport.EversanModel9694_Hockey, () => new Protocol(new HockeyDecoder())}
         };
     }
 }

@@ -12,7 +12,7 @@ namespace Zalvimex.Core.Decoders.Eversan.Model9xxx.Model9775_9694.Model9775
     {
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
-            {VendorSport.Hockey, () => new Protocol(new HockeyDecoder())}
+            {VendorSport.EversanModel9775_Hockey, () => new Protocol(new HockeyDecoder())}
         };
     }
 }
