@@ -77,8 +77,8 @@ public static class ConfigurationBuilder
     }
     
     /// <summary>
-    /// Rules run in order and the first match wins: archiver, then wired, scan, fusion, and no
-    /// fusion, falling back to wired.
+    /// Rules run in order and the first match wins: UDP, then wired, group and channel, group, and
+    /// channel, falling back to wired (OnlyBot).
     /// </summary>
     public static async Task<ConfigurationPath> GetConfigurationPath(int selectedConnectionType)
     {
@@ -88,52 +88,52 @@ public static class ConfigurationBuilder
         var hardwareInterface = (GetConfiguration(selectedConnectionType).Result.HardwareConfiguration.InterfaceType);
         var isWireless = IsWirelessConnectionType((ConnectionType) configuration.ConnectionTypeId);
 
-        if (configuration.ConnectionTypeId == (int)ConnectionType.SerialDataArchiver)
+        if (configuration.ConnectionTypeId == (int)ConnectionType.UDP)
         {
-            return ConfigurationPath.DataArchiver;
+            return ConfigurationPath.UDP;
         }
 
         // Wired applies when the connection is not wireless, when the interface needs no setup
-        // (IXL900), or when both the modem id and the channel are fixed.
+        // (WirelessReceiverNoConfiguration), or when both the modem id and the channel are fixed.
         if (!isWireless ||
             IsWirelessWithOutConfiguration(hardwareInterface) ||
             IsWirelessWithFixedGroupAndChannel(configuration.ModemId, configuration.ModemChannel))
         {
-            return ConfigurationPath.WiredConnection;;
+            return ConfigurationPath.OnlyBot;;
         }
 
-        // && binds tighter than ||, so any wireless IXC433 scans; IXC900 Motorola scans only
-        // without a channel and with either no modem id or a vendor of Zalvimex.
-        if (isWireless && hardwareInterface == InterfaceType.IXC433_Motorola || (isWireless && hardwareInterface == InterfaceType.IXC900_Motorola && 
-            (configuration.ModemId.IsNullOrEmptyTrimmed() || configuration.VendorId == (int)Vendor.Zalvimex) && 
+        // && binds tighter than ||, so any wireless Digi scans; Laird scans only
+        // without a channel and with either no modem id or the ZalviMexSbData vendor.
+        if (isWireless && hardwareInterface == InterfaceType.Digi || (isWireless && hardwareInterface == InterfaceType.Laird && 
+            (configuration.ModemId.IsNullOrEmptyTrimmed() || configuration.VendorId == (int)VendorProtocol.ZalviMexSbData) && 
                                                                                            !configuration.ModemChannel.HasValue))
         {
-            return ConfigurationPath.Scan;
+            return ConfigurationPath.BotAndWirelessReceiverWithGroupAndChannel;
         }
 
-        // Fusion is only reached for wireless IXC900 Fusion with no modem id.
-        if (isWireless && hardwareInterface == InterfaceType.IXC900_Fusion && configuration.ModemId.IsNullOrEmptyTrimmed())
+        // The group-only path is reached for wireless Silabs with no modem id.
+        if (isWireless && hardwareInterface == InterfaceType.Silabs && configuration.ModemId.IsNullOrEmptyTrimmed())
         {
-            return ConfigurationPath.WirelessFusion;
+            return ConfigurationPath.BotAndWirelessReceiverWithGroup;
         };
 
-        // IXC2500 and IXL900 are checked here without the wireless test; IXL900 never gets this
+        // SilabsZigBee and WirelessReceiverNoConfiguration are checked here without the wireless test; the latter never gets this
         // far because the wired rule catches it first.
-        if ((isWireless && hardwareInterface == InterfaceType.IXC900_Motorola && !configuration.ModemId.IsNullOrEmptyTrimmed() ||
-             hardwareInterface == InterfaceType.IXC2500 || hardwareInterface == InterfaceType.IXL900))
+        if ((isWireless && hardwareInterface == InterfaceType.Laird && !configuration.ModemId.IsNullOrEmptyTrimmed() ||
+             hardwareInterface == InterfaceType.SilabsZigBee || hardwareInterface == InterfaceType.WirelessReceiverNoConfiguration))
         {
-            return ConfigurationPath.WirelessNoFusion;
+            return ConfigurationPath.BotAndWirelessReceiverWithChannel;
         }
 
-        return ConfigurationPath.WiredConnection;
+        return ConfigurationPath.OnlyBot;
     }
     
     static bool IsWirelessConnectionType(ConnectionType conntype)
     {
         return conntype switch
         {
-            ConnectionType.ProGlanceModem => true,
-            ConnectionType.Zalvimex => true,
+            ConnectionType.Wireless => true,
+            ConnectionType.WirelessZigBee => true,
             _ => false
         };
     }
@@ -142,7 +142,7 @@ public static class ConfigurationBuilder
     {
         return InterfaceType switch
         {
-            InterfaceType.IXL900 => true,
+            InterfaceType.WirelessReceiverNoConfiguration => true,
             _ => false
         };
     }

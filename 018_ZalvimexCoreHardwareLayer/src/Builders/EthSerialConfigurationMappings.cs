@@ -85,11 +85,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODE16_17,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR16,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR17,
-                EthSerialIntModeType = EthSerialIntModeType.INT4C
+                EthSerialModeType = EthSerialModeType._16_17,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._16h,
+                EthSerialStopCharType = EthSerialStopCharType._17h,
+                EthSerialIntModeType = EthSerialIntModeType._4Ch
             };
         }
 
@@ -102,11 +102,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODE55aa,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR04,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType._55AA,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._04h,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -115,11 +115,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR03,
-                EthSerialIntModeType = EthSerialIntModeType.INT4C
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._03h,
+                EthSerialIntModeType = EthSerialIntModeType._4Ch
             };
         }
 
@@ -132,11 +132,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR04,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR05,
-                EthSerialIntModeType = EthSerialIntModeType.INT4C
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._04h,
+                EthSerialStopCharType = EthSerialStopCharType._05h,
+                EthSerialIntModeType = EthSerialIntModeType._4Ch
             };
         }
 
@@ -149,11 +149,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY3,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR01,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR1D,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._3,
+                EthSerialStartCharType = EthSerialStartCharType._01h,
+                EthSerialStopCharType = EthSerialStopCharType._1dh,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -163,11 +163,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY3,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR04,
-                EthSerialIntModeType = EthSerialIntModeType.INT4C
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._3,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._04h,
+                EthSerialIntModeType = EthSerialIntModeType._4Ch
             };
         }
 
@@ -177,11 +177,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY1,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR04,
-                EthSerialIntModeType = EthSerialIntModeType.INT4C
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._1,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._04h,
+                EthSerialIntModeType = EthSerialIntModeType._4Ch
             };
         }
 
@@ -191,11 +191,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY3,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR04,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._3,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._04h,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -209,11 +209,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY3,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHRFC,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR20,
-                EthSerialIntModeType = EthSerialIntModeType.INT4C
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._3,
+                EthSerialStartCharType = EthSerialStartCharType._fch,
+                EthSerialStopCharType = EthSerialStopCharType._20h,
+                EthSerialIntModeType = EthSerialIntModeType._4Ch
             };
         }
 
@@ -223,11 +223,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY3,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHRFC,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR20,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._3,
+                EthSerialStartCharType = EthSerialStartCharType._fch,
+                EthSerialStopCharType = EthSerialStopCharType._20h,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -240,11 +240,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY6,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR04,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._6,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._04h,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -254,11 +254,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY8,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR04,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._8,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._04h,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -271,11 +271,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODED_F,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR03,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Delay_Framing,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._03h,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -289,11 +289,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODED_F,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHRAA,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHRAB,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Delay_Framing,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._aah,
+                EthSerialStopCharType = EthSerialStopCharType._abh,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -306,11 +306,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODESTARTEND,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR0D,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR0A,
-                EthSerialIntModeType = EthSerialIntModeType.INT4C
+                EthSerialModeType = EthSerialModeType.Start_End,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._0dh,
+                EthSerialStopCharType = EthSerialStopCharType._0ah,
+                EthSerialIntModeType = EthSerialIntModeType._4Ch
             };
         }
 
@@ -323,11 +323,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODESTARTEND,
-                EthSerialDelayType = EthSerialDelayType.DELAY4,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR0D,
-                EthSerialIntModeType = EthSerialIntModeType.INT4C
+                EthSerialModeType = EthSerialModeType.Start_End,
+                EthSerialDelayType = EthSerialDelayType._4,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._0dh,
+                EthSerialIntModeType = EthSerialIntModeType._4Ch
             };
         }
 
@@ -342,11 +342,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODESTARTLENGTH,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHRFC,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR20,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Start_Length,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._fch,
+                EthSerialStopCharType = EthSerialStopCharType._20h,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -356,11 +356,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR04,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR05,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._04h,
+                EthSerialStopCharType = EthSerialStopCharType._05h,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -375,11 +375,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODESTARTLENGTH,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHRFF,
-                EthSerialLengthType = EthSerialLengthType.LENGTH19,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Start_Length,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._ffh,
+                EthSerialLengthType = EthSerialLengthType._19,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -393,11 +393,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODESTARTLENGTH,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHRFC,
-                EthSerialLengthType = EthSerialLengthType.LENGTH20,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Start_Length,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._fch,
+                EthSerialLengthType = EthSerialLengthType._20,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -411,11 +411,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODESTARTLENGTH,
-                EthSerialDelayType = EthSerialDelayType.DELAY2,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHRFC,
-                EthSerialLengthType = EthSerialLengthType.LENGTH20,
-                EthSerialIntModeType = EthSerialIntModeType.INT4C
+                EthSerialModeType = EthSerialModeType.Start_Length,
+                EthSerialDelayType = EthSerialDelayType._2,
+                EthSerialStartCharType = EthSerialStartCharType._fch,
+                EthSerialLengthType = EthSerialLengthType._20,
+                EthSerialIntModeType = EthSerialIntModeType._4Ch
             };
         }
 
@@ -428,11 +428,11 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY5,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR03,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._5,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._03h,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
 
@@ -442,29 +442,28 @@ namespace Zalvimex.Core.HardwareLayer.Builders
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY5,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR03,
-                EthSerialIntModeType = EthSerialIntModeType.INT4C
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._5,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._03h,
+                EthSerialIntModeType = EthSerialIntModeType._4Ch
             };
         }
 
 
         /// <summary>
-        /// The delay written here is DELAY7. Code that reads EthSerialDelayType gets that value for
-        /// this setting.
+        /// The delay written here is _50, the member whose value is 7.
         /// </summary>
         private static EthSerialConfiguration MODEDELAY_DELAY50_STRTCHR02_STPCHR03_INT4D(EhtSerialConfigurationType type)
         {
             return new EthSerialConfiguration
             {
                 EhtSerialConfigurationType = type,
-                EthSerialModeType = EthSerialModeType.MODEDELAY,
-                EthSerialDelayType = EthSerialDelayType.DELAY7,
-                EthSerialStartCharType = EthSerialStartCharType.STRTCHR02,
-                EthSerialStopCharType = EthSerialStopCharType.STPCHR03,
-                EthSerialIntModeType = EthSerialIntModeType.INT4D
+                EthSerialModeType = EthSerialModeType.Delay,
+                EthSerialDelayType = EthSerialDelayType._50,
+                EthSerialStartCharType = EthSerialStartCharType._02h,
+                EthSerialStopCharType = EthSerialStopCharType._03h,
+                EthSerialIntModeType = EthSerialIntModeType._4Dh
             };
         }
     }

@@ -26,7 +26,7 @@ internal static class HardwareConfigurationMappings
         private static readonly Dictionary<HardwareConfigurationType, Func<HardwareConfigurationType, HardwareConfiguration>> _mappings =
             new()
             {
-                { HardwareConfigurationType.None,                                   GetEmptyConfiguration },
+                { HardwareConfigurationType.NO_HARDWARE_CONFIGURATION,                                   GetEmptyConfiguration },
                 { HardwareConfigurationType.PIC_CURRENTLOOP_NODECODE_19200_INVERTED,PIC_CURRENTLOOP_NODECODE_19200_INVERTED },
                 { HardwareConfigurationType.PIC_CURRENTLOOP_NODECODE_2400_INVERTED, PIC_CURRENTLOOP_NODECODE_2400_INVERTED },
                 { HardwareConfigurationType.PIC_CURRENTLOOP_DECODEDAK4000_57600_INVERTED, PIC_CURRENTLOOP_DECODEDAK4000_57600_INVERTED },
@@ -67,7 +67,7 @@ internal static class HardwareConfigurationMappings
         /// fully populated configuration. The None code returns a configuration with only its type
         /// set, leaving the other fields at their defaults. Any other code throws
         /// KeyNotFoundException, so callers never get null from this method. For example, the code
-        /// for PIC_RS232_NODECODE_9600_NORMAL yields ConnectorA, Serial232, NoDecode, Baud9600 and
+        /// for PIC_RS232_NODECODE_9600_NORMAL yields Pic, Rs232, NoDecode, _9600 and
         /// Normal polarity.
         /// </summary>
         internal static HardwareConfiguration GetConfiguration(int hardwareConfigurationId)
@@ -109,10 +109,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_CURRENTLOOP_NODECODE_19200_INVERTED(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.CurrentLoop,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud19200,
+            BaudRateType = BaudRateType._19200,
             PolarityType = PolarityType.Inverted
         };
 
@@ -123,10 +123,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_CURRENTLOOP_DECODEDAK4000_57600_INVERTED(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial,
-            PicDecodeType = PicDecodeType.DecodeDak4000,
-            BaudRateType = BaudRateType.Baud57600,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.CurrentLoop,
+            PicDecodeType = PicDecodeType.DecodeDaktronics4000,
+            BaudRateType = BaudRateType._57600,
             PolarityType = PolarityType.Inverted
         };
 
@@ -137,10 +137,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_CURRENTLOOP_NODECODE_2400_INVERTED(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.CurrentLoop,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud2400,
+            BaudRateType = BaudRateType._2400,
             PolarityType = PolarityType.Inverted
         };
 
@@ -151,10 +151,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_NEVCO_DECODENEVCO_57600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
+            InterfaceType = InterfaceType.Pic,
             SourceType = SourceType.Nevco,
             PicDecodeType = PicDecodeType.DecodeNevco,
-            BaudRateType = BaudRateType.Baud57600,
+            BaudRateType = BaudRateType._57600,
             PolarityType = PolarityType.Normal
         };
 
@@ -165,10 +165,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS232_NODECODE_19200_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial232,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs232,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud19200,
+            BaudRateType = BaudRateType._19200,
             PolarityType = PolarityType.Normal
         };
 
@@ -179,10 +179,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS232_NODECODE_9600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial232,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs232,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud9600,
+            BaudRateType = BaudRateType._9600,
             PolarityType = PolarityType.Normal
         };
 
@@ -193,10 +193,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_NODECODE_57600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud57600,
+            BaudRateType = BaudRateType._57600,
             PolarityType = PolarityType.Normal
         };
 
@@ -207,10 +207,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_NODECODE_2400_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud2400,
+            BaudRateType = BaudRateType._2400,
             PolarityType = PolarityType.Normal
         };
 
@@ -221,10 +221,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_NODECODE_9600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud9600,
+            BaudRateType = BaudRateType._9600,
             PolarityType = PolarityType.Normal
         };
 
@@ -235,10 +235,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_NODECODE_9600_INVERTED(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud9600,
+            BaudRateType = BaudRateType._9600,
             PolarityType = PolarityType.Inverted
         };
 
@@ -249,10 +249,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_NODECODE_19200_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud19200,
+            BaudRateType = BaudRateType._19200,
             PolarityType = PolarityType.Normal
         };
 
@@ -263,10 +263,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_NODECODE_38400_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud38400,
+            BaudRateType = BaudRateType._38400,
             PolarityType = PolarityType.Normal
         };
 
@@ -277,10 +277,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_NODECODE_62100_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud62500,
+            BaudRateType = BaudRateType._62100,
             PolarityType = PolarityType.Normal
         };
 
@@ -291,10 +291,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_NODECODE_115200_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud115200,
+            BaudRateType = BaudRateType._115200,
             PolarityType = PolarityType.Normal
         };
 
@@ -305,10 +305,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_NODECODE_115200_INVERTED(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud115200,
+            BaudRateType = BaudRateType._115200,
             PolarityType = PolarityType.Inverted
         };
 
@@ -319,10 +319,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_DECODEMP70_57600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
             PicDecodeType = PicDecodeType.DecodeMp70,
-            BaudRateType = BaudRateType.Baud57600,
+            BaudRateType = BaudRateType._57600,
             PolarityType = PolarityType.Normal
         };
 
@@ -333,10 +333,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_422_DECODEMP69_57600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
-            PicDecodeType = PicDecodeType.DecodeMp69Mp70,
-            BaudRateType = BaudRateType.Baud57600,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
+            PicDecodeType = PicDecodeType.DecodeMp69,
+            BaudRateType = BaudRateType._57600,
             PolarityType = PolarityType.Normal
         };
 
@@ -347,10 +347,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_422_DECODEMP69_57600_INVERTED(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
-            PicDecodeType = PicDecodeType.DecodeMp69Mp70,
-            BaudRateType = BaudRateType.Baud57600,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
+            PicDecodeType = PicDecodeType.DecodeMp69,
+            BaudRateType = BaudRateType._57600,
             PolarityType = PolarityType.Inverted
         };
 
@@ -361,10 +361,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration LAIRD_RS232_NODECODE_9600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.Rs232,
-            SourceType = SourceType.Serial232,
+            InterfaceType = InterfaceType.Laird,
+            SourceType = SourceType.Rs232,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud9600,
+            BaudRateType = BaudRateType._9600,
             PolarityType = PolarityType.Normal
         };
 
@@ -375,10 +375,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration LAIRD_RS232_NODECODE_57600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.Rs232,
-            SourceType = SourceType.Serial232,
+            InterfaceType = InterfaceType.Laird,
+            SourceType = SourceType.Rs232,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud57600,
+            BaudRateType = BaudRateType._57600,
             PolarityType = PolarityType.Normal
         };
 
@@ -389,10 +389,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration DIGI_XBEE_NODECODE_57600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.DigiXbee,
-            SourceType = SourceType.Wireless,
+            InterfaceType = InterfaceType.Digi,
+            SourceType = SourceType.Xbee,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud57600,
+            BaudRateType = BaudRateType._57600,
             PolarityType = PolarityType.Normal
         };
 
@@ -403,10 +403,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration LAIRD_XBEE_NODECODE_57600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.Rs232,
-            SourceType = SourceType.Wireless,
+            InterfaceType = InterfaceType.Laird,
+            SourceType = SourceType.Xbee,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud57600,
+            BaudRateType = BaudRateType._57600,
             PolarityType = PolarityType.Normal
         };
 
@@ -417,10 +417,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration SILABS_NODECODE_115200_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.RadioModule,
-            SourceType = SourceType.Wireless,
+            InterfaceType = InterfaceType.Silabs,
+            SourceType = SourceType.Xbee,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud115200,
+            BaudRateType = BaudRateType._115200,
             PolarityType = PolarityType.Normal
         };
 
@@ -431,10 +431,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS232_NODECODE_115200_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial232,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs232,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud115200,
+            BaudRateType = BaudRateType._115200,
             PolarityType = PolarityType.Normal
         };
 
@@ -445,10 +445,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration SILABS_ZIGBEE_NODECODE_115200_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ZigBee,
-            SourceType = SourceType.Wireless,
+            InterfaceType = InterfaceType.SilabsZigBee,
+            SourceType = SourceType.Xbee,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud115200,
+            BaudRateType = BaudRateType._115200,
             PolarityType = PolarityType.Normal
         };
 
@@ -459,10 +459,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_DECODESERIAL_57600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
-            PicDecodeType = PicDecodeType.DecodeSerial,
-            BaudRateType = BaudRateType.Baud57600,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
+            PicDecodeType = PicDecodeType.DecodeSerialNonStandard,
+            BaudRateType = BaudRateType._57600,
             PolarityType = PolarityType.Normal
         };
 
@@ -473,10 +473,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS232_NODECODE_4800_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial232,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs232,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud4800,
+            BaudRateType = BaudRateType._4800,
             PolarityType = PolarityType.Normal
         };
 
@@ -487,10 +487,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration WIRELESS_NOCONFIG_NODECODE_9600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.Wireless,
-            SourceType = SourceType.Wireless,
+            InterfaceType = InterfaceType.WirelessReceiverNoConfiguration,
+            SourceType = SourceType.Xbee,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud9600,
+            BaudRateType = BaudRateType._9600,
             PolarityType = PolarityType.Normal
         };
 
@@ -501,10 +501,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS485_22_NODECODE_10000_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial485,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs485,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud10000,
+            BaudRateType = BaudRateType._10000,
             PolarityType = PolarityType.Normal
         };
 
@@ -516,10 +516,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration PIC_RS232_NODECODE_38400_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.ConnectorA,
-            SourceType = SourceType.Serial232,
+            InterfaceType = InterfaceType.Pic,
+            SourceType = SourceType.Rs232,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud38400,
+            BaudRateType = BaudRateType._38400,
             PolarityType = PolarityType.Normal
         };
 
@@ -530,9 +530,9 @@ internal static class HardwareConfigurationMappings
         {
             HardwareConfigurationType = type,
             InterfaceType = InterfaceType.UDP,
-            SourceType = SourceType.Serial232,
+            SourceType = SourceType.Rs232,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud9600,
+            BaudRateType = BaudRateType._9600,
             PolarityType = PolarityType.Normal
         };
 
@@ -543,10 +543,10 @@ internal static class HardwareConfigurationMappings
         private static HardwareConfiguration DIGI_XBEE_VERSION_CHECK_NODECODE_57600_NORMAL(HardwareConfigurationType type) => new()
         {
             HardwareConfigurationType = type,
-            InterfaceType = InterfaceType.DigiXbeeVersionCheck,
-            SourceType = SourceType.Wireless,
+            InterfaceType = InterfaceType.DigiCheckVersion,
+            SourceType = SourceType.Xbee,
             PicDecodeType = PicDecodeType.NoDecode,
-            BaudRateType = BaudRateType.Baud57600,
+            BaudRateType = BaudRateType._57600,
             PolarityType = PolarityType.Normal
         };
 }

@@ -16,10 +16,10 @@ public class HardwareConfiguration
     public PolarityType PolarityType { get; set; }
     
     /// <summary>
-    /// Derived, not stored: only the Direct decode type selects the decoder; every other value
-    /// selects PIC.
+    /// Derived, not stored: only NoDecode selects the scoreboard; every other value
+    /// selects the PIC.
     /// </summary>
-    public DeviceSourceSelectionType DeviceSourceSelectionType => PicDecodeType ==  PicDecodeType.Direct ? DeviceSourceSelectionType.Decoder : DeviceSourceSelectionType.PIC;
+    public DeviceSourceSelectionType DeviceSourceSelectionType => PicDecodeType ==  PicDecodeType.NoDecode ? DeviceSourceSelectionType.Scoreboard : DeviceSourceSelectionType.Pic;
     
     public bool HasReadTimeOut { get; set; }
     

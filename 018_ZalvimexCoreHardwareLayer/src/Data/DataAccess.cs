@@ -1,4 +1,5 @@
 using Microsoft.Data.Sqlite;
+using Zalvimex.Core.Entities;
 using Zalvimex.Core.Decoders.Utilities;
 using Zalvimex.Core.Entities.DataAccessObjects;
 
@@ -12,6 +13,8 @@ internal static class DataAccess
 {
     const string DATABASE_NAME = "ZalvimexCoreConfiguration.db";
     const string SCRIPTS_URL = "Scripts/Scripts.txt";
+
+    static DataAccess() => InitializeDatabase();
     
     /// <summary>
     /// Runs the bundled script only when the database file is missing, so an existing file is never
