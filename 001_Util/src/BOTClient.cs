@@ -83,7 +83,7 @@ public class BOTClient : MqttBotClient, IDisposable
 
 					if (client.Bot != null)
 					{
-						if (prevType == ConfigData.ConnectionTypes.INTERNAL.ToString())
+						if (prevType == ConfigData.ConnectionTypes.BOT.ToString())
 						{
 							for (var i = 0; i < 150; i++)
 							{
@@ -157,13 +157,13 @@ public class BOTClient : MqttBotClient, IDisposable
 			if (!this._disposed)
 			{
 				_connected = false;
-				Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.Recording, false.ToString().ToLower());
+				Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.Can_Capture, false.ToString().ToLower());
 				if (_streamThread != null && _streamThread.IsAlive)
 				{
 					_streamThread.Interrupt();
 				}
 
-				if (ConnectType == ConfigData.ConnectionTypes.INTERNAL.ToString() && Bot != null)
+				if (ConnectType == ConfigData.ConnectionTypes.BOT.ToString() && Bot != null)
 					Bot.Dispose();
 
 				if (_ns != null)
@@ -327,7 +327,7 @@ public class BOTClient : MqttBotClient, IDisposable
 										var client = (BOTClient)Clients[i];
 										if (client.Bot != null)
 										{
-											if (client.ConnectType == ConfigData.ConnectionTypes.INTERNAL.ToString())
+											if (client.ConnectType == ConfigData.ConnectionTypes.BOT.ToString())
 											{
 												stb.Append(client.Bot.botnum.ToString() + ",");
 											}
@@ -370,7 +370,7 @@ public class BOTClient : MqttBotClient, IDisposable
 											var client = (BOTClient)Clients[i];
 											if (client.Bot != null)
 											{
-												if (client.ConnectType == ConfigData.ConnectionTypes.INTERNAL.ToString())
+												if (client.ConnectType == ConfigData.ConnectionTypes.BOT.ToString())
 												{
 													if ((client.Bot.botnum == iBot) || (client.Bot.botnum == ConfigData.settings.parms[0].botnumber && iBot == 0))
 													{
@@ -487,7 +487,7 @@ public class BOTClient : MqttBotClient, IDisposable
 											Bot.Init();
 											inBuffer = new byte[1024];
 											initDone = true;
-											ConnectType = ConfigData.ConnectionTypes.INTERNAL.ToString();
+											ConnectType = ConfigData.ConnectionTypes.BOT.ToString();
 											_connected = true;
 										}
 									}
@@ -764,7 +764,7 @@ public class BOTClient : MqttBotClient, IDisposable
 	{
 		try
 		{
-			Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.Recording, true.ToString().ToLower());
+			Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.Can_Capture, true.ToString().ToLower());
 
 			if (!IsCapturing || !CaptureStartDate.HasValue)
 				return false;
@@ -793,7 +793,7 @@ public class BOTClient : MqttBotClient, IDisposable
 				|| _writerByteCount >= ConfigData.settings.captureMaxByteSize)
 			{
 				var maxSize = ConfigData.settings.captureMaxByteSize / 1000000.0;
-				Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.Error, $"Exceeded File maximum size ({maxSize} Mb) or maximum capture time ({ConfigData.settings.captureMaxMinutesTime} min).");
+				Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.Capture_Size_Alert, $"Exceeded File maximum size ({maxSize} Mb) or maximum capture time ({ConfigData.settings.captureMaxMinutesTime} min).");
 				this.CaptureStartDate = null;
 				this.IsCapturing = false;
 				return false;
@@ -922,7 +922,7 @@ public class BOTClient : MqttBotClient, IDisposable
 			{
 				bitPos = buff[index + offset];
 				Debug.Print("Bot Configuration", "Wireless channel Found: " + bitPos);
-				Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.Configuration, "Wireless Channel Found. Please select the OK button to complete the bot configuration.");
+				Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.Special_Info, "Wireless Channel Found. Please select the OK button to complete the bot configuration.");
 				ConfigData.settings.parms[0].modem_switch_channel = bitPos;
 			}
 		}
@@ -967,9 +967,9 @@ public class BOTClient : MqttBotClient, IDisposable
 			Bot.BufferMax = bot.BufferMax;
 			Bot.dakpacket = bot.DakPacket;
 			Bot.sbcode = (int)bot.VendorSport;
-			if (bot.Sport?.DecodedLocationTypeId == DecodeLocationType.NotDefine)
+			if (bot.Sport?.DecodedLocationTypeId == DecodeLocationType.Unknown)
 			{
-				bot.Sport.DecodedLocationTypeId = DecodeLocationType.Decoded;
+				bot.Sport.DecodedLocationTypeId = DecodeLocationType.Local;
 				bot.Sport.VendorSportId = Parms.sbcode;
 			}
 			Bot.Sport = bot.Sport;

@@ -3,8 +3,7 @@ using Zalvimex.Core.Decoders.Utilities;
 using System;
 using System.Threading;
 
-using Util;
-using XMLData;
+using static Util;
 
 public class Emulate : MqttBotClient, IDisposable
 {
@@ -271,10 +270,10 @@ public class Emulate : MqttBotClient, IDisposable
             // Video signal reference for replay to begin
             DecoderCommon.add_camera(Bot.sbdata, 0);
             DecoderCommon.add_botnum(Bot.sbdata, 0);
-            // Appends the packet to the shared decoder timestamp buffer used for replay.
-            DecoderCommon.timestamp += Bot.sbdata;
+            // Stamps the frame with the current UTC time.
+            DecoderCommon.add_timestamp(Bot.sbdata);
 
-            Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.SbData, new string(Bot.sbdata));
+            Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.SBData, new string(Bot.sbdata));
         }
         catch (Exception e)
         {

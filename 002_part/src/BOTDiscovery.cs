@@ -281,13 +281,13 @@ public static class BOTDiscovery
         settings.devices = new List<Device>();
         // On the Pi Ethernet setup no network scan is done. The list is the board's own port plus
         // two fixed entries.
-        if (settings.hardware == HardWareOptions.PiEthernet.ToString())
+        if (settings.hardware == HardWareOptions.PiBot.ToString())
         {
             ScoreLinkPi.ScoreLinkPi.UpdateEthernetNicInfo();
-            settings.devices.Add(new Device($"{BotOptions.EthernetBot}", $"SER",
+            settings.devices.Add(new Device($"{BotOptions.ScoreLinkPlus}", $"SER",
                 ScoreLinkPi.ScoreLinkPi.GetMacAdressFromEthernetNic(), ScoreLinkPi.ScoreLinkPi.GetPiBotNumber(),
                 ScoreLinkPi.ScoreLinkPi.GetIpAdressFromEthernetNic(), ScoreLinkPi.ScoreLinkPi.GetDescriptionEthernetNic()));
-            settings.devices.Add(new Device($"{BotOptions.ScoreLinkEthernet}", $"ETH", "", 0, "", ""));
+            settings.devices.Add(new Device($"{BotOptions.ETH}", $"ETH", "", 0, "", ""));
             settings.devices.Add(new Device($"", $"LNK", "", 0, "", ""));
         }
         else

@@ -483,7 +483,10 @@ public class ConfigData
         ScoreLink,     // 1
         ScoreLinkII,   // 2
         ScoreLinkPlus, // 3
-        ETH            // 4
+        ETH,           // 4
+        ScoreLinkPlusV2,
+        ScoreLinkSRSerial,
+        ScoreLinkIIV2
     }
 
     public class Parms
@@ -528,6 +531,7 @@ public class ConfigData
         public byte frame_on_time { get; set; }
         public int frame_time { get; set; }
         public bool sendcloudsbdata { get; set; }
+        public bool rawdatamode { get; set; }
         public bool emulate { get; set; }
         public byte metadata { get; set; }
         public byte tricaster { get; set; }

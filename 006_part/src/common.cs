@@ -1,9 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Threading;
-using Util;
-using RTClock;
-using ConfigData;
+using static Util;
+using static ConfigData;
 using Debug = Util.Debug;
 
 public class DecoderCommon
@@ -890,7 +889,7 @@ public class VarsityClock
 		return new_ts;
 		}
 
-	RTClock.RTClock rtclock=new RTClock.RTClock();
+	RTClock rtclock=new RTClock();
 	
     public VarsityClock() {}
 

@@ -1,5 +1,5 @@
 using System.Threading;
-using Util;
+using static Util;
 using Utils;
 
 public static class ProcessSBDATA
@@ -7,11 +7,11 @@ public static class ProcessSBDATA
     public static void Process(ConfigData.Bot bot, ConfigData.Parms parms)
     {
         Zalvimex.Core.Decoders.Contracts.Sport i_SL = bot.Sport;
-        int? newHashCode = i_SL == null ? null : Util.Util.GetIntHashCode(i_SL);
+        int? newHashCode = i_SL == null ? null : Util.GetIntHashCode(i_SL);
         if (newHashCode != null && newHashCode.GetValueOrDefault() != bot.OldIntSportHashCode)
         {
             // Push Outgoing data to Monitoring Utility
-            Utils.WebSocketService.PushDataToWebSocketServer(WebSocketTagType.SBDATA, new string(bot.sbdata));
+            Utils.WebSocketService.PushDataToWebSocketServer(WebSocketTagType.SBData, new string(bot.sbdata));
 
             // Notify Local Client waiting threads
             for (int i = 0; i < bot.SBData_Lock_Local.Count; i++)

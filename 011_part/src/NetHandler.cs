@@ -233,15 +233,15 @@ public class NetHandler
 
     bool StreamBotCommand()
     {
-        lock (_bot.bypassBufferLock)
+        lock (_bot.rawDataBufferLock)
         {
-            byte[] pdata = _bot.bypassBuffer.ToArray();
+            byte[] pdata = _bot.rawDataBuffer.ToArray();
             // Only batches of more than 64 bytes are sent; smaller amounts wait for a later pass.
             // The buffer is cleared only after Write returns, so bytes survive a failed write.
             if (pdata.Length > 64)
             {
                 _ns.Write(pdata, 0, pdata.Length);
-                _bot.bypassBuffer.Clear();
+                _bot.rawDataBuffer.Clear();
             }
         }
         // The inverse of StreamMacCommand: leaving raw mode ends this stream.

@@ -17,7 +17,7 @@ using MQTTnet.AspNetCore;
 using MQTTnet.Server;
 using ScoreConnectIII.Services;
 using Swashbuckle.AspNetCore.SwaggerGen;
-using Util;
+using static Util;
 using ScoreConnectIII.WebSocketsHandling;
 using System.Net.WebSockets;
 using System.Collections.Concurrent;

@@ -15,6 +15,7 @@ using Zalvimex.Core.Entities.HardwareConfigurations;
 using Zalvimex.Core.HardwareLayer.Configurations;
 using Zalvimex.Core.HardwareLayer.Builders;
 using Zalvimex.Core.Entities;
+using Zalvimex.Core.Decoders.Utilities;
 
 #nullable enable
 
@@ -73,7 +74,7 @@ public class ScoreLink_Init
 
         // SetPins runs only when a hardware configuration type is defined. Otherwise the
         // parameters are stored and nothing is sent to the chip.
-        bool wasDefined = hardwareConfiguration.HardwareConfigurationType != HardwareConfigurationType.NotDefined;
+        bool wasDefined = hardwareConfiguration.HardwareConfigurationType != HardwareConfigurationType.NO_HARDWARE_CONFIGURATION;
         if (wasDefined)
             SetPins();
     }
@@ -116,7 +117,7 @@ public class ScoreLink_Init
         _parms.special_pattern = hardwareConfiguration.SpecialPattern != null ? hardwareConfiguration.SpecialPattern.Value : 0;
         _parms.offset = hardwareConfiguration.Offset != null ? hardwareConfiguration.Offset.Value : 0;
 
-        bool wasDefined = hardwareConfiguration.HardwareConfigurationType != HardwareConfigurationType.NotDefined;
+        bool wasDefined = hardwareConfiguration.HardwareConfigurationType != HardwareConfigurationType.NO_HARDWARE_CONFIGURATION;
         if (wasDefined)
             SetPins();
     }
@@ -394,7 +395,7 @@ public class ScoreLink_Init
         try
         {
             // Set the port name depending on hardware and process state
-            if (ConfigData.settings.hardware == ConfigData.HardWareOptions.ScoreLinkPlus.ToString())
+            if (ConfigData.settings.hardware == ConfigData.HardWareOptions.PiBot.ToString())
             {
                 prms.port = SCORE_LINK_PLUS_SERIAL_PORT_NAME;
             }
@@ -1106,7 +1107,7 @@ public class ScoreLink_Init
                                                                 #endregion
                                                         }
 
-                                                        // LanNoPorts and LanTLLtoWirelessLRad9551 need an
+                                                        // Pic and WirelessReceiverNoConfiguration need an
                                                         // extra GPIO15 release here, because none of the
                                                         // cases above does it for them.
                                                         if (InterfaceTypeNeedsToExitCommandMode(configuration.HardwareConfiguration.InterfaceType))
@@ -1243,11 +1244,11 @@ public class ScoreLink_Init
                                 {
                                     BOTClient bc = (BOTClient)BOTClient.Clients[i];
                                     // Only a client for the same bot number whose connection type
-                                    // starts with the "None" name is stopped, and only the first
+                                    // starts with "BOT" (the box's own connection) is stopped, and only the first
                                     // such client.
                                     if (_bot != null && ((MqttBotClient)bc).Bot != null && _bot.botnum == ((MqttBotClient)bc).Bot.botnum)
                                     {
-                                        if (bc.ConnectType.Substring(0, 3) == ConfigData.ConnectionTypes.None.ToString())
+                                        if (bc.ConnectType.Substring(0, 3) == ConfigData.ConnectionTypes.BOT.ToString())
                                         {
                                             bc.Stop();
                                             break;
@@ -1508,7 +1509,7 @@ public class ScoreLink_Init
                 if (SERInterface(parms, bot))
                 {
                     parms.bot_online = true;
-                    Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.IsBOTOnline, parms.bot_online.ToString().ToLower());
+                    Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.Bot_Online, parms.bot_online.ToString().ToLower());
 
                     if (!bot.SERserialport.IsOpen)
                         bot.SERserialport.Open();
@@ -1533,7 +1534,7 @@ public class ScoreLink_Init
                             BOTClient.Clients.Remove(bc);
                             bc.Dispose();
 
-                            BOTClient cl = new BOTClient(ConfigData.ConnectionTypes.Serial.ToString(), new object[] { bot, parms });
+                            BOTClient cl = new BOTClient(ConfigData.ConnectionTypes.SER.ToString(), new object[] { bot, parms });
                             BOTClient.Clients.Add(cl);
                             cl.SERStart(slot);
                             break;
@@ -1542,7 +1543,7 @@ public class ScoreLink_Init
                     if (!found)
                     {
                         Util.Debug.Print("USB/Serial Manager", "Starting Serial Handler");
-                        BOTClient cl = new BOTClient(ConfigData.ConnectionTypes.Serial.ToString(), new object[] { bot, parms });
+                        BOTClient cl = new BOTClient(ConfigData.ConnectionTypes.SER.ToString(), new object[] { bot, parms });
                         BOTClient.Clients.Add(cl);
                         cl.SERStart(slot);
                     }
@@ -1550,7 +1551,7 @@ public class ScoreLink_Init
                 else
                 {
                     parms.bot_online = false;
-                    Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.IsBOTOnline, parms.bot_online.ToString().ToLower());
+                    Utils.WebSocketService.PushDataToWebSocketServer(Utils.WebSocketTagType.Bot_Online, parms.bot_online.ToString().ToLower());
                     Util.Debug.Print("USB/Serial Manager", "SER BOT failed to connect");
                 }
             }
@@ -1613,8 +1614,8 @@ public class ScoreLink_Init
     {
         switch (type)
         {
-            case InterfaceType.LanNoPorts:
-            case InterfaceType.LanTLLtoWirelessLRad9551:
+            case InterfaceType.Pic:
+            case InterfaceType.WirelessReceiverNoConfiguration:
                 {
                     return true;
                 }
@@ -1740,7 +1741,7 @@ public class ScoreLink_Init
                 .Result;
 
             IntMode = configuration.EthSerialConfiguration.EthSerialIntModeType.GetValue();
-            Mode = configuration.EthSerialConfiguration.EthSerialModeType.GetValue(DeviceType.ScoreLink);
+            Mode = configuration.EthSerialConfiguration.EthSerialModeType.GetValue(DeviceType.Scorelink1);
             StartChar = configuration.EthSerialConfiguration.EthSerialStartCharType.GetValue();
             StopChar = configuration.EthSerialConfiguration.EthSerialStopCharType.GetValue();
             // The delay is stored as text because the SetSerial calls take every field as a

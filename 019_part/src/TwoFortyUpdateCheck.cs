@@ -65,7 +65,7 @@ public class TwoFortyUpdateCheck
 
         string msg = "Updating Network Chip Firmware on ScoreLinkII at " + scorelink_address;
         UtilDebug.Print("Bot Firmware Update", msg);
-        WebSocketService.PushDataToWebSocketServer(WebSocketTagType.SPLog, msg);
+        WebSocketService.PushDataToWebSocketServer(WebSocketTagType.FirmwareUpdateInfo, msg);
         
         string url =
             "https://firmware-storage.example/newcontainer/netchip_5.4.0.0R1.4.0.signed.rom";
@@ -77,7 +77,7 @@ public class TwoFortyUpdateCheck
         {
             msg = "Network Chip firmware update started";
             UtilDebug.Print("Bot Firmware Update", msg);
-            WebSocketService.PushDataToWebSocketServer(WebSocketTagType.SPLog, msg);
+            WebSocketService.PushDataToWebSocketServer(WebSocketTagType.FirmwareUpdateInfo, msg);
         }
 
         Thread.Sleep(UPDATE_CHECKS_DELAY_IN_MS);
@@ -89,13 +89,13 @@ public class TwoFortyUpdateCheck
         {
             msg = $"Network Chip firmware update in progress... Status: {counter}";
             UtilDebug.Print("Bot Firmware Update", msg);
-            WebSocketService.PushDataToWebSocketServer(WebSocketTagType.SPLog, msg);
+            WebSocketService.PushDataToWebSocketServer(WebSocketTagType.FirmwareUpdateInfo, msg);
             Thread.Sleep(UPDATE_CHECKS_DELAY_IN_MS);
             counter++;
         }
 
         msg = "Network Chip firmware update completed";
         UtilDebug.Print("Bot Firmware Update", msg);
-        WebSocketService.PushDataToWebSocketServer(WebSocketTagType.SPLog, msg);
+        WebSocketService.PushDataToWebSocketServer(WebSocketTagType.FirmwareUpdateInfo, msg);
     }
 }

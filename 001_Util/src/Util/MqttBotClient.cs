@@ -1,12 +1,11 @@
-using ConfigData;
+using static ConfigData;
+using static Util;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Utils;
 
-namespace Util
-{
 	public abstract class MqttBotClient
 	{
 		private const int MAX_RAW_DATA_TIME = 2; // Minutes
@@ -100,13 +99,13 @@ namespace Util
 			// Team swapping is read from slot 0 settings for every bot, not from this bot's slot.
 			if (ConfigData.settings.parms[0].SwapTeamInformation == true && Bot.SwappedSport != null)
 			{
-				_brokerService.SendBotData(Bot.botnum, Newtonsoft.Json.JsonConvert.SerializeObject(Bot.SwappedSport), BotDataType.SportJson);
+				_brokerService.SendBotData(Bot.botnum, Newtonsoft.Json.JsonConvert.SerializeObject(Bot.SwappedSport), BotDataType.Json);
 			}
 			else
 			{
 				if (Bot.Sport != null)
 				{
-					_brokerService.SendBotData(Bot.botnum, Newtonsoft.Json.JsonConvert.SerializeObject(Bot.Sport), BotDataType.SportJson);
+					_brokerService.SendBotData(Bot.botnum, Newtonsoft.Json.JsonConvert.SerializeObject(Bot.Sport), BotDataType.Json);
 				}
 			}			
 		}
@@ -131,7 +130,7 @@ namespace Util
 
 				var rawDataFormat = Util.GetRawDataFormat(buffer, commandSize.Value, _rawDataStartDate.Value);
 
-				_brokerService.SendBotData(Bot.botnum, rawDataFormat.ToString(), BotDataType.HexData);
+				_brokerService.SendBotData(Bot.botnum, rawDataFormat.ToString(), BotDataType.Raw);
 			}
 			catch (Exception ex)
 			{
@@ -139,4 +138,3 @@ namespace Util
 			}
 		}		
 	}
-}

@@ -1,5 +1,4 @@
 using MQTTnet;
-using MQTTnet.Client;
 
 namespace Utils
 {
@@ -16,7 +15,7 @@ namespace Utils
         /// </summary>
         private BrokerService()
         {
-            var factory = new MqttFactory();
+            var factory = new MqttClientFactory();
             _client = factory.CreateMqttClient();
 
             _client.ConnectingAsync += _client_ConnectingAsync;

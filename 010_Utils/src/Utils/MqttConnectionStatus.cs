@@ -1,5 +1,4 @@
 using MQTTnet;
-using MQTTnet.Client;
 
 namespace Utils
 {
