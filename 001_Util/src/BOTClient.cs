@@ -232,6 +232,7 @@ public class BOTClient : MqttBotClient, IDisposable
 			var emu = new Emulate();
 			_clientTask = new Thread(emu.Start);
 			_clientTask.IsBackground = true;
+			Bot.botzerothread = _clientTask;
 			_clientTask.Start(Slot);
 		}
 	}

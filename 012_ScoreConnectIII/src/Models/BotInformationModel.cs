@@ -1,0 +1,8 @@
+namespace ScoreConnectIII.Models
+{
+    #region public class
+    public class BotInformationModel
+    {
+    }
+    #endregion
+}

@@ -1,0 +1,115 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using Newtonsoft.Json;
+
+namespace ScoreConnectIII.Tests
+{
+    /// <summary>
+    /// The program run as a user runs it, in its own process, with TMPDIR pointing at a fresh
+    /// folder: the code's own lookup then finds the settings written there and logs there too.
+    /// </summary>
+    public sealed class ProgramProcess : IDisposable
+    {
+        private readonly Process _process;
+
+        public string Folder { get; } = Directory.CreateTempSubdirectory("scoreconnect-test").FullName;
+        public string DataFolder => Path.Combine(Folder, "scoreconnectiii");
+        public string SettingsFile => Path.Combine(DataFolder, "settings.json");
+        public int WebPort { get; }
+        public HttpClient Http { get; }
+
+        /// <summary>
+        /// Starts the program on settings made of the slot defaults changed by configure, on a free
+        /// web port. Settings text, when given, is written as it is instead, and the program is
+        /// expected on the default port.
+        /// </summary>
+        public ProgramProcess(Action<ConfigData.Settings> configure = null, string settingsText = null)
+        {
+            Directory.CreateDirectory(DataFolder);
+            var settings = DefaultSettings(configure);
+            WebPort = settingsText == null ? settings.customWebPort = FreePort() : settings.customWebPort;
+            File.WriteAllText(SettingsFile, settingsText ?? JsonConvert.SerializeObject(settings));
+            var programFolder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
+            var start = new ProcessStartInfo("dotnet", "ScoreConnectIII.dll")
+            {
+                WorkingDirectory = programFolder,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            start.Environment["TMPDIR"] = Folder;
+            _process = Process.Start(start);
+            _process.OutputDataReceived += (_, e) => { lock (Output) Output.Add(e.Data); };
+            _process.BeginOutputReadLine();
+            _process.BeginErrorReadLine();
+            Http = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{WebPort}/"), Timeout = TimeSpan.FromSeconds(10) };
+            WaitFor(() => Http.GetAsync("/").Result.IsSuccessStatusCode, "the web host to answer");
+        }
+
+        public List<string> Output { get; } = new List<string>();
+
+        public static ConfigData.Settings DefaultSettings(Action<ConfigData.Settings> configure)
+        {
+            var saved = ConfigData.settings;
+            ConfigData.settings = new ConfigData.Settings();
+            ConfigData.settings.parms.Add(new ConfigData.Parms());
+            ConfigData.DefaultSlotConfig(0);
+            var settings = ConfigData.settings;
+            ConfigData.settings = saved;
+            configure?.Invoke(settings);
+            return settings;
+        }
+
+        public void Type(string line) => _process.StandardInput.WriteLine(line);
+
+        public string ReadLog() =>
+            string.Join("\n", Directory.GetFiles(DataFolder, "ScoreConnectIII_*.txt").Select(f =>
+            {
+                using var reader = new StreamReader(new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+                return reader.ReadToEnd();
+            }));
+
+        public ConfigData.Settings ReadSettings() => JsonConvert.DeserializeObject<ConfigData.Settings>(File.ReadAllText(SettingsFile));
+
+        public static void WaitFor(Func<bool> condition, string what, int seconds = 30)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (DateTime.UtcNow < end)
+            {
+                try
+                {
+                    if (condition())
+                        return;
+                }
+                catch
+                {
+                }
+                Thread.Sleep(200);
+            }
+            throw new TimeoutException("Timed out waiting for " + what);
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                _process.Kill(true);
+                _process.WaitForExit(10000);
+            }
+            catch
+            {
+            }
+            Http.Dispose();
+        }
+    }
+}

@@ -1,0 +1,112 @@
+using System.Net.WebSockets;
+using System.Text;
+using MQTTnet;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace ScoreConnectIII.Tests
+{
+    public class StartTests
+    {
+        private static void Emulate(ConfigData.Settings settings)
+        {
+            settings.parms[0].enabled = true;
+            settings.parms[0].emulate = true;
+            settings.parms[0].botnumber = 42;
+        }
+
+        [Fact]
+        public async Task HostServesTheStatusPageAndTheApiDescription()
+        {
+            using var program = new ProgramProcess();
+
+            var page = await program.Http.GetStringAsync("/");
+            var swagger = JObject.Parse(await program.Http.GetStringAsync("/swagger/v1/swagger.json"));
+
+            Assert.Contains("Scoreboard data", page);
+            Assert.Equal("Score Connect API V1", (string)swagger["info"]["title"]);
+        }
+
+        [Fact]
+        public void ConsoleCommandsChangeAndSaveASetting()
+        {
+            using var program = new ProgramProcess();
+
+            foreach (var line in new[] { "1", "", "4", "0", "43=Lions", "", "S" })
+                program.Type(line);
+
+            ProgramProcess.WaitFor(() => program.ReadSettings().parms[0].home_teamname == "Lions", "the saved setting");
+            lock (program.Output)
+            {
+                Assert.Contains(program.Output, l => l != null && l.StartsWith("SC |4.0.0.0|ScoreConnectIII|"));
+                Assert.Contains(program.Output, l => l == "01 HARDWARE: ScoreConnectIII");
+                Assert.Contains(program.Output, l => l == " 43 HOME_TEAMNAME: Lions");
+            }
+        }
+
+        [Fact]
+        public async Task EmulatedGameIsPublishedOnMqttAndLogged()
+        {
+            using var program = new ProgramProcess(Emulate);
+            var received = new Dictionary<string, string>();
+            using var client = new MqttClientFactory().CreateMqttClient();
+            client.ApplicationMessageReceivedAsync += e =>
+            {
+                lock (received) received[e.ApplicationMessage.Topic] = e.ApplicationMessage.ConvertPayloadToString();
+                return Task.CompletedTask;
+            };
+            await client.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", 1883).Build());
+            await client.SubscribeAsync("bot/#");
+
+            ProgramProcess.WaitFor(() => { lock (received) return received.ContainsKey("bot/42/json") && received.ContainsKey("bot/42/sbdata"); }, "the emulated game on MQTT");
+
+            lock (received)
+            {
+                Assert.Equal((int)Zalvimex.Core.Decoders.Utilities.EventType.Football, (int)JObject.Parse(received["bot/42/json"])["EventId"]);
+                Assert.StartsWith("02", received["bot/42/sbdata"]);
+            }
+            ProgramProcess.WaitFor(() => program.ReadLog().Contains("Data Emulation: Data Emulation Started"), "the log line");
+        }
+
+        [Fact]
+        public async Task RelayPassesATextMessageToTheOtherClientsOnly()
+        {
+            using var program = new ProgramProcess();
+            using var sender = new ClientWebSocket();
+            using var listener = new ClientWebSocket();
+            var uri = new Uri($"ws://127.0.0.1:{program.WebPort}/");
+            await sender.ConnectAsync(uri, CancellationToken.None);
+            await listener.ConnectAsync(uri, CancellationToken.None);
+
+            await sender.SendAsync(Encoding.UTF8.GetBytes("{\"tag\":\"Logs\",\"value\":\"hello\"}"), WebSocketMessageType.Text, true, CancellationToken.None);
+
+            Assert.Equal("{\"tag\":\"Logs\",\"value\":\"hello\"}", await ReceiveText(listener, m => m.Contains("hello")));
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => ReceiveText(sender, m => m.Contains("hello"), 2));
+        }
+
+        internal static async Task<string> ReceiveText(ClientWebSocket socket, Func<string, bool> wanted, int seconds = 15)
+        {
+            using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(seconds));
+            var buffer = new byte[8192];
+            while (true)
+            {
+                var result = await socket.ReceiveAsync(buffer, timeout.Token);
+                var text = Encoding.UTF8.GetString(buffer, 0, result.Count);
+                if (wanted(text))
+                    return text;
+            }
+        }
+
+        [Theory]
+        [InlineData("this is not json at all")]
+        [InlineData("{\"slots\": 3, \"parms\": []}")]
+        public void UnreadableOrForeignSettingsAreRegenerated(string text)
+        {
+            using var program = new ProgramProcess(settingsText: text);
+
+            var settings = program.ReadSettings();
+            Assert.Equal(1, settings.slots);
+            Assert.Equal("Visitor", Assert.Single(settings.parms).visitor_teamname);
+        }
+    }
+}
