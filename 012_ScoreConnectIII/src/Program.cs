@@ -52,6 +52,7 @@ namespace ScoreConnectIII
                     }))
                 .Build();
             ConfigData.CancelToken.Token.Register(() => host.StopAsync());
+            host.Services.GetRequiredService<Services.IBotServerService>().Start();
 
             Start(RunWorkers);
             Start(RunConsole);

@@ -24,7 +24,7 @@ namespace ScoreConnectIII.Tests
         /// web port. Settings text, when given, is written as it is instead, and the program is
         /// expected on the default port.
         /// </summary>
-        public ProgramProcess(Action<ConfigData.Settings> configure = null, string settingsText = null)
+        public ProgramProcess(Action<ConfigData.Settings> configure = null, string settingsText = null, Dictionary<string, string> environment = null)
         {
             Directory.CreateDirectory(DataFolder);
             var settings = DefaultSettings(configure);
@@ -39,6 +39,8 @@ namespace ScoreConnectIII.Tests
                 RedirectStandardError = true,
             };
             start.Environment["TMPDIR"] = Folder;
+            foreach (var (name, value) in environment ?? new Dictionary<string, string>())
+                start.Environment[name] = value;
             _process = Process.Start(start);
             _process.OutputDataReceived += (_, e) => { lock (Output) Output.Add(e.Data); };
             _process.BeginOutputReadLine();
@@ -88,6 +90,24 @@ namespace ScoreConnectIII.Tests
                 Thread.Sleep(200);
             }
             throw new TimeoutException("Timed out waiting for " + what);
+        }
+
+        /// <summary>
+        /// Starts one of the stand-ins of stubs/ and waits for the first line it writes to standard
+        /// error, which says it is ready.
+        /// </summary>
+        public static Process StartStandIn(string script, string arguments)
+        {
+            var root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "ScoreConnectIII.sln")))
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            var standIn = Process.Start(new ProcessStartInfo("python3", $"{Path.Combine(root, "stubs", script)} {arguments}")
+            {
+                RedirectStandardError = true,
+                RedirectStandardOutput = true,
+            });
+            standIn.StandardError.ReadLine();
+            return standIn;
         }
 
         public static int FreePort()

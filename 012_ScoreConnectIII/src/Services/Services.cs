@@ -18,7 +18,4 @@ namespace ScoreConnectIII.Services
 
     public interface IServiceRestarterService { }
     public class ServiceRestarterService : IServiceRestarterService { }
-
-    public interface IBotServerService { }
-    public class BotServerService : IBotServerService { }
 }
