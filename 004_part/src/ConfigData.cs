@@ -167,6 +167,10 @@ public class ConfigData
         public List<Parms> parms = new List<Parms>();
 
         public int customWebPort = 5000;
+        /// <summary>
+        /// A serial port that the port scan can't see, such as a pseudo-terminal; tried first.
+        /// </summary>
+        public string serial_port = "";
         public bool auto_PICupdate = false;
         public bool auto_240update = false;
         public int hasnetwork = 0;

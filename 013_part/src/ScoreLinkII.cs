@@ -119,11 +119,12 @@ public static class ScoreLinkII
     }
 
     /// <summary>
-    /// USB serial ports first (ttyUSB, ttyACM), then the others; the built-in /dev/ttyS ports are
-    /// left out.
+    /// The settings' serial_port when it exists, then the serial ports the system lists; the
+    /// built-in /dev/ttyS ports are left out.
     /// </summary>
     public static List<string> ComPortNames() =>
-        SerialPort.GetPortNames().Where(p => !p.StartsWith("/dev/ttyS")).OrderBy(p => p).ToList();
+        new[] { ConfigData.settings.serial_port }.Where(File.Exists)
+            .Concat(SerialPort.GetPortNames().Where(p => !p.StartsWith("/dev/ttyS")).OrderBy(p => p)).ToList();
 
     #endregion
 
