@@ -880,6 +880,8 @@ public class ScoreLink_Init
                     {
                         _parms.twoforty_version = Util.xval(ScoreLinkII.GetVersionDetail(_parms.scorelink_address));
                         Util.Debug.Print("Bot Configuration", "Network chip firmware version:" + _parms.twoforty_version.ToString());
+                        if (ConfigData.settings.auto_240update)
+                            TwoFortyUpdateCheck.Check(_parms.twoforty_version, _parms);
 
                         #region Ethernet SLII
 

@@ -43,10 +43,19 @@ namespace ScoreConnectIII.Tests
                 start.Environment[name] = value;
             _process = Process.Start(start);
             _process.OutputDataReceived += (_, e) => { lock (Output) Output.Add(e.Data); };
+            _process.ErrorDataReceived += (_, e) => { lock (Output) Output.Add(e.Data); };
             _process.BeginOutputReadLine();
             _process.BeginErrorReadLine();
             Http = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{WebPort}/"), Timeout = TimeSpan.FromSeconds(10) };
-            WaitFor(() => Http.GetAsync("/").Result.IsSuccessStatusCode, "the web host to answer");
+            try
+            {
+                WaitFor(() => Http.GetAsync("/").Result.IsSuccessStatusCode, "the web host to answer");
+            }
+            catch (TimeoutException error)
+            {
+                lock (Output)
+                    throw new TimeoutException(error.Message + ":\n" + string.Join("\n", Output.TakeLast(20)));
+            }
         }
 
         public List<string> Output { get; } = new List<string>();

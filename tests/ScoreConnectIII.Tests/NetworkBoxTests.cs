@@ -1,0 +1,144 @@
+using System.Diagnostics;
+using System.Net.Http.Headers;
+using MQTTnet;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace ScoreConnectIII.Tests
+{
+    /// <summary>
+    /// The network box stand-in runs as a test host in its own network namespace (10.77.0.2),
+    /// joined to this machine (10.77.0.1) by a veth pair.
+    /// </summary>
+    public class NetworkBoxTests
+    {
+        private static Process StartBox(string arguments = "") => ProgramProcess.StartStandIn("network_box.py", "--netns scbox " + arguments);
+
+        private static void Stop(Process box)
+        {
+            Process.Start("kill", $"-TERM {box.Id}").WaitForExit();
+            box.WaitForExit(15000);
+        }
+
+        private static JObject Ask(string command)
+        {
+            using var http = new HttpClient();
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String("admin:scorelink"u8.ToArray()));
+            return JObject.Parse(http.PostAsync("http://10.77.0.2/api", new StringContent($"{{\"command\":\"{command}\"}}")).Result.Content.ReadAsStringAsync().Result);
+        }
+
+        private static Action<ConfigData.Settings> BoxSlot(string type) => settings =>
+        {
+            var parms = settings.parms[0];
+            parms.enabled = true;
+            parms.init_needed = true;
+            parms.botnumber = 42;
+            parms.scorelink_address = "10.77.0.2";
+            parms.scorelink_nic = "10.77.0.1";
+            parms.scorelink_typ = type;
+            parms.sbvendor = 0;
+            parms.sbcode = (int)Zalvimex.Core.Entities.VendorSport.ZalvimexSBData_Basketball;
+        };
+
+        [Theory]
+        [InlineData("good", true)]
+        [InlineData("bad-length", false)]
+        [InlineData("bad-marker", false)]
+        public void DiscoveryFindsTheBoxAndIgnoresMalformedReplies(string reply, bool found)
+        {
+            var box = StartBox($"--reply {reply}");
+            try
+            {
+                using var program = new ProgramProcess();
+
+                program.Type("DS");
+
+                ProgramProcess.WaitFor(() => program.ReadSettings().devices.Count >= 2, "the device scan");
+                var devices = program.ReadSettings().devices.Where(d => d.Address == "10.77.0.2").ToList();
+                if (found)
+                    Assert.Equal(("ScoreLinkII", "0080A3123456", 42, "10.77.0.1"), (devices[0].Type, devices[0].Mac, devices[0].Bot, devices[0].Nic));
+                else
+                    Assert.Empty(devices);
+            }
+            finally
+            {
+                Stop(box);
+            }
+        }
+
+        [Fact]
+        public async Task ConfiguredBoxGetsTheVendorSettingsAndItsDataIsDecoded()
+        {
+            var box = StartBox();
+            try
+            {
+                using var program = new ProgramProcess(BoxSlot("ScoreLinkII"));
+                var received = new List<string>();
+                using var mqtt = new MqttClientFactory().CreateMqttClient();
+                mqtt.ApplicationMessageReceivedAsync += e =>
+                {
+                    lock (received) received.Add(e.ApplicationMessage.ConvertPayloadToString());
+                    return Task.CompletedTask;
+                };
+                await mqtt.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", 1883).Build());
+                await mqtt.SubscribeAsync("bot/42/json");
+
+                ProgramProcess.WaitFor(() => !program.ReadSettings().parms[0].init_needed, "the configuration", 60);
+
+                var saved = Ask("settings");
+                Assert.Equal("10.77.0.1", (string)saved["server"]["primary"]["host"]);
+                Assert.Equal(("19200", "16/17", "16h", "17h"), ((string)saved["serial"]["baud"], (string)saved["serial"]["mode"], (string)saved["serial"]["start_char"], (string)saved["serial"]["stop_char"]));
+                ProgramProcess.WaitFor(() => { lock (received) return received.Any(j => (string)JObject.Parse(j)["HomeScoreOnes"] == "2"); }, "the box's frames decoded");
+            }
+            finally
+            {
+                Stop(box);
+            }
+        }
+
+        [Fact]
+        public void BoxThatNeverConnectsBackFailsTheConfiguration()
+        {
+            var box = StartBox("--type U3 --reboot-seconds 1000");
+            try
+            {
+                using var program = new ProgramProcess(BoxSlot("ScoreLinkPlus"));
+
+                ProgramProcess.WaitFor(() => program.ReadLog().Contains("BOT failed to init connect"), "the failed configuration", 60);
+
+                ProgramProcess.WaitFor(() => program.ReadLog().Contains("Bot Configuration Ended"), "the end of the configuration");
+                Assert.True(program.ReadSettings().parms[0].init_needed);
+            }
+            finally
+            {
+                Stop(box);
+            }
+        }
+
+        [Fact]
+        public void NetworkChipFirmwareUpdateRunsToCompletionAndIsSkippedWhenCurrent()
+        {
+            var box = StartBox();
+            var image = Path.Combine(AppContext.BaseDirectory, "www", "Update", ConfigData.firmware.twoforty_file);
+            try
+            {
+                Credentials.ScoreLinkII.ScoreLinkIIConf = new Credentials.Configurations.ScoreLinkII { User = "admin", Password = "scorelink" };
+                Credentials.Cloud.CloudConf = new Credentials.Configurations.Cloud { BotServerAddress = "127.0.0.2", BackupServerAddress = "127.0.0.2" };
+                Directory.CreateDirectory(Path.GetDirectoryName(image));
+                File.WriteAllText(image, "firmware");
+                var parms = new ConfigData.Parms { scorelink_address = "10.77.0.2", scorelink_nic = "10.77.0.1" };
+
+                Assert.False(TwoFortyUpdateCheck.Check(ConfigData.firmware.twoforty_version, parms));
+                Assert.Equal("20230101000000", (string)Ask("version")["version"]);
+
+                Assert.True(TwoFortyUpdateCheck.Check(20230101000000, parms));
+                Assert.Equal("20240815203904", (string)Ask("version")["version"]);
+            }
+            finally
+            {
+                File.Delete(image);
+                Stop(box);
+            }
+        }
+    }
+}
