@@ -32,6 +32,7 @@ internal static class ZalviMexMapRegistrations
         {VendorSport.ZalvimexSBData_Volleyball, () => new Protocol(new VolleyballDecoder())},
         {VendorSport.ZalvimexSBData_Wrestling, () => new Protocol(new WrestlingDecoder())},
         {VendorSport.ZalvimexSBData_Swimming, () => new Protocol(new SwimmingDecoder())},
+        {VendorSport.ZalvimexSBData_Generic, () => new Protocol(new GenericDecoder())},
         {VendorSport.Zalvimex_VirtualBot, () => new VirtualBot.Protocol(new VirtualBot.Decoder())}
     };
 }
