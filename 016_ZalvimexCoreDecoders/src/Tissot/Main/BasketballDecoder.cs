@@ -57,9 +57,9 @@ namespace Zalvimex.Core.Decoders.Tissot.Main
         {
             // The 15-byte message carries the clock, scores, fouls and timeouts at fixed offsets.
             this._sport.ClockHours = Ascii(data[0]);
-            this._sport.ClockMinutesTens = Ascii(data[1]);
+            this._sport.ClockMinutesTens = ' ';
             this._sport.ClockMinutesOnes = Ascii(data[1]);
-            this._sport.ClockSecondTens = Ascii(data[2]);
+            this._sport.ClockSecondTens = ' ';
             this._sport.ClockSecondOnes = Ascii(data[2]);
 
             // The score hundreds digits are always blank, because only two digits per team are
@@ -69,7 +69,6 @@ namespace Zalvimex.Core.Decoders.Tissot.Main
             this._sport.HomeScoreOnes = Ascii(data[4]);
 
             this._sport.HomeFoulTens = ' ';
-            this._sport.HomeFoulTens = Ascii(data[7]);
             this._sport.HomeFoulOnes = Ascii(data[7]);
             this._sport.HomeTimeouts = Ascii(data[6]);
             this._sport.GuestScoreHundreds = ' ';
@@ -77,7 +76,6 @@ namespace Zalvimex.Core.Decoders.Tissot.Main
             this._sport.GuestScoreOnes = Ascii(data[10]);
 
             this._sport.GuestFoulTens = ' ';
-            this._sport.GuestFoulTens = Ascii(data[13]);
             this._sport.GuestFoulOnes = Ascii(data[13]);
             this._sport.GuestTimeouts = Ascii(data[12]);
         }
