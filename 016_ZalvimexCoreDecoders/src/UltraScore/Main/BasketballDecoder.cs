@@ -66,9 +66,9 @@ namespace Zalvimex.Core.Decoders.UltraScore.Main
             this._sport.HomePlayer4 = string.Format("{0}{1}", Dec(data[16], 1), Dec(data[16]));
             this._sport.HomePlayer4Points = string.Format("{0}{1}", Dec(data[17], 1), Dec(data[17]));
             this._sport.HomePlayer4FoulNumber = Dec(data[18]);
-            this._sport.HomePlayer4 = string.Format("{0}{1}", Dec(data[19], 1), Dec(data[19]));
-            this._sport.HomePlayer4Points = string.Format("{0}{1}", Dec(data[20], 1), Dec(data[20]));
-            this._sport.HomePlayer4FoulNumber = Dec(data[21]);
+            this._sport.HomePlayer5 = string.Format("{0}{1}", Dec(data[19], 1), Dec(data[19]));
+            this._sport.HomePlayer5Points = string.Format("{0}{1}", Dec(data[20], 1), Dec(data[20]));
+            this._sport.HomePlayer5FoulNumber = Dec(data[21]);
             this._sport.HomePlayer5 = string.Format("{0}{1}", Dec(data[22], 1), Dec(data[22]));
             this._sport.HomePlayer5Points = string.Format("{0}{1}", Dec(data[23], 1), Dec(data[23]));
             this._sport.HomePlayer5FoulNumber = Dec(data[24]);
@@ -90,9 +90,9 @@ namespace Zalvimex.Core.Decoders.UltraScore.Main
             this._sport.GuestPlayer4 = string.Format("{0}{1}", Dec(data[16], 1), Dec(data[16]));
             this._sport.GuestPlayer4Points = string.Format("{0}{1}", Dec(data[17], 1), Dec(data[17]));
             this._sport.GuestPlayer4FoulNumber = Dec(data[18]);
-            this._sport.GuestPlayer4 = string.Format("{0}{1}", Dec(data[19], 1), Dec(data[19]));
-            this._sport.GuestPlayer4Points = string.Format("{0}{1}", Dec(data[20], 1), Dec(data[20]));
-            this._sport.GuestPlayer4FoulNumber = Dec(data[21]);
+            this._sport.GuestPlayer5 = string.Format("{0}{1}", Dec(data[19], 1), Dec(data[19]));
+            this._sport.GuestPlayer5Points = string.Format("{0}{1}", Dec(data[20], 1), Dec(data[20]));
+            this._sport.GuestPlayer5FoulNumber = Dec(data[21]);
             this._sport.GuestPlayer5 = string.Format("{0}{1}", Dec(data[22], 1), Dec(data[22]));
             this._sport.GuestPlayer5Points = string.Format("{0}{1}", Dec(data[23], 1), Dec(data[23]));
             this._sport.GuestPlayer5FoulNumber = Dec(data[24]);
