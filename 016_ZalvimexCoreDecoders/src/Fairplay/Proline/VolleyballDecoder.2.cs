@@ -63,7 +63,7 @@ namespace Zalvimex.Core.Decoders.Fairplay.Proline
                                     SportType.GuestGamesWon = DecoderCommon.Ascii(packet[15]);
                                     SportType.GuestTimeout = DecoderCommon.Ascii(packet[16]);
                                     SportType.Game = DecoderCommon.Ascii(packet[17]);
-                                    SportType.HomeServe = DecoderCommon.Ascii(packet[18]) == '1' ? '*' : ' ';
+                                    SportType.GuestServe = DecoderCommon.Ascii(packet[18]) == '1' ? '*' : ' ';
                                     break;
                                 }
                         }
