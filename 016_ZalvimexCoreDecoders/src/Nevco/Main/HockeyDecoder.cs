@@ -30,9 +30,9 @@ namespace Zalvimex.Core.Decoders.Nevco.Main
             _sport.EventId = EventType.Hockey;
             // Bytes 17 and 21 also carry the goal and horn bits, so the clock tens are read with
             // an explicit byte argument.
-            _sport.ClockMinutesTens = Bcd(packet[17], (byte)3);
+            _sport.ClockMinutesTens = Bcd(packet[17], (byte)3, 0);
             _sport.ClockMinutesOnes = Bcd(packet[19]);
-            _sport.ClockSecondTens = Bcd(packet[21], (byte)7);
+            _sport.ClockSecondTens = Bcd(packet[21], (byte)7, 0);
             _sport.ClockSecondOnes = Bcd(packet[23]);
             _sport.ClockTenthsSecond = Bcd(packet[32]);
             // Zero minutes selects the '.' mode, which shows seconds with tenths.
