@@ -45,7 +45,7 @@ namespace Zalvimex.Core.Decoders.BlueVane.Main
                         Array.Copy(bot.Buffer, etx + 1, flushbuffer, 0, buflen);
                         Array.Resize(ref bot.Buffer, buflen);
                         Array.Copy(flushbuffer, 0, bot.Buffer, 0, buflen);
-                        etx = Util.FindGT(bot.Buffer, 3);
+                        etx = Util.Find(bot.Buffer, 3);
                     }
                     else
                     {
