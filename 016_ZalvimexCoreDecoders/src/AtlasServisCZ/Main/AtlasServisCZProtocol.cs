@@ -16,9 +16,7 @@ namespace Zalvimex.Core.Decoders.AtlasServisCZ.Main
         {
             try
             {
-                // The first search looks for 0xB5 or 0xFF, but every later search in the loop
-                // looks for 0x0D.
-                var cr13 = Util.Find(bot.Buffer, 0xb5, 0xff);
+                var cr13 = Util.Find(bot.Buffer, 0x0D);
                 while (cr13 >= 0)
                 {
                     // The frame is everything before the terminator, so any bytes before the start
