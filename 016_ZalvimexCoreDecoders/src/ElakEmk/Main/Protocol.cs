@@ -16,7 +16,7 @@ namespace Zalvimex.Core.Decoders.ElakEmk.Main
             try
             {
                 // A packet ends at the terminator byte; the start marker must come before it.
-                var packetIndex = Find(bot.Buffer, (byte) 0);
+                var packetIndex = Find(bot.Buffer, (byte) 13);
 
                 while (packetIndex >= 0)
                 {
