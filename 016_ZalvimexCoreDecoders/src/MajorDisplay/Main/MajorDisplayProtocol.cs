@@ -48,9 +48,8 @@ namespace Zalvimex.Core.Decoders.MajorDisplay.Main
                         Array.Copy(bot.Buffer, initialPos + size, buf, 0, aux);
                         Array.Resize(ref bot.Buffer, aux);
                         Array.Copy(buf, 0, bot.Buffer, 0, aux);
-                        // After the first packet the search switches to ':' bytes rather than '!'.
-                        initialPos = Util.Find(bot.Buffer, 0x3A); // :
-                        finalPos = Util.FindOffset(bot.Buffer, 0x3A, initialPos + 1);
+                        initialPos = Util.Find(bot.Buffer, 0x21); // !
+                        finalPos = Util.FindOffset(bot.Buffer, 0x21, initialPos + 1);
                     }
                 }
             }
