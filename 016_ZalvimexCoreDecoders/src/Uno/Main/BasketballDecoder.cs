@@ -78,7 +78,7 @@ namespace Zalvimex.Core.Decoders.Uno.Main
             this._sport.HomeFoulTens = ' ';
             this._sport.HomeFoulOnes = Ascii(packet[15]);
             this._sport.GuestFoulTens = ' ';
-            this._sport.GuestFoulTens = Ascii(packet[16]);
+            this._sport.GuestFoulOnes = Ascii(packet[16]);
             this._sport.HomeTimeouts = Ascii(packet[17]);
             this._sport.GuestTimeouts = Ascii(packet[18]);
             return this._sport;
