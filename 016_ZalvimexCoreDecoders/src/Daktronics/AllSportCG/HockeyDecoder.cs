@@ -51,8 +51,8 @@ namespace Zalvimex.Core.Decoders.Daktronics.AllSportCG
             _sport.Period = Ascii(packet[19]);
             _sport.HomeShotOnGoalTens = Ascii(packet[15]);
             _sport.HomeShotOnGoalOnes = Ascii(packet[16]);
-            _sport.HomeShotOnGoalTens = Ascii(packet[17]);
-            _sport.GuestShotOnGoalTens = Ascii(packet[18]);
+            _sport.GuestShotOnGoalTens = Ascii(packet[17]);
+            _sport.GuestShotOnGoalOnes = Ascii(packet[18]);
             // Each penalty slot is 7 bytes: player tens and ones, minutes tens and ones, then
             // seconds tens and ones after one skipped separator byte. Slots start at 21, 28, 35
             // and 42.
