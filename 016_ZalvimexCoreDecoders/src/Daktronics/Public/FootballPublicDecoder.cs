@@ -64,16 +64,14 @@ namespace Zalvimex.Core.Decoders.Daktronics.Public
             _sport.Down = data[221];
             _sport.ToGoTens = data[224];
             _sport.ToGoOnes = data[225];
-            // The four HomeScoreQuarter values are assigned twice; the second group, from offsets
-            // 246-253, is what the record ends up holding, and offsets 226-233 are overwritten.
             _sport.HomeScoreQuarter1 = new string(new[] { data[226], data[227] });
             _sport.HomeScoreQuarter2 = new string(new[] { data[228], data[229] });
             _sport.HomeScoreQuarter3 = new string(new[] { data[230], data[231] });
             _sport.HomeScoreQuarter4 = new string(new[] { data[232], data[233] });
-            _sport.HomeScoreQuarter1 = new string(new[] { data[246], data[247] });
-            _sport.HomeScoreQuarter2 = new string(new[] { data[248], data[249] });
-            _sport.HomeScoreQuarter3 = new string(new[] { data[250], data[251] });
-            _sport.HomeScoreQuarter4 = new string(new[] { data[252], data[253] });
+            _sport.VisitorScoreQuarter1 = new string(new[] { data[246], data[247] });
+            _sport.VisitorScoreQuarter2 = new string(new[] { data[248], data[249] });
+            _sport.VisitorScoreQuarter3 = new string(new[] { data[250], data[251] });
+            _sport.VisitorScoreQuarter4 = new string(new[] { data[252], data[253] });
             // Yardage fields are four characters each, laid back to back from offset 266 to 289,
             // home first then visitor.
             _sport.HomeYardsRushing = new string(new[] { data[266], data[267], data[268], data[269] });
