@@ -228,17 +228,11 @@ def in_namespace(args):
     del inner[i:i + 2]
     child = subprocess.Popen(["ip", "netns", "exec", ns, sys.executable, os.path.abspath(__file__)] + inner)
 
-    def stop(*_):
-        child.terminate()
-        child.wait()
-        subprocess.run(["ip", "netns", "del", ns])
-        subprocess.run(["ip", "link", "del", host_if], stderr=subprocess.DEVNULL)
-        sys.exit(0)
-
-    signal.signal(signal.SIGTERM, stop)
-    signal.signal(signal.SIGINT, stop)
+    signal.signal(signal.SIGTERM, lambda *_: child.terminate())
+    signal.signal(signal.SIGINT, lambda *_: child.terminate())
     child.wait()
-    stop()
+    subprocess.run(["ip", "netns", "del", ns])
+    subprocess.run(["ip", "link", "del", host_if], stderr=subprocess.DEVNULL)
 
 
 def main():
