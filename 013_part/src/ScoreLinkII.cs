@@ -231,9 +231,7 @@ public static class ScoreLinkII
 
     public class ReportRoot
     {
-        public string status;
         public string bot_id;
-        public string version;
     }
 
     #endregion

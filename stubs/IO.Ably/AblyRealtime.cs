@@ -33,9 +33,6 @@ namespace IO.Ably
     {
         private readonly ConcurrentDictionary<string, List<Action<Message>>> _subscriptions = new ConcurrentDictionary<string, List<Action<Message>>>();
 
-        public RealtimeChannel(string name) => Name = name;
-
-        public string Name { get; }
         public Presence Presence { get; } = new Presence();
 
         public void Subscribe(string name, Action<Message> handler) => _subscriptions.GetOrAdd(name, _ => new List<Action<Message>>()).Add(handler);
@@ -51,7 +48,7 @@ namespace IO.Ably
     {
         private readonly ConcurrentDictionary<string, RealtimeChannel> _channels = new ConcurrentDictionary<string, RealtimeChannel>();
 
-        public RealtimeChannel Get(string name) => _channels.GetOrAdd(name, n => new RealtimeChannel(n));
+        public RealtimeChannel Get(string name) => _channels.GetOrAdd(name, _ => new RealtimeChannel());
     }
 
     public class AblyRealtime
@@ -60,12 +57,10 @@ namespace IO.Ably
 
         public AblyRealtime(ClientOptions options)
         {
-            Options = options;
             Token = options.AuthCallback?.Invoke(new TokenParams());
             _clients.Add(this);
         }
 
-        public ClientOptions Options { get; }
         public RealtimeChannels Channels { get; } = new RealtimeChannels();
 
         /// <summary>The token the AuthCallback gave when the client connected.</summary>

@@ -1,6 +1,5 @@
 using System.Net.Sockets;
 using System.Text;
-using MQTTnet;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -126,15 +125,7 @@ namespace ScoreConnectIII.Tests
         public async Task BoxBytesAreDecodedOnItsSlot()
         {
             using var program = new ProgramProcess(Box);
-            var received = new Dictionary<string, string>();
-            using var mqtt = new MqttClientFactory().CreateMqttClient();
-            mqtt.ApplicationMessageReceivedAsync += e =>
-            {
-                lock (received) received[e.ApplicationMessage.Topic] = e.ApplicationMessage.ConvertPayloadToString();
-                return Task.CompletedTask;
-            };
-            await mqtt.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", 1883).Build());
-            await mqtt.SubscribeAsync("bot/42/#");
+            using var mqtt = await MqttRecorder.Subscribe("bot/42/#");
             using var box = new Connection();
 
             box.Send("BOT00042");
@@ -143,14 +134,10 @@ namespace ScoreConnectIII.Tests
             for (var i = 0; i < 3; i++)
                 box.Send(frame);
 
-            ProgramProcess.WaitFor(() => { lock (received) return received.ContainsKey("bot/42/json") && received.ContainsKey("bot/42/sbdata"); }, "the decoded frame on MQTT");
-            string sbdata;
-            lock (received)
-            {
-                var json = JObject.Parse(received["bot/42/json"]);
-                Assert.Equal(("5", "12", "77"), ((string)json["ClockMinutesOnes"], $"{json["ClockSecondTens"]}{json["ClockSecondOnes"]}", $"{json["HomeScoreTens"]}{json["HomeScoreOnes"]}"));
-                sbdata = received["bot/42/sbdata"];
-            }
+            var json = JObject.Parse(mqtt.WaitFor("bot/42/json"));
+            var sbdata = mqtt.WaitFor("bot/42/sbdata");
+
+            Assert.Equal(("5", "12", "77"), ((string)json["ClockMinutesOnes"], $"{json["ClockSecondTens"]}{json["ClockSecondOnes"]}", $"{json["HomeScoreTens"]}{json["HomeScoreOnes"]}"));
             Assert.Contains(sbdata.Substring(0, 40), await program.Http.GetStringAsync("/"));
         }
 
@@ -170,20 +157,29 @@ namespace ScoreConnectIII.Tests
             Assert.True(stranger.ClosedWithin(8000));
         }
 
+        /// <summary>
+        /// The program with the cloud uplink on for slot 0, the cloud stand-in recording what it
+        /// gets; the program's own bot server moves to 127.0.0.1, the cloud keeping 127.0.0.2.
+        /// </summary>
+        private static (ProgramProcess, ProgramProcess.StandIn) WithCloud(string record, Action<ConfigData.Settings> slot)
+        {
+            var cloud = ProgramProcess.StartStandIn("cloud_bot_server.py", $"--record {record}");
+            return (new ProgramProcess(settings =>
+            {
+                slot(settings);
+                settings.hasnetwork = 2;
+                settings.parms[0].serial = "0000ABCD1234";
+            }, environment: new Dictionary<string, string> { ["BotServerListenAddress"] = "127.0.0.1" }), cloud);
+        }
+
         [Fact]
         public void UplinkIntroducesTheSlotStoresItsBotNumberAndStreamsSbdata()
         {
             var record = Path.GetTempFileName();
-            using var cloud = ProgramProcess.StartStandIn("cloud_bot_server.py", $"--record {record}");
-            try
+            var (program, cloud) = WithCloud(record, Emulate);
+            using (program)
+            using (cloud)
             {
-                using var program = new ProgramProcess(settings =>
-                {
-                    Emulate(settings);
-                    settings.hasnetwork = 2;
-                    settings.parms[0].serial = "0000ABCD1234";
-                }, environment: new Dictionary<string, string> { ["BotServerListenAddress"] = "127.0.0.1" });
-
                 ProgramProcess.WaitFor(() => File.ReadAllText(record).Split('\n').Length > 2, "the uplink's data at the cloud");
 
                 var lines = File.ReadAllText(record).Split('\n');
@@ -192,27 +188,21 @@ namespace ScoreConnectIII.Tests
                 ProgramProcess.WaitFor(() => program.ReadSettings().parms[0].botnumber == 12345, "the bot number the cloud gave");
                 Assert.Equal("01/01/2000", program.ReadSettings().parms[0].licenseexp);
             }
-            finally
-            {
-                cloud.Kill();
-            }
         }
 
         [Fact]
         public void RawUplinkSendsTheBotNumberThenTheBoxBytes()
         {
             var record = Path.GetTempFileName();
-            using var cloud = ProgramProcess.StartStandIn("cloud_bot_server.py", $"--record {record}");
-            try
+            var (program, cloud) = WithCloud(record, settings =>
             {
-                using var program = new ProgramProcess(settings =>
-                {
-                    Box(settings);
-                    settings.hasnetwork = 2;
-                    settings.parms[0].serial = "0000ABCD1234";
-                    settings.parms[0].rawdatamode = true;
-                }, environment: new Dictionary<string, string> { ["BotServerListenAddress"] = "127.0.0.1" });
-                using var box = new Connection();
+                Box(settings);
+                settings.parms[0].rawdatamode = true;
+            });
+            using (program)
+            using (cloud)
+            using (var box = new Connection())
+            {
                 box.Send("BOT00042");
                 ProgramProcess.WaitFor(() => program.ReadLog().Contains("BOT 42 from IP Address"), "the box to be taken");
 
@@ -224,10 +214,6 @@ namespace ScoreConnectIII.Tests
                 }, "the raw bytes at the cloud");
 
                 Assert.StartsWith("BOT00042RRRR", File.ReadAllText(record));
-            }
-            finally
-            {
-                cloud.Kill();
             }
         }
     }

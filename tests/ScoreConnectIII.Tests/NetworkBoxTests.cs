@@ -1,6 +1,4 @@
-using System.Diagnostics;
 using System.Net.Http.Headers;
-using MQTTnet;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -12,13 +10,7 @@ namespace ScoreConnectIII.Tests
     /// </summary>
     public class NetworkBoxTests
     {
-        private static Process StartBox(string arguments = "") => ProgramProcess.StartStandIn("network_box.py", "--netns scbox " + arguments);
-
-        private static void Stop(Process box)
-        {
-            Process.Start("kill", $"-TERM {box.Id}").WaitForExit();
-            box.WaitForExit(15000);
-        }
+        private static ProgramProcess.StandIn StartBox(string arguments = "") => ProgramProcess.StartStandIn("network_box.py", "--netns scbox " + arguments);
 
         private static JObject Ask(string command)
         {
@@ -46,79 +38,50 @@ namespace ScoreConnectIII.Tests
         [InlineData("bad-marker", false)]
         public void DiscoveryFindsTheBoxAndIgnoresMalformedReplies(string reply, bool found)
         {
-            var box = StartBox($"--reply {reply}");
-            try
-            {
-                using var program = new ProgramProcess();
+            using var box = StartBox($"--reply {reply}");
+            using var program = new ProgramProcess();
 
-                program.Type("DS");
+            program.Type("DS");
 
-                ProgramProcess.WaitFor(() => program.ReadSettings().devices.Count >= 2, "the device scan");
-                var devices = program.ReadSettings().devices.Where(d => d.Address == "10.77.0.2").ToList();
-                if (found)
-                    Assert.Equal(("ScoreLinkII", "0080A3123456", 42, "10.77.0.1"), (devices[0].Type, devices[0].Mac, devices[0].Bot, devices[0].Nic));
-                else
-                    Assert.Empty(devices);
-            }
-            finally
-            {
-                Stop(box);
-            }
+            ProgramProcess.WaitFor(() => program.ReadSettings().devices.Count >= 2, "the device scan");
+            var devices = program.ReadSettings().devices.Where(d => d.Address == "10.77.0.2").ToList();
+            if (found)
+                Assert.Equal(("ScoreLinkII", "0080A3123456", 42, "10.77.0.1"), (devices[0].Type, devices[0].Mac, devices[0].Bot, devices[0].Nic));
+            else
+                Assert.Empty(devices);
         }
 
         [Fact]
         public async Task ConfiguredBoxGetsTheVendorSettingsAndItsDataIsDecoded()
         {
-            var box = StartBox();
-            try
-            {
-                using var program = new ProgramProcess(BoxSlot("ScoreLinkII"));
-                var received = new List<string>();
-                using var mqtt = new MqttClientFactory().CreateMqttClient();
-                mqtt.ApplicationMessageReceivedAsync += e =>
-                {
-                    lock (received) received.Add(e.ApplicationMessage.ConvertPayloadToString());
-                    return Task.CompletedTask;
-                };
-                await mqtt.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", 1883).Build());
-                await mqtt.SubscribeAsync("bot/42/json");
+            using var box = StartBox();
+            using var program = new ProgramProcess(BoxSlot("ScoreLinkII"));
+            using var mqtt = await MqttRecorder.Subscribe("bot/42/json");
 
-                ProgramProcess.WaitFor(() => !program.ReadSettings().parms[0].init_needed, "the configuration", 60);
+            ProgramProcess.WaitFor(() => !program.ReadSettings().parms[0].init_needed, "the configuration", 60);
 
-                var saved = Ask("settings");
-                Assert.Equal("10.77.0.1", (string)saved["server"]["primary"]["host"]);
-                Assert.Equal(("19200", "16/17", "16h", "17h"), ((string)saved["serial"]["baud"], (string)saved["serial"]["mode"], (string)saved["serial"]["start_char"], (string)saved["serial"]["stop_char"]));
-                ProgramProcess.WaitFor(() => { lock (received) return received.Any(j => (string)JObject.Parse(j)["HomeScoreOnes"] == "2"); }, "the box's frames decoded");
-            }
-            finally
-            {
-                Stop(box);
-            }
+            var saved = Ask("settings");
+            Assert.Equal("10.77.0.1", (string)saved["server"]["primary"]["host"]);
+            Assert.Equal(("19200", "16/17", "16h", "17h"), ((string)saved["serial"]["baud"], (string)saved["serial"]["mode"], (string)saved["serial"]["start_char"], (string)saved["serial"]["stop_char"]));
+            mqtt.WaitFor("bot/42/json", json => (string)JObject.Parse(json)["HomeScoreOnes"] == "2");
         }
 
         [Fact]
         public void BoxThatNeverConnectsBackFailsTheConfiguration()
         {
-            var box = StartBox("--type U3 --reboot-seconds 1000");
-            try
-            {
-                using var program = new ProgramProcess(BoxSlot("ScoreLinkPlus"));
+            using var box = StartBox("--type U3 --reboot-seconds 1000");
+            using var program = new ProgramProcess(BoxSlot("ScoreLinkPlus"));
 
-                ProgramProcess.WaitFor(() => program.ReadLog().Contains("BOT failed to init connect"), "the failed configuration", 60);
+            ProgramProcess.WaitFor(() => program.ReadLog().Contains("BOT failed to init connect"), "the failed configuration", 60);
 
-                ProgramProcess.WaitFor(() => program.ReadLog().Contains("Bot Configuration Ended"), "the end of the configuration");
-                Assert.True(program.ReadSettings().parms[0].init_needed);
-            }
-            finally
-            {
-                Stop(box);
-            }
+            ProgramProcess.WaitFor(() => program.ReadLog().Contains("Bot Configuration Ended"), "the end of the configuration");
+            Assert.True(program.ReadSettings().parms[0].init_needed);
         }
 
         [Fact]
         public void NetworkChipFirmwareUpdateRunsToCompletionAndIsSkippedWhenCurrent()
         {
-            var box = StartBox();
+            using var box = StartBox();
             var image = Path.Combine(AppContext.BaseDirectory, "www", "Update", ConfigData.firmware.twoforty_file);
             try
             {
@@ -137,7 +100,6 @@ namespace ScoreConnectIII.Tests
             finally
             {
                 File.Delete(image);
-                Stop(box);
             }
         }
     }

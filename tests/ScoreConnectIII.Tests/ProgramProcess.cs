@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using MQTTnet;
 using Newtonsoft.Json;
 
 namespace ScoreConnectIII.Tests
@@ -103,9 +104,9 @@ namespace ScoreConnectIII.Tests
 
         /// <summary>
         /// Starts one of the stand-ins of stubs/ and waits for the first line it writes to standard
-        /// error, which says it is ready.
+        /// error, which says it is ready. Disposing it stops it (SIGTERM, so it can clean up).
         /// </summary>
-        public static Process StartStandIn(string script, string arguments)
+        public static StandIn StartStandIn(string script, string arguments)
         {
             var root = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "ScoreConnectIII.sln")))
@@ -116,7 +117,17 @@ namespace ScoreConnectIII.Tests
                 RedirectStandardOutput = true,
             });
             standIn.StandardError.ReadLine();
-            return standIn;
+            return new StandIn(standIn);
+        }
+
+        public sealed class StandIn(Process process) : IDisposable
+        {
+            public void Dispose()
+            {
+                Process.Start("kill", $"-TERM {process.Id}").WaitForExit();
+                process.WaitForExit(15000);
+                process.Dispose();
+            }
         }
 
         public static int FreePort()
@@ -140,5 +151,42 @@ namespace ScoreConnectIII.Tests
             }
             Http.Dispose();
         }
+    }
+
+    /// <summary>
+    /// An MQTT client on the program's broker that keeps the last payload of each topic.
+    /// </summary>
+    public sealed class MqttRecorder : IDisposable
+    {
+        private readonly IMqttClient _client = new MqttClientFactory().CreateMqttClient();
+        private readonly Dictionary<string, string> _last = new Dictionary<string, string>();
+
+        public static async Task<MqttRecorder> Subscribe(string topics)
+        {
+            var recorder = new MqttRecorder();
+            recorder._client.ApplicationMessageReceivedAsync += e =>
+            {
+                lock (recorder._last) recorder._last[e.ApplicationMessage.Topic] = e.ApplicationMessage.ConvertPayloadToString();
+                return Task.CompletedTask;
+            };
+            await recorder._client.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", 1883).Build());
+            await recorder._client.SubscribeAsync(topics);
+            return recorder;
+        }
+
+        /// <summary>The last payload on topic, once it came; null before.</summary>
+        public string this[string topic]
+        {
+            get { lock (_last) return _last.GetValueOrDefault(topic); }
+        }
+
+        /// <summary>Waits until a payload on topic meets the condition, and returns it.</summary>
+        public string WaitFor(string topic, Func<string, bool> condition = null)
+        {
+            ProgramProcess.WaitFor(() => this[topic] is { } payload && (condition == null || condition(payload)), "a message on " + topic);
+            return this[topic];
+        }
+
+        public void Dispose() => _client.Dispose();
     }
 }

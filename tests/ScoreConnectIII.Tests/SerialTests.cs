@@ -1,6 +1,5 @@
 using System.IO.Ports;
 using System.Text.RegularExpressions;
-using MQTTnet;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -29,20 +28,13 @@ namespace ScoreConnectIII.Tests
         {
             var link = Link();
             using var board = ProgramProcess.StartStandIn("serial_scoreboard.py", $"--link {link}");
-            try
-            {
-                using var program = new ProgramProcess(Board(link, initNeeded: true));
+            using var program = new ProgramProcess(Board(link, initNeeded: true));
 
-                ProgramProcess.WaitFor(() => !program.ReadSettings().parms[0].init_needed, "the configuration", 60);
+            ProgramProcess.WaitFor(() => !program.ReadSettings().parms[0].init_needed, "the configuration", 60);
 
-                var parms = program.ReadSettings().parms[0];
-                Assert.Equal((1.14, "00005A7B3C91", 19200), (parms.pic_version, parms.serial, parms.speed));
-                Assert.Contains("PIC Command >I2 verified", program.ReadLog());
-            }
-            finally
-            {
-                board.Kill();
-            }
+            var parms = program.ReadSettings().parms[0];
+            Assert.Equal((1.14, "00005A7B3C91", 19200), (parms.pic_version, parms.serial, parms.speed));
+            Assert.Contains("PIC Command >I2 verified", program.ReadLog());
         }
 
         [Fact]
@@ -51,18 +43,11 @@ namespace ScoreConnectIII.Tests
             var link = Link();
             var record = Path.GetTempFileName();
             using var board = ProgramProcess.StartStandIn("serial_scoreboard.py", $"--link {link} --refuse I --record {record}");
-            try
-            {
-                using var program = new ProgramProcess(Board(link, initNeeded: true));
+            using var program = new ProgramProcess(Board(link, initNeeded: true));
 
-                ProgramProcess.WaitFor(() => program.ReadLog().Contains("PIC Command >I2 failed"), "the failed setting", 60);
+            ProgramProcess.WaitFor(() => program.ReadLog().Contains("PIC Command >I2 failed"), "the failed setting", 60);
 
-                Assert.Equal(5, File.ReadAllLines(record).Count(l => l == ">I2"));
-            }
-            finally
-            {
-                board.Kill();
-            }
+            Assert.Equal(5, File.ReadAllLines(record).Count(l => l == ">I2"));
         }
 
         [Fact]
@@ -70,29 +55,14 @@ namespace ScoreConnectIII.Tests
         {
             var link = Link();
             using var board = ProgramProcess.StartStandIn("serial_scoreboard.py", $"--link {link}");
-            try
-            {
-                using var program = new ProgramProcess(Board(link, initNeeded: false));
-                var clocks = new HashSet<string>();
-                using var mqtt = new MqttClientFactory().CreateMqttClient();
-                mqtt.ApplicationMessageReceivedAsync += e =>
-                {
-                    var json = JObject.Parse(e.ApplicationMessage.ConvertPayloadToString());
-                    lock (clocks) clocks.Add($"{json["EventId"]} {json["Clock"]} {json["HomeScoreTens"]}{json["HomeScoreOnes"]}");
-                    return Task.CompletedTask;
-                };
-                await mqtt.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", 1883).Build());
-                await mqtt.SubscribeAsync("bot/42/json");
+            using var program = new ProgramProcess(Board(link, initNeeded: false));
+            using var mqtt = await MqttRecorder.Subscribe("bot/42/json");
 
-                ProgramProcess.WaitFor(() => { lock (clocks) return clocks.Count >= 2; }, "two decoded clocks");
+            var first = JObject.Parse(mqtt.WaitFor("bot/42/json"));
+            var next = JObject.Parse(mqtt.WaitFor("bot/42/json", json => (string)JObject.Parse(json)["Clock"] != (string)first["Clock"]));
 
-                lock (clocks)
-                    Assert.All(clocks, c => Assert.Matches($"^{(int)Zalvimex.Core.Decoders.Utilities.EventType.Basketball} \\d+:\\d\\d 42$", c));
-            }
-            finally
-            {
-                board.Kill();
-            }
+            Assert.All(new[] { first, next }, json => Assert.Matches($"^{(int)Zalvimex.Core.Decoders.Utilities.EventType.Basketball} \\d+:\\d\\d 42$",
+                $"{json["EventId"]} {json["Clock"]} {json["HomeScoreTens"]}{json["HomeScoreOnes"]}"));
         }
 
         [Theory]
@@ -102,23 +72,16 @@ namespace ScoreConnectIII.Tests
         {
             var link = Link();
             using var board = port ? ProgramProcess.StartStandIn("serial_scoreboard.py", $"--link {link} --silent") : null;
-            try
+            using var program = new ProgramProcess(settings =>
             {
-                using var program = new ProgramProcess(settings =>
-                {
-                    Board(port ? link : "/nonexistent", initNeeded: true)(settings);
-                    settings.parms[0].scorelink_typ = ConfigData.BotOptions.ScoreLinkPlus.ToString();
-                });
+                Board(port ? link : "/nonexistent", initNeeded: true)(settings);
+                settings.parms[0].scorelink_typ = ConfigData.BotOptions.ScoreLinkPlus.ToString();
+            });
 
-                ProgramProcess.WaitFor(() => program.ReadLog().Contains("Bot Configuration Ended"), "the configuration", 60);
+            ProgramProcess.WaitFor(() => program.ReadLog().Contains("Bot Configuration Ended"), "the configuration", 60);
 
-                Assert.Contains(logged, program.ReadLog());
-                Assert.Equal(0, program.ReadSettings().parms[0].interface_type);
-            }
-            finally
-            {
-                board?.Kill();
-            }
+            Assert.Contains(logged, program.ReadLog());
+            Assert.Equal(0, program.ReadSettings().parms[0].interface_type);
         }
 
         [Fact]
@@ -126,35 +89,28 @@ namespace ScoreConnectIII.Tests
         {
             var link = Link();
             using var board = ProgramProcess.StartStandIn("serial_scoreboard.py", $"--link {link}");
-            try
-            {
-                ConfigData.CancelToken ??= new CancellationTokenSource();
-                ConfigData.settings = ProgramProcess.DefaultSettings(Board(link, initNeeded: false));
-                ConfigData.settings.captureMaxByteSize = 600;
-                var bot = new ConfigData.Bot();
-                bot.Init();
-                ConfigData.Bots = new List<ConfigData.Bot> { bot };
-                bot.SERserialport = new SerialPort(link, 57600);
-                bot.OpenSerialPort();
-                bot.stream = bot.SERserialport.BaseStream;
-                var parms = ConfigData.settings.parms[0];
-                var client = new BOTClient("SER", new object[] { bot, parms }) { IsCapturing = true, CaptureStartDate = DateTime.UtcNow };
-                var reader = new Thread(() => client.SERStart(0)) { IsBackground = true };
-                reader.Start();
+            ConfigData.CancelToken ??= new CancellationTokenSource();
+            ConfigData.settings = ProgramProcess.DefaultSettings(Board(link, initNeeded: false));
+            ConfigData.settings.captureMaxByteSize = 600;
+            var bot = new ConfigData.Bot();
+            bot.Init();
+            ConfigData.Bots = new List<ConfigData.Bot> { bot };
+            bot.SERserialport = new SerialPort(link, 57600);
+            bot.OpenSerialPort();
+            bot.stream = bot.SERserialport.BaseStream;
+            var parms = ConfigData.settings.parms[0];
+            var client = new BOTClient("SER", new object[] { bot, parms }) { IsCapturing = true, CaptureStartDate = DateTime.UtcNow };
+            var reader = new Thread(() => client.SERStart(0)) { IsBackground = true };
+            reader.Start();
 
-                ProgramProcess.WaitFor(() => !client.IsCapturing, "the capture to stop at its maximum size");
-                parms.enabled = false;
-                reader.Join(5000);
+            ProgramProcess.WaitFor(() => !client.IsCapturing, "the capture to stop at its maximum size");
+            parms.enabled = false;
+            reader.Join(5000);
 
-                var recorded = client.CaptureBuilder.ToString();
-                Assert.InRange(recorded.Length, 600, 1200);
-                Assert.All(recorded.Split("\r\n", StringSplitOptions.RemoveEmptyEntries),
-                    line => Assert.Matches(new Regex(@"^L(\d{6})T {0,14}\d+\.\d{3}D([0-9A-F]{2})+$"), line));
-            }
-            finally
-            {
-                board.Kill();
-            }
+            var recorded = client.CaptureBuilder.ToString();
+            Assert.InRange(recorded.Length, 600, 1200);
+            Assert.All(recorded.Split("\r\n", StringSplitOptions.RemoveEmptyEntries),
+                line => Assert.Matches(new Regex(@"^L(\d{6})T {0,14}\d+\.\d{3}D([0-9A-F]{2})+$"), line));
         }
     }
 }

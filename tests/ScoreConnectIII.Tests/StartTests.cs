@@ -1,6 +1,5 @@
 using System.Net.WebSockets;
 using System.Text;
-using MQTTnet;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -48,23 +47,12 @@ namespace ScoreConnectIII.Tests
         public async Task EmulatedGameIsPublishedOnMqttAndLogged()
         {
             using var program = new ProgramProcess(Emulate);
-            var received = new Dictionary<string, string>();
-            using var client = new MqttClientFactory().CreateMqttClient();
-            client.ApplicationMessageReceivedAsync += e =>
-            {
-                lock (received) received[e.ApplicationMessage.Topic] = e.ApplicationMessage.ConvertPayloadToString();
-                return Task.CompletedTask;
-            };
-            await client.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", 1883).Build());
-            await client.SubscribeAsync("bot/#");
+            using var mqtt = await MqttRecorder.Subscribe("bot/#");
 
-            ProgramProcess.WaitFor(() => { lock (received) return received.ContainsKey("bot/42/json") && received.ContainsKey("bot/42/sbdata"); }, "the emulated game on MQTT");
+            var json = JObject.Parse(mqtt.WaitFor("bot/42/json"));
 
-            lock (received)
-            {
-                Assert.Equal((int)Zalvimex.Core.Decoders.Utilities.EventType.Football, (int)JObject.Parse(received["bot/42/json"])["EventId"]);
-                Assert.StartsWith("02", received["bot/42/sbdata"]);
-            }
+            Assert.Equal((int)Zalvimex.Core.Decoders.Utilities.EventType.Football, (int)json["EventId"]);
+            Assert.StartsWith("02", mqtt.WaitFor("bot/42/sbdata"));
             ProgramProcess.WaitFor(() => program.ReadLog().Contains("Data Emulation: Data Emulation Started"), "the log line");
         }
 
