@@ -37,10 +37,10 @@ namespace ScoreConnectIII
             for (var slot = 0; slot < ConfigData.settings.slots; slot++)
                 ConfigData.Bots.Add(new ConfigData.Bot());
             ConfigData.WEBSERVER_RUNNING_PORT = ConfigData.settings.customWebPort;
-            Logger.Create(Logger.GetLoggingPath(), "ScoreConnectIII", 128, ConfigData.settings.log_life);
-            ConfigData.MonitorSettings();
-
             var host = Host.CreateDefaultBuilder(args)
+                // The relay's sockets, the engine's own among them, end only when the host stops
+                // waiting for them.
+                .ConfigureHostOptions(options => options.ShutdownTimeout = TimeSpan.FromSeconds(2))
                 .ConfigureWebHostDefaults(web => web
                     .UseStartup<Startup>()
                     .UseContentRoot(AppContext.BaseDirectory)
@@ -52,11 +52,16 @@ namespace ScoreConnectIII
                     }))
                 .Build();
             ConfigData.CancelToken.Token.Register(() => host.StopAsync());
+            // The logger's first push opens the engine's one socket to the relay, so the host
+            // listens first.
+            host.Start();
+            Logger.Create(Logger.GetLoggingPath(), "ScoreConnectIII", 128, ConfigData.settings.log_life);
+            ConfigData.MonitorSettings();
             host.Services.GetRequiredService<Services.IBotServerService>().Start();
 
             Start(RunWorkers);
             Start(RunConsole);
-            host.Run();
+            host.WaitForShutdown();
         }
 
         private static Thread Start(ParameterizedThreadStart work, int slot = 0)

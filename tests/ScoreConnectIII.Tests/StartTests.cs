@@ -57,22 +57,20 @@ namespace ScoreConnectIII.Tests
         }
 
         [Fact]
-        public async Task RelayPassesATextMessageToTheOtherClientsOnly()
+        public async Task PageClientReceivesTheEngineStatusAndScoreboardData()
         {
-            using var program = new ProgramProcess();
-            using var sender = new ClientWebSocket();
-            using var listener = new ClientWebSocket();
-            var uri = new Uri($"ws://127.0.0.1:{program.WebPort}/");
-            await sender.ConnectAsync(uri, CancellationToken.None);
-            await listener.ConnectAsync(uri, CancellationToken.None);
+            using var program = new ProgramProcess(Emulate);
+            using var page = new ClientWebSocket();
+            await page.ConnectAsync(new Uri($"ws://127.0.0.1:{program.WebPort}/"), CancellationToken.None);
 
-            await sender.SendAsync(Encoding.UTF8.GetBytes("{\"tag\":\"Logs\",\"value\":\"hello\"}"), WebSocketMessageType.Text, true, CancellationToken.None);
+            var status = JObject.Parse(await ReceiveText(page, m => m.Contains("\"Status\"") && m.Contains("\\\"botnum\\\":42")));
+            var sbdata = JObject.Parse(await ReceiveText(page, m => m.Contains("\"SBData\"")));
 
-            Assert.Equal("{\"tag\":\"Logs\",\"value\":\"hello\"}", await ReceiveText(listener, m => m.Contains("hello")));
-            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => ReceiveText(sender, m => m.Contains("hello"), 2));
+            Assert.Equal(42, (int)JObject.Parse((string)status["value"])["botnum"]);
+            Assert.StartsWith("02", (string)sbdata["value"]);
         }
 
-        internal static async Task<string> ReceiveText(ClientWebSocket socket, Func<string, bool> wanted, int seconds = 15)
+        private static async Task<string> ReceiveText(ClientWebSocket socket, Func<string, bool> wanted, int seconds = 15)
         {
             using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(seconds));
             var buffer = new byte[8192];
