@@ -70,9 +70,9 @@ namespace ScoreConnectIII.Tests
             Assert.StartsWith("02", (string)sbdata["value"]);
         }
 
-        private static async Task<string> ReceiveText(ClientWebSocket socket, Func<string, bool> wanted, int seconds = 15)
+        private static async Task<string> ReceiveText(ClientWebSocket socket, Func<string, bool> wanted)
         {
-            using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(seconds));
+            using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(15));
             var buffer = new byte[8192];
             while (true)
             {
