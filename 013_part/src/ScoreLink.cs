@@ -79,15 +79,16 @@ public static class ScoreLink
     /// <summary>
     /// Drops whatever the stream holds.
     /// </summary>
-    public static void Flush(Stream stream) => Util.Send_Command(stream, "", 1024, 50, false);
+    public static void Flush(Stream stream) => ScoreLinkII.FlushData(stream);
 
-    public static string Reboot() => JsonConvert.SerializeObject(new { command = "reboot" });
+    // The session's commands are those of the ScoreLinkII web API.
+    public static string Reboot() => ScoreLinkII.Reboot();
 
     public static string SetPrimaryServer(string host, int port, string backupHost, int backupPort) =>
-        JsonConvert.SerializeObject(new { command = "server", primary = new { host, port }, backup = new { host = backupHost, port = backupPort } });
+        ScoreLinkII.SetPrimaryServer(host, port, backupHost, backupPort);
 
     public static string SetSerial(string baud, string mode, string delay, string startChar, string stopChar) =>
-        JsonConvert.SerializeObject(new { command = "serial", baud, mode, delay, start_char = startChar, stop_char = stopChar });
+        ScoreLinkII.SetSerial(baud, mode, delay, startChar, stopChar);
 
     public static string SetSerial(string intMode, string baud, string mode, string delay, string startChar, string stopChar) =>
         JsonConvert.SerializeObject(new { command = "serial", int_mode = intMode, baud, mode, delay, start_char = startChar, stop_char = stopChar });
