@@ -718,7 +718,7 @@ public class BOTClient : MqttBotClient, IDisposable
 		}
 		Bot.Data = false;
 		_stream = null;
-		ConfigData.Bots[0].CloseAndDisposeSerialPort();
+		Bot.CloseAndDisposeSerialPort();
 		Debug.Print("Local BotServer", "Serial Thread Stopped");
 		try
 		{
@@ -737,7 +737,12 @@ public class BOTClient : MqttBotClient, IDisposable
 			_protocol.Dispose();
 			_protocol = null;
 		}
+		if (_onProtocolPacketErrorSubscription != null)
+			_onProtocolPacketErrorSubscription.Dispose();
 		_onProtocolPacketErrorSubscription = null;
+		if (_onBotChangedSubscription != null)
+			_onBotChangedSubscription.Dispose();
+		_onBotChangedSubscription = null;
 		Parms.sbcode = vendorSport;
 		Bot.sbcode = vendorSport;
 		Bot.ValidPacket = true;
