@@ -883,10 +883,11 @@ public class ConfigData
                 {
                     DeleteSettings();
                     InitSettings(configFilePath, slots, hardware);
+                    json = File.ReadAllText(configFilePath);
                 }
                 try
                 {
-                    // `json` still holds the text read before any regeneration above. Ignoring
+                    // `json` holds the text read after any regeneration above. Ignoring
                     // nulls keeps the field defaults of Settings for keys that are null in the
                     // file.
                     settings = JsonConvert.DeserializeObject<Settings>(json, new JsonSerializerSettings
