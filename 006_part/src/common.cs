@@ -507,7 +507,7 @@ public static char FairplayABC(byte d, int p, bool useBCD=true)
 char c=' ';
 
 char h=' ';
-if (useBCD) h=bcd(d,p);
+if (useBCD) h=bcdraw(d,p);
 else h=d.ToString("X2")[p];
 
 switch(h)
