@@ -15,6 +15,7 @@ public class Logger
     private static string _logName = "";
     private static StreamWriter _log;
     private static Queue<LogMsg> _logFifo;
+    private static readonly object _logFifoLock = new object();
     public static string CompleteMessage = "";
     private static int _logDepth = 128;
     private static int _logLife = 3;
@@ -150,7 +151,7 @@ public class Logger
             if ((_logThread == null) || ((_logThread != null) && !_logThread.IsAlive))
             {
                 // initialize the queue
-                _logFifo = new Queue<LogMsg>(_logDepth);
+                lock (_logFifoLock) _logFifo = new Queue<LogMsg>(_logDepth);
                 _logThread = new Thread(LoggingTask);
                 _logThread.IsBackground = true;
                 _logThread.Start();
@@ -195,7 +196,8 @@ public class Logger
                     }
 
                     // get log message, pop it and write it.
-                    LogMsg lm = _logFifo.Dequeue();
+                    LogMsg lm;
+                    lock (_logFifoLock) lm = _logFifo.Dequeue();
 
                     string header = "Main - " + lm.msg;
                     // A negative slot marks messages from the main process; zero and above are
@@ -213,10 +215,14 @@ public class Logger
                 }
                 catch (Exception ex)
                 {
-                    _log.Write(DateTime.Now.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss") + " UTC - Logger Queue Overflow!\r\n");
-                    _log.Write(DateTime.Now.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss") + " UTC - Logger Queue Error " + ex.Message + ex.StackTrace + "\r\n");
-                    _log.Flush();
-                    _log.Close();
+                    try
+                    {
+                        _log.Write(DateTime.Now.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss") + " UTC - Logger Queue Overflow!\r\n");
+                        _log.Write(DateTime.Now.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss") + " UTC - Logger Queue Error " + ex.Message + ex.StackTrace + "\r\n");
+                        _log.Flush();
+                    }
+                    catch { }
+                    try { if (_log != null) _log.Close(); } catch { }
                     _log = null;
                     // Ending the task lets the watch thread see a dead logging thread and start a
                     // new one with a fresh queue within about two seconds, discarding whatever was
@@ -239,7 +245,7 @@ public class Logger
                 lm.slot = s;
                 lm.timestamp = DateTime.UtcNow;
                 lm.msg = msg;
-                _logFifo.Enqueue(lm);
+                lock (_logFifoLock) _logFifo.Enqueue(lm);
                 // Each message adds one count to the semaphore; extra counts only make later waits
                 // return at once.
                 _logTrigger.Release();
