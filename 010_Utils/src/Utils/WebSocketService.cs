@@ -24,10 +24,11 @@ namespace Utils
                 var sendData = new { tag = tag.ToString(), value = value };
                 string jsonMessage = JsonConvert.SerializeObject(sendData);
 
-                // The socket is created only on the first call and then reused, whatever its later
-                // state.
-                if (_webSocket == null)
+                // The socket is created on the first call, and again whenever the previous one is
+                // neither open nor connecting; otherwise it is reused.
+                if (_webSocket == null || (_webSocket.State != WebSocketState.Open && _webSocket.State != WebSocketState.Connecting))
                 {
+                    _webSocket?.Dispose();
                     _webSocket = new ClientWebSocket();
                     Uri serverUri = new Uri(_webSocketServerURL);
                     await _webSocket.ConnectAsync(serverUri, CancellationToken.None);
