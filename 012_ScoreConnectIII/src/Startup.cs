@@ -149,7 +149,9 @@ namespace ScoreConnectIII
                     if (_ablyGetTokenNewAttemptTime<=DateTime.UtcNow && _ablyGetTokenCounter < ablyGetTokenRetries)
                     {
                         _ablyGetTokenCounter++;
-                        return await GetToken(scoreConnectId, zalviMexApiUrl);
+                        var token = await GetToken(scoreConnectId, zalviMexApiUrl);
+                        if (!string.IsNullOrEmpty(token)) _ablyGetTokenCounter = 0;
+                        return token;
                     }
 
                     if (_ablyGetTokenCounter == ablyGetTokenRetries)
