@@ -47,6 +47,7 @@ namespace Shell
                     timer.Elapsed += Timer_Elapsed;
                     timer.Enabled = true;
                     process.Start();
+                    process.BeginErrorReadLine();
                     // ReadToEnd returns only when stdout closes, so a hung command is ended by the
                     // timer's kill rather than by WaitForExit.
                     output = process.StandardOutput.ReadToEnd();
