@@ -64,13 +64,13 @@ namespace Zalvimex.Core.Decoders.BlueVane.Main
                 _sport.GuestFoulOnes = Ascii(packet[5]);
                 _sport.HomeScoreTens = Ascii(packet[6]);
                 _sport.HomeScoreOnes = Ascii(packet[7]);
-                // Bit 0x20 adds a hundreds digit of '1'. It is suppressed when either lower digit
-                // is '9', so "1" combined with "99" can never be shown.
-                _sport.HomeScoreHundreds = ((packet[15] & 0x20) != 0 && _sport.HomeScoreTens != '9' && _sport.HomeScoreOnes != '9') ? '1' : ' '; // this needs to be adjusted if scores increase above 199
+                // Bit 0x20 adds a hundreds digit of '1'. It is suppressed when both lower digits
+                // are '9', so "1" combined with "99" can never be shown.
+                _sport.HomeScoreHundreds = ((packet[15] & 0x20) != 0 && !(_sport.HomeScoreTens == '9' && _sport.HomeScoreOnes == '9')) ? '1' : ' '; // this needs to be adjusted if scores increase above 199
                 _sport.GuestScoreTens = Ascii(packet[8]);
                 _sport.GuestScoreOnes = Ascii(packet[9]);
                 // Bit 0x10 does the same for the guest score.
-                _sport.GuestScoreHundreds = ((packet[15] & 0x10) != 0 && _sport.GuestScoreTens != '9' && _sport.GuestScoreOnes != '9') ? '1' : ' '; // this needs to be adjusted if scores increase above 199
+                _sport.GuestScoreHundreds = ((packet[15] & 0x10) != 0 && !(_sport.GuestScoreTens == '9' && _sport.GuestScoreOnes == '9')) ? '1' : ' '; // this needs to be adjusted if scores increase above 199
                 _sport.HomeTimeouts = Ascii(packet[12]);
                 _sport.GuestTimeouts = Ascii(packet[13]);
                 _sport.Period = Ascii(packet[14]);
