@@ -871,13 +871,13 @@ namespace Zalvimex.Core.Decoders.Contracts
             // Weights add to 100, so the result runs from 0.0 to 1.0; e.g. clock, both scores and
             // period present with no possession or names gives 78, or 0.78.
             var total = 0;
-            // The clock, scores and possession tests build strings from chars, so they are never
-            // empty and these points are always added.
-            if (!string.IsNullOrEmpty(
+            // The clock and scores are built from chars, so their points are added only when
+            // not every digit is blank.
+            if (!string.IsNullOrWhiteSpace(
                     $"{ClockMinutesTens}{ClockMinutesOnes}{ClockSecondTens}{ClockSecondOnes}{ClockTenthsSecond}"))
                 total += 30;
-            if (!string.IsNullOrEmpty(HomeScore)) total += 20;
-            if (!string.IsNullOrEmpty(GuestScore)) total += 20;
+            if (!string.IsNullOrWhiteSpace(HomeScore)) total += 20;
+            if (!string.IsNullOrWhiteSpace(GuestScore)) total += 20;
             if (HomePossession != ' ' || GuestPossession != ' ') total += 10;
             // Period counts only when it is not a blank space.
             if (Period != ' ') total += 8;
