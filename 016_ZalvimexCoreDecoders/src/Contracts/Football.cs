@@ -229,21 +229,21 @@ namespace Zalvimex.Core.Decoders.Contracts
         {
             int totalWeight = 0;
 
-            // The joined clock characters always make a five-character string, so this condition
-            // is always true and the 20 is always added.
-            if (!string.IsNullOrEmpty($"{this.ClockMinutesTens}{this.ClockMinutesOnes}{this.ClockSecondTens}{this.ClockSecondOnes}{this.ClockTenthsSecond}"))
+            // The joined clock characters always make a five-character string, so the 20 is added
+            // only when not every one of them is blank or unset.
+            if (!string.IsNullOrWhiteSpace($"{this.ClockMinutesTens}{this.ClockMinutesOnes}{this.ClockSecondTens}{this.ClockSecondOnes}{this.ClockTenthsSecond}".Trim('\0')))
             {
                 totalWeight += 20;
             }
 
             // HomeScore, GuestScore, ToGo and BallOn are always two characters, so these checks
-            // also always add their weight, even for blank digits.
-            if (!string.IsNullOrEmpty(this.HomeScore))
+            // ignore blank or unset digits before adding their weight.
+            if (!string.IsNullOrWhiteSpace(this.HomeScore.Trim('\0')))
             {
                 totalWeight += 20;
             }
 
-            if (!string.IsNullOrEmpty(this.GuestScore))
+            if (!string.IsNullOrWhiteSpace(this.GuestScore.Trim('\0')))
             {
                 totalWeight += 20;
             }
@@ -259,12 +259,12 @@ namespace Zalvimex.Core.Decoders.Contracts
                 totalWeight += 5;
             }
 
-            if (!string.IsNullOrEmpty(this.ToGo))
+            if (!string.IsNullOrWhiteSpace(this.ToGo.Trim('\0')))
             {
                 totalWeight += 5;
             }
 
-            if (!string.IsNullOrEmpty(this.BallOn))
+            if (!string.IsNullOrWhiteSpace(this.BallOn.Trim('\0')))
             {
                 totalWeight += 5;
             }
