@@ -176,15 +176,15 @@ namespace Zalvimex.Core.Decoders.Contracts
         {
             var weightCoverage = 0;
 
-            if (!string.IsNullOrEmpty($"{ ClockMinutesTens }{ ClockMinutesOnes }{ ClockSecondTens }{ ClockSecondOnes }{ ClockTenthsSecond }"))
+            if (!string.IsNullOrEmpty($"{ ClockMinutesTens }{ ClockMinutesOnes }{ ClockSecondTens }{ ClockSecondOnes }{ ClockTenthsSecond }".Trim('\0', ' ')))
             {
                 weightCoverage += 25;
             }
-            if (!string.IsNullOrEmpty(HomeScore))
+            if (!string.IsNullOrEmpty(HomeScore.Trim('\0', ' ')))
             {
                 weightCoverage += 20;
             }
-            if(!string.IsNullOrEmpty(GuestScore))
+            if(!string.IsNullOrEmpty(GuestScore.Trim('\0', ' ')))
             {
                 weightCoverage += 20;
             }
