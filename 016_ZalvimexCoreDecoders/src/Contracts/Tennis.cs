@@ -9,11 +9,11 @@ namespace Zalvimex.Core.Decoders.Contracts
         public char ClockHourOnes { get; set; }
 
         /// <summary>
-        /// Hour ones is put before hour tens here, while ParseToSbData writes tens at slot 2 and
+        /// Hour tens is put before hour ones here, as ParseToSbData writes tens at slot 2 and
         /// ones at slot 3.
         /// </summary>
-        public override string Clock => $"{ClockHourOnes}" +
-                                               $"{ClockHourTens}" +
+        public override string Clock => $"{ClockHourTens}" +
+                                               $"{ClockHourOnes}" +
                                                $"{':'}" +
                                                $"{ClockMinutesTens}" +
                                                $"{ClockMinutesOnes}";
