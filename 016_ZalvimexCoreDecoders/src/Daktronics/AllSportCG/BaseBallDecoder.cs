@@ -108,14 +108,16 @@ namespace Zalvimex.Core.Decoders.Daktronics.AllSportCG
                 };
 
                 int inningNumber;
-                // The inning counts as the top half when the entry at inning-1 is filled and the
-                // next one is blank; for inning 3, index 2 is guest inning 2 and index 3 is home
-                // inning 2. Any parse failure yields the bottom half.
-                var isTopInning = int.TryParse(innings, out inningNumber) && homeInnings[inningNumber - 1] != ' ' &&
-                                  homeInnings[inningNumber] == ' ';
+                // The inning counts as the top half when the guest entry at 2(inning-1) is filled and
+                // the home entry after it is blank; for inning 3, index 4 is guest inning 3 and index 5
+                // is home inning 3. Any parse failure yields the bottom half.
+                var isTopInning = int.TryParse(innings, out inningNumber) && inningNumber > 0 &&
+                                  2 * inningNumber <= homeInnings.Length &&
+                                  homeInnings[2 * (inningNumber - 1)] != ' ' &&
+                                  homeInnings[2 * inningNumber - 1] == ' ';
                 _sport.TopBottomInning = isTopInning ? 'T' : 'B';
 
-                if (packet.Length >= 165)
+                if (packet.Length >= 165 && (!isTopInning || packet.Length > 165))
                 {
                     // In the bottom half the three pitch-count digits are read from 146-148,
                     // otherwise from 163-165.
