@@ -33,11 +33,11 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                     break;
                 case 0x01: // Game Clock Message
 
-                    if (dataleng > 10)
+                    if (dataleng > 14)
                     {
                         Sport.ShotClockSecondTens = DecoderCommon.Digit(packet[13]);
                     }
-                    if (dataleng > 11)
+                    if (dataleng > 15)
                     {
                         Sport.ShotClockSecondOnes = DecoderCommon.Digit(packet[14]);
                     }
