@@ -186,11 +186,11 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
 
                             break;
                         case 12:
-                            // This guard checks for index 10, but the value is read from index 14,
-                            // unlike the neighbouring cases.
+                            // This guard checks for index 10, where the value is read, like the
+                            // neighbouring cases.
                             if (packetLength > 11)
                             {
-                                Sport.HomeGamesWon = Ascii(packet[14]);
+                                Sport.HomeGamesWon = Ascii(packet[10]);
                             }
 
                             break;
