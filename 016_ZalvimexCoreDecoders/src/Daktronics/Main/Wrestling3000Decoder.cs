@@ -22,8 +22,8 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                 case 14:
                     if (len > 16) Sport.HomeMatchScoreTens = DecoderCommon.Digit(packet[5]);
                     if (len > 16) Sport.HomeMatchScoreOnes = DecoderCommon.Digit(packet[6]);
-                    if (len > 17) Sport.GuestMatchScoreTens = DecoderCommon.Digit(packet[14]);
-                    if (len > 17) Sport.GuestMatchScoreOnes = DecoderCommon.Digit(packet[15]);
+                    if (len > 16) Sport.GuestMatchScoreTens = DecoderCommon.Digit(packet[14]);
+                    if (len > 16) Sport.GuestMatchScoreOnes = DecoderCommon.Digit(packet[15]);
                     break;
 
                 case 104:
