@@ -39,7 +39,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Model4000
                         var bytess = new byte[16];
                         // The copy takes 16 bytes after the start, or fewer when the buffer is
                         // short.
-                        var fftw = bot.Buffer.Length <= 16 ? bot.Buffer.Length - 1 : 16;
+                        var fftw = Math.Min(16, bot.Buffer.Length - snposit - 1);
                         Array.Copy(bot.Buffer, snposit + 1, bytess, 0, fftw);
                         if (numc == 18)
                         {
