@@ -29,6 +29,8 @@ namespace Zalvimex.Core.Decoders.Daktronics.Public
                 int data = Util.Find(bot.Buffer, (byte)0x17);
                 while (data >= 0)
                 {
+                    try
+                    {
                     start = Util.Find(bot.Buffer, (byte)0x16);
                     // A 0x17 with no 0x16 before it is dropped without counting an error, along
                     // with everything up to it.
@@ -84,6 +86,9 @@ namespace Zalvimex.Core.Decoders.Daktronics.Public
                         }
                     }
 
+                    }
+                    finally
+                    {
                     // Everything through the 0x17 is removed whether or not it decoded, so a bad
                     // packet can never stall the loop.
                     int srcSize = bot.Buffer.Length - data - 1;
@@ -95,6 +100,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Public
                     Array.Copy(holdData, 0, bot.Buffer, 0, srcSize);
 
                     data = Util.Find(bot.Buffer, (byte)0x17);
+                    }
                 }
             }
             catch (Exception e)
