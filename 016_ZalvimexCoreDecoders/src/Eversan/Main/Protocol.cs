@@ -28,6 +28,18 @@ namespace Zalvimex.Core.Decoders.Eversan.Main
                     if (bot.Buffer.Length > (j + 1))
                     {
                         byte eversanPacketSize = bot.Buffer[j + 1];
+                        // A length below 3 cannot hold the checksum byte; drop this start byte
+                        // and look for the next packet start.
+                        if (eversanPacketSize < 3)
+                        {
+                            bot.PacketErrors++;
+                            bot.ValidPacket = false;
+                            var rest = new byte[bot.Buffer.Length - j - 1];
+                            Array.Copy(bot.Buffer, j + 1, rest, 0, rest.Length);
+                            bot.Buffer = rest;
+                            j = Util.ORFind(bot.Buffer, 0x01, 0x02);
+                            continue;
+                        }
                         // If the packet is not fully received yet, stop and keep the bytes for the
                         // next call.
                         if (bot.Buffer.Length >= (j + eversanPacketSize))
