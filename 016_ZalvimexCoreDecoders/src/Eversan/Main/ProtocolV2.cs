@@ -71,6 +71,13 @@ namespace Zalvimex.Core.Decoders.Eversan.Main
                                 break;
                         }
 
+                        // A size too small to hold the checksum byte drops only the start byte.
+                        bool tooShort = packetSize <= Math.Max(chksum, chksum2);
+                        if (tooShort)
+                        {
+                            packetSize = 1;
+                        }
+
                         if (bot.Buffer.Length >= (j + packetSize))
                         {
                             var packet = new byte[packetSize];
@@ -81,9 +88,9 @@ namespace Zalvimex.Core.Decoders.Eversan.Main
                             // buffer.
                             if (packet[0] == packetType)
                             {
-                                byte checksumCalc = XORCheckSum(packet, chksumType, packet.Length);
+                                byte checksumCalc = tooShort ? (byte)0 : XORCheckSum(packet, chksumType, packet.Length);
 
-                                if (checksumCalc == packet[chksum] || (chksum2 > 0 && checksumCalc == packet[chksum2]))
+                                if (!tooShort && (checksumCalc == packet[chksum] || (chksum2 > 0 && checksumCalc == packet[chksum2])))
                                 {
                                     bot.ValidPacket = true;
                                     bot = Decode(bot, packet);
