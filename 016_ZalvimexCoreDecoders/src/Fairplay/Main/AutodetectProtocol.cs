@@ -25,8 +25,13 @@ namespace Zalvimex.Core.Decoders.Fairplay.Main
                 {
                     int len = bot.Buffer[3];
 
-                    // A zero length, an incomplete frame or an unknown code drops one byte and
-                    // resyncs on the next byte.
+                    // An incomplete frame waits for more data; a zero length or an unknown code
+                    // drops one byte and resyncs on the next byte.
+                    if (len != 0 && bot.Buffer.Length < (6 + len))
+                    {
+                        break;
+                    }
+
                     if (len != 0 && bot.Buffer.Length >= (6 + len))
                     {
                         if (Autodetect.FairPlayCodes.TryGetValue(bot.Buffer[0], out var vendorSport))
