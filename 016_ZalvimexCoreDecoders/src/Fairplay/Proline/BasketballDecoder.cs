@@ -26,7 +26,7 @@ namespace Zalvimex.Core.Decoders.Fairplay.Proline
                    
 	                    if (packet.Length < 19)
 	                    {
-		                    minPacketSize = -10;
+		                    minPacketSize = 10;
 	                    }
 		                    
 	                    switch (packet[2])
