@@ -23,8 +23,8 @@ namespace Zalvimex.Core.Decoders.HarrisTime.Main
 				{
 					// Check if we have a ':' with in the buffer
 					var checksum_host_pos = Util.Find(bot.Buffer, 58);
-					// If no ':' comes before the first LF, framing stops and the bytes stay in the
-					// buffer until more data arrives.
+					// If no ':' comes before the first LF, the bytes up to that LF are a partial
+					// frame and are dropped.
 					if (checksum_host_pos >= 0 && checksum_host_pos < lf_pos)
 					{
 						// Extract the Harris Time portion of the packet
@@ -33,10 +33,11 @@ namespace Zalvimex.Core.Decoders.HarrisTime.Main
 						Array.Copy(bot.Buffer, checksum_host_pos, packet, 0, length);
 
 						// Bcd the checksum digits
-						packet = GenerateChecksumDigits(packet);
+						if (length >= 74)
+							packet = GenerateChecksumDigits(packet);
 
 						// validate the packet
-						if (DecoderCommon.CheckSum2(packet, 0, length) == 0)
+						if (length >= 74 && DecoderCommon.CheckSum2(packet, 0, length) == 0)
 						{
 							bot.ValidPacket = true;
 							bot = Decode(bot, packet);
@@ -61,14 +62,16 @@ namespace Zalvimex.Core.Decoders.HarrisTime.Main
 					}
 					else
 					{
-						lf_pos = -1;
+						var rest = new byte[bot.Buffer.Length - lf_pos - 1];
+						Array.Copy(bot.Buffer, lf_pos + 1, rest, 0, rest.Length);
+						bot.Buffer = rest;
+						lf_pos = Util.Find(bot.Buffer, 10); // look for more LF
 					}
 				}
 			}
 			catch (Exception exc)
 			{
-				// Any exception, such as a short frame indexing past its end, counts as one packet
-				// error and ends this pass.
+				// Any exception counts as one packet error and ends this pass.
 				bot.PacketErrors++;
 				Debug.Print("PacketDecoders.HarrisTimeProtocol" + exc);
 				OnProtocolPacketError.OnNext(new Error(GetType().Name ?? "", bot.Botnum, exc));
@@ -88,7 +91,7 @@ namespace Zalvimex.Core.Decoders.HarrisTime.Main
 
 			// Two's complement of the byte sum, e.g. a sum of 200 gives 56, which is 3 and 8 as
 			// high and low nibbles.
-			check_sum = (255 - (check_sum)) + 1; // 2's comp
+			check_sum = ((255 - (check_sum & 0xFF)) + 1) & 0xFF; // 2's comp
 
 			var check_sum1 = check_sum / 16;
 			var check_sum0 = check_sum % 16;
