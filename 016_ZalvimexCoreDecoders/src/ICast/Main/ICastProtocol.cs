@@ -66,19 +66,19 @@ namespace Zalvimex.Core.Decoders.ICast.Main
         }
 
         /// <summary>
-        /// Returns the first 'T' when the buffer contains "Game Time", else the first 'H' when it
-        /// contains "Intermission Half", else -1. The letter found is the first one anywhere in the
-        /// buffer, not necessarily the one in the marker.
+        /// Returns the 'T' of the first "Game Time" when the buffer contains it, else the 'H' of the
+        /// first "Intermission Half" when it contains that, else -1. The letter found is the one in
+        /// the marker.
         /// </summary>
         private int GetPacketLastPosition(byte[] buffer, string bufferAsString)
         {
             if (bufferAsString.Contains("Game Time"))
             {
-                return Util.Find(buffer, 0x54); // perimeter is T
+                return bufferAsString.IndexOf("Game Time", StringComparison.Ordinal) + 5; // perimeter is T
             }
             if (bufferAsString.Contains("Intermission Half"))
             {
-                return Util.Find(buffer, 0x48); // perimeter is  H
+                return bufferAsString.IndexOf("Intermission Half", StringComparison.Ordinal) + 13; // perimeter is  H
             }
             return -1;
         }
