@@ -21,9 +21,9 @@ namespace Zalvimex.Core.Decoders.LGR.Main
             switch (packet[1])
             {
                 case 0x69: //i
-                    // Minutes are shown only when the tens digit is at least '0' and the ones
+                    // Minutes are shown only when the tens digit is at least '0' and either
                     // digit is above '0'; otherwise the clock switches to seconds and tenths.
-                    if (packet[2] >= 0x30 && packet[3] > 0x30)
+                    if (packet[2] >= 0x30 && (packet[2] > 0x30 || packet[3] > 0x30))
                     {
                         _sport.ClockMinutesTens = Ascii(packet[2]);
                         _sport.ClockMinutesOnes = Ascii(packet[3]);
