@@ -24,9 +24,9 @@ namespace Zalvimex.Core.Decoders.MacFinish.Main
 
                     Array.Copy(bot.Buffer, 0, packet, 0, cr);
 
-                    // An empty line or one not starting with 'D' counts as a packet error, but the
-                    // framing still moves past it.
-                    if (packet.Length > 0 && packet[0] == 68)
+                    // A line shorter than seven bytes or one not starting with 'D' counts as a packet
+                    // error, but the framing still moves past it.
+                    if (packet.Length >= 7 && packet[0] == 68)
                     {
                         bot.ValidPacket = true;
                         bot = Decode(bot, packet);
