@@ -54,8 +54,9 @@ namespace Zalvimex.Core.Decoders.Nautronic.Main
                                 }
                                 break;
                             case 0x80:
-                                // Guest name reads 20 bytes starting at 8 with no length check, so
-                                // a packet under 28 bytes throws here.
+                                // Guest name reads 20 bytes starting at 8, so 28 bytes are
+                                // required.
+                                if (packet.Length < 28) break;
                                 var sb2 = new StringBuilder();
                                 for (int i = 0; i < 20; i++)
                                 {
