@@ -24,12 +24,13 @@ namespace Zalvimex.Core.Decoders.Nautronic.Main
         /// <returns>Packets decoded from the buffer</returns>
         public override Bot FramePackage(Bot bot, Parms parms)
         {
+            int index = -1, pivotIndex = -1;
             try
             {
                 // Packets are framed between consecutive 0xFF 0x71 markers; the packet itself
                 // starts one byte before the marker.
-                var index = Util.Find(bot.Buffer, 0xff, 0x71);
-                var pivotIndex = Util.FindOffset(bot.Buffer, 0xff, 0x71, index + 1);
+                index = Util.Find(bot.Buffer, 0xff, 0x71);
+                pivotIndex = Util.FindOffset(bot.Buffer, 0xff, 0x71, index + 1);
 
                 // A marker at index zero has no preceding start byte, so framing waits until the
                 // marker is at index one or later.
@@ -71,8 +72,14 @@ namespace Zalvimex.Core.Decoders.Nautronic.Main
             }
             catch (Exception e)
             {
-                // Any exception stops framing for this call and leaves the buffer as it was at
-                // that point, so the next call resumes from there.
+                // Any exception stops framing for this call; the packet being framed is cut from
+                // the buffer, so the next call resumes with the packet after it.
+                if (index > 0 && pivotIndex > index && pivotIndex <= bot.Buffer.Length)
+                {
+                    var rest = new byte[bot.Buffer.Length - (pivotIndex - 1)];
+                    Array.Copy(bot.Buffer, pivotIndex - 1, rest, 0, rest.Length);
+                    bot.Buffer = rest;
+                }
                 bot.PacketErrors++;
                 Debug.Print($"PacketDecoders.NautronicNG22Protocol Error: {e.Message}");
                 OnProtocolPacketError.OnNext(new Configuration.Error(GetType().Name, bot.Botnum, e));
