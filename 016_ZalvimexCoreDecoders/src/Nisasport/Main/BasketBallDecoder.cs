@@ -81,10 +81,10 @@ namespace Zalvimex.Core.Decoders.Nisasport.Main
                         _sport.HomeFoulOnes = Bcd(packet[14], 1) == '1' ? Bcd(packet[14], 0) : _sport.HomeFoulOnes;
                         _sport.GuestFoulTens = ' ';
                         _sport.GuestFoulOnes = Bcd(packet[17], 1) == '1' ? Bcd(packet[17], 0) : _sport.GuestFoulOnes;
-                        // The low three bits of a byte can never equal 0x0f, so this comparison is
-                        // always true and timeouts are always blank.
-                        _sport.HomeTimeouts = (packet[15] & 0x07) != 0x0f ? ' ' : Bcd((byte)(packet[15] & 0x07), 0);
-                        _sport.GuestTimeouts = (packet[16] & 0x07) != 0x0f ? ' ' : Bcd((byte)(packet[16] & 0x07), 0);
+                        // A low nibble of 0x0f marks a blank timeout count; otherwise the low three
+                        // bits hold the count.
+                        _sport.HomeTimeouts = (packet[15] & 0x0f) == 0x0f ? ' ' : Bcd((byte)(packet[15] & 0x07), 0);
+                        _sport.GuestTimeouts = (packet[16] & 0x0f) == 0x0f ? ' ' : Bcd((byte)(packet[16] & 0x07), 0);
                     }
                     break;
                 case 0xA0:
@@ -101,11 +101,11 @@ namespace Zalvimex.Core.Decoders.Nisasport.Main
         private bool CorrectPacket(byte[] packet)
         {
             bool result1 = Bcd(packet[6], 1) == '1' && Bcd(packet[7], 1) == '0';
-            // 0x7F on bytes 5, 8 and 12 is accepted in place of a digit, since these positions may
-            // be blank.
+            // 0x7F on bytes 5, 8 and 12 (byte 12 also 0x1F) is accepted in place of a digit, since
+            // these positions may be blank.
             bool result2 = packet[5] == 0x7F || Bcd(packet[5], 1) == '0';
             bool result3 = packet[8] == 0x7F || Bcd(packet[8], 1) == '1';
-            bool result4 = packet[12] == 0x1F || Bcd(packet[12], 1) == '0';
+            bool result4 = packet[12] == 0x7F || packet[12] == 0x1F || Bcd(packet[12], 1) == '0';
             bool result5 = (packet[13] & 0xF0) == ((byte)0);
             bool result6 = Bcd(packet[2], 1) == '0' && Bcd(packet[3], 1) == '0' && Bcd(packet[4], 1) == '0';
             bool result7 = Bcd(packet[9], 1) == '0' && Bcd(packet[10], 1) == '0' && Bcd(packet[11], 1) == '0';
