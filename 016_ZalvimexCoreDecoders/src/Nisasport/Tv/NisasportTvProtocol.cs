@@ -20,9 +20,9 @@ namespace Zalvimex.Core.Decoders.Nisasport.Tv
             try
             {
                 int positionPacketEnd = Util.Find(bot.Buffer, 0x04);
-                // An 0x04 at index 0 ends the loop without being consumed, so it remains at the
-                // front of the buffer.
-                while (positionPacketEnd > 0)
+                // An 0x04 at index 0 is consumed like any other end byte, so it does not remain at
+                // the front of the buffer.
+                while (positionPacketEnd >= 0)
                 {
                     if (positionPacketEnd >= 36 && bot.Buffer[positionPacketEnd - 36] == 0x01 && bot.Buffer[positionPacketEnd - 35] == 0x13 && bot.Buffer[positionPacketEnd - 34] == 0x54)
                     {
