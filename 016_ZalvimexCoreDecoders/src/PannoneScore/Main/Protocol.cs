@@ -32,7 +32,7 @@ namespace Zalvimex.Core.Decoders.PannoneScore.Main
                     {
 
                         // With 0x82 at index 2 and 0x83 at index 9, L is 8 and the check covers
-                        // the six bytes at indices 1 to 6 of the packet.
+                        // the five bytes at indices 1 to 5 of the packet.
                         int L = offset - po + 1;
                         byte[] packet = new byte[L];
                         Array.Copy(bot.Buffer, po, packet, 0, L);
