@@ -71,7 +71,7 @@ namespace Zalvimex.Core.Decoders.Scoretec.Main
             _sport.Period = Bcd(packet[14], 0);
 
             // Hundreds only ever shows '1' or a blank, so scores above 199 can't be shown.
-            if ((packet[21] & 50) != 0)
+            if ((packet[21] & 0x50) != 0)
             {
                 _sport.HomeScoreHundreds = '1';
             }
@@ -83,7 +83,7 @@ namespace Zalvimex.Core.Decoders.Scoretec.Main
             _sport.HomeScoreTens = Digit(packet[20]);
             _sport.HomeScoreOnes = Digit(packet[19]);
 
-            if ((packet[21] & 22) != 0)
+            if ((packet[21] & 0x22) != 0)
             {
                 _sport.GuestScoreHundreds = '1';
             }
