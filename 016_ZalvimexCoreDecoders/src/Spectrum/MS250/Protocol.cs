@@ -20,6 +20,13 @@ namespace Zalvimex.Core.Decoders.Spectrum.MS250
                 // tail waits for more data.
                 for (int i = Util.Find(bot.Buffer, 0x00, 0x0F) - 1; bot.Buffer.Length >= i + 13; i = Util.Find(bot.Buffer, 0x00, 0x0F) - 1)
                 {
+                    if (i < 0)
+                    {
+                        // No packet start before the marker: drop bytes that cannot begin a packet.
+                        bot.Buffer = Util.RemoveFromStart(bot.Buffer, i == -1 ? 1 : bot.Buffer.Length - 2);
+                        continue;
+                    }
+
                     var temp = new byte[13];
                     Array.Copy(bot.Buffer, i, temp, 0, 13);
 
