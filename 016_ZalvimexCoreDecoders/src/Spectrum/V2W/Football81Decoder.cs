@@ -17,8 +17,9 @@ namespace Zalvimex.Core.Decoders.Spectrum.V2W
             const byte POSSESSION_RIGHT = 2;
             // run clock and play clock
 
-            // tenths digit 2 bytes
-            if ((packet[12] & MASK_TENTHS) == 1)
+            // tenths digit 2 bytes; bit 8 of byte 12 set means minutes:seconds, as in the
+            // basketball decoders, and clear means seconds and tenths
+            if ((packet[12] & MASK_TENTHS) == 0)
             {
                 Sport.ClockMode = '.';
                 Sport.ClockMinutesTens = '0';
