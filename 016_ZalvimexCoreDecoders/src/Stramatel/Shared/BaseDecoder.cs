@@ -57,16 +57,16 @@ namespace Zalvimex.Core.Decoders.Stramatel.Shared
         {
             var team = new byte[8];
             Array.Copy(packet, offset, team, 0, 8);
-            // The name is decoded as 8 bytes of UTF-16, which gives 4 characters, and is only set
+            // The name is decoded as 8 single-byte characters, and is only set
             // while no non-blank name is already stored.
-            _sport.GuestTeamName = _sport.GuestTeamName.IsNullOrEmptyTrimmed() ? System.Text.Encoding.Unicode.GetString(team) : _sport.GuestTeamName;
+            _sport.GuestTeamName = _sport.GuestTeamName.IsNullOrEmptyTrimmed() ? System.Text.Encoding.ASCII.GetString(team) : _sport.GuestTeamName;
         }
 
         protected void SetHomeName(byte[] packet, int offset)
         {
             var team = new byte[8];
             Array.Copy(packet, offset, team, 0, 8);
-            _sport.HomeTeamName = _sport.HomeTeamName.IsNullOrEmptyTrimmed() ? System.Text.Encoding.Unicode.GetString(team) : _sport.HomeTeamName;
+            _sport.HomeTeamName = _sport.HomeTeamName.IsNullOrEmptyTrimmed() ? System.Text.Encoding.ASCII.GetString(team) : _sport.HomeTeamName;
         }
     }
 }
