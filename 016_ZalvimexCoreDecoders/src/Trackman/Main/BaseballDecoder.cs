@@ -68,6 +68,7 @@ namespace Zalvimex.Core.Decoders.Trackman.Main
 
 			if (_retryTimes == MAX_RETRY_TIMES)
 			{
+				this._data = string.Empty;
 				_retryTimes = 0;
 			}
 			_retryTimes++;
