@@ -54,7 +54,7 @@ namespace Zalvimex.Core.Decoders.UltraScore.Main
                     bot = this.Decode(bot, finalMsg);
                     bot = this.InsertSportTeamNames(bot, parms);
                     this.BotDecodedSubject.OnNext(bot);
-                    bot.Buffer = Util.RemoveFromStart(bot.Buffer, bot.Buffer[packageLength] + HEADER_SIZE);
+                    bot.Buffer = Util.RemoveFromStart(bot.Buffer, index + bot.Buffer[packageLength] + HEADER_SIZE);
                     index = Util.Find(bot.Buffer, 0xFF, 0xFE) - 1;
                 }
             }
