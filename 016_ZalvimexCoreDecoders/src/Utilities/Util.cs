@@ -1302,18 +1302,18 @@ namespace Zalvimex.Core.Decoders.Utilities
             for (; tries > 0 && !bret; tries--)
             {
                 // Each try sends the command and waits up to 1000 ms for a reply of at most 128
-                // bytes; any non-empty reply ends the retries.
+                // bytes; a reply that starts with the expected text ends the retries.
                 byte[] b = Send_Command(stream, cmd, 128, 1000, false);
                 if (b.Length != 0)
                 {
-                    // The loop stops at the first mismatching byte but does not change the result,
-                    // so any non-empty reply counts as success. A reply shorter than the expected
-                    // text throws IndexOutOfRangeException, which is not caught here.
-                    for (int i = 0; i < expectb.Length; i++)
+                    // The loop stops at the first mismatching byte or at the end of the reply; only
+                    // a reply that matches the whole expected text counts as success.
+                    int i = 0;
+                    for (; i < expectb.Length && i < b.Length; i++)
                     {
                         if (b[i] != expectb[i]) break;
                     }
-                    bret = true;
+                    bret = (i == expectb.Length);
                 }
             }
             return bret;
@@ -1453,8 +1453,8 @@ namespace Zalvimex.Core.Decoders.Utilities
         // This function sends and receives DTS commands
         private static byte[] Radio_Comm(Stream stream, byte[] cmd)
         {
-            // len starts at 1, so if the reply read below throws, the first byte of the buffer is
-            // returned; that byte may be left over from the drain loop.
+            // len is reset before the reply read below, so if that read throws, an empty array is
+            // returned.
             int len = 1;
             byte[] buffer = new byte[16];
             byte[] ret = null;
@@ -1468,13 +1468,13 @@ namespace Zalvimex.Core.Decoders.Utilities
                 {
                     br.BaseStream.ReadTimeout = 100; // timeout value to wait for a reply
                     bool done = false;
-                    // The drain loop only ends when Read throws. On a stream that returns 0 at end
-                    // of stream instead of timing out, it never ends.
+                    // The drain loop ends when Read throws or returns 0 at end of stream.
                     while (!done)
                     {
                         try
                         {
                             len = br.BaseStream.Read(buffer, 0, buffer.Length);
+                            if (len == 0) done = true;
                         }
                         catch
                         {
@@ -1494,6 +1494,7 @@ namespace Zalvimex.Core.Decoders.Utilities
                 Thread.Sleep(25); // give it time to respond
 
                 br.BaseStream.ReadTimeout = 25; // timeout value to wait for a reply
+                len = 0;
                 try
                 {
                     len = br.BaseStream.Read(buffer, 0, buffer.Length);
