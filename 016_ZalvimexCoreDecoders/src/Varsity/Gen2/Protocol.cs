@@ -28,7 +28,7 @@ namespace Zalvimex.Core.Decoders.Varsity.Gen2
                     // loop waits for more data.
                     if (Bot.Buffer.Length > select + 1)
                     {
-                        byte packetLength = Bot.Buffer[select + 1]; // packet.length = offset 1
+                        int packetLength = Bot.Buffer[select + 1]; // packet.length = offset 1
                         // The length byte leaves out the header, so one is added. For example,
                         // 0x20 gives a packet of 33 bytes.
                         packetLength += 1;//+1 byte for header
