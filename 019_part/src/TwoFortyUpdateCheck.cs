@@ -28,7 +28,7 @@ public class TwoFortyUpdateCheck
 
                 // The three calls run in order and short-circuit: settings are saved only after
                 // the server change succeeds, and reboot only after the save; any failure skips
-                // the update and leaves the updating flag set.
+                // the update and clears the updating flag.
                 if (
                     ScoreLinkII.IsValid(ScoreLinkII.WebCall(prms.scorelink_address, ScoreLinkII.SetPrimaryServer(
                             Credentials.Cloud.BOTServer_Address, 1402, Credentials.Cloud.BackupServer_Address, 1402))) &&
@@ -49,6 +49,10 @@ public class TwoFortyUpdateCheck
 
                     ConfigData.settings.updating = false;
                     ret = true;
+                }
+                else
+                {
+                    ConfigData.settings.updating = false;
                 }
            }
         }
