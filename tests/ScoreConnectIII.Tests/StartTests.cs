@@ -86,10 +86,12 @@ namespace ScoreConnectIII.Tests
         [Theory]
         [InlineData("this is not json at all")]
         [InlineData("{\"slots\": 3, \"parms\": []}")]
+        [InlineData("{}")]
         public void UnreadableOrForeignSettingsAreRegenerated(string text)
         {
             using var program = new ProgramProcess(settingsText: text);
 
+            ProgramProcess.WaitFor(() => program.ReadLog().Contains("Logger Started"), "the logger's first line");
             var settings = program.ReadSettings();
             Assert.Equal(1, settings.slots);
             Assert.Equal("Visitor", Assert.Single(settings.parms).visitor_teamname);
