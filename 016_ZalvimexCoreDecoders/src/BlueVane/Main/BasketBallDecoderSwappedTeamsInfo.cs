@@ -64,15 +64,15 @@ namespace Zalvimex.Core.Decoders.BlueVane.Main
                 _sport.HomeFoulOnes = Ascii(packet[5]);
                 _sport.GuestScoreTens = Ascii(packet[6]);
                 _sport.GuestScoreOnes = Ascii(packet[7]);
-                // A hundreds digit is shown only when bit 0x20 is set and neither tens nor ones is
-                // '9'; for example, a flag with "05" reads as 105.
-                _sport.GuestScoreHundreds = (packet[15] & 0x20) != 0 && _sport.GuestScoreTens != '9' && _sport.GuestScoreOnes != '9'
+                // A hundreds digit is shown when bit 0x20 is set, unless tens and ones are both
+                // '9'; for example, a flag with "05" reads as 105 and with "09" as 109.
+                _sport.GuestScoreHundreds = (packet[15] & 0x20) != 0 && !(_sport.GuestScoreTens == '9' && _sport.GuestScoreOnes == '9')
                     ? '1'
                     : ' ';
                 _sport.HomeScoreTens = Ascii(packet[8]);
                 _sport.HomeScoreOnes = Ascii(packet[9]);
                 // Same rule as the guest hundreds digit, using bit 0x10 of byte 15.
-                _sport.HomeScoreHundreds = (packet[15] & 0x10) != 0 && _sport.HomeScoreTens != '9' && _sport.HomeScoreOnes != '9'
+                _sport.HomeScoreHundreds = (packet[15] & 0x10) != 0 && !(_sport.HomeScoreTens == '9' && _sport.HomeScoreOnes == '9')
                     ? '1'
                     : ' ';
                 _sport.GuestTimeouts = Ascii(packet[12]);
