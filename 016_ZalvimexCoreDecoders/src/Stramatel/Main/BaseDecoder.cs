@@ -71,20 +71,20 @@ namespace Zalvimex.Core.Decoders.Stramatel.Main
 
         protected void SetGuestName(byte[] packet, int offset)
         {
-            // Names are 8 bytes read as UTF-16, so at most four characters; the packet must hold
-            // offset plus 8 bytes or the copy throws.
+            // Names are 8 single-byte characters; the packet must hold offset plus 8 bytes or the
+            // copy throws.
             var nameBytes= new byte[8];
             System.Array.Copy(packet, offset, nameBytes, 0, 8);
             // A name is taken only while the stored one is empty or blank, so the first name
             // received sticks for the life of this decoder.
-            _sport.GuestTeamName = _sport.GuestTeamName.IsNullOrEmptyTrimmed() ? System.Text.Encoding.Unicode.GetString(nameBytes) : _sport.GuestTeamName;
+            _sport.GuestTeamName = _sport.GuestTeamName.IsNullOrEmptyTrimmed() ? System.Text.Encoding.ASCII.GetString(nameBytes) : _sport.GuestTeamName;
         }
 
         protected void SetHomeName(byte[] packet, int offset)
         {
             var nameBytes = new byte[8];
             System.Array.Copy(packet, offset, nameBytes, 0, 8);
-            _sport.HomeTeamName = _sport.HomeTeamName.IsNullOrEmptyTrimmed() ? System.Text.Encoding.Unicode.GetString(nameBytes): _sport.HomeTeamName;
+            _sport.HomeTeamName = _sport.HomeTeamName.IsNullOrEmptyTrimmed() ? System.Text.Encoding.ASCII.GetString(nameBytes): _sport.HomeTeamName;
         }
         #endregion
 
