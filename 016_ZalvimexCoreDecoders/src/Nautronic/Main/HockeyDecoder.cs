@@ -372,10 +372,11 @@ namespace Zalvimex.Core.Decoders.Nautronic.Main
                     switch (subPacket[2])
                     {
                         case 0x80:
+                            // The guest name reads twenty bytes from offset eight, so 28 bytes
+                            // are required.
+                            if (subPacket.Length < 28) break;
                             StringBuilder sbGuestTeamName = new StringBuilder();
 
-                            // The guest name reads twenty bytes from offset eight, so the body
-                            // must be at least 28 bytes or the index throws.
                             for (int i = 0; i < 20; i++)
                             {
                                 sbGuestTeamName.Append(Ascii(subPacket[i + 8]));
@@ -387,10 +388,11 @@ namespace Zalvimex.Core.Decoders.Nautronic.Main
                             _sport.GuestTeamName = guestTeamName;
                             break;
                         case 0x00:
+                            // The home name reads only eight bytes from offset eight, unlike the
+                            // twenty used for the guest name, so 16 bytes are required.
+                            if (subPacket.Length < 16) break;
                             StringBuilder sbHomeTeamName = new StringBuilder();
 
-                            // The home name reads only eight bytes from offset eight, unlike the
-                            // twenty used for the guest name.
                             for (int i = 0; i < 8; i++)
                             {
                                 sbHomeTeamName.Append(Ascii(subPacket[i + 8]));
