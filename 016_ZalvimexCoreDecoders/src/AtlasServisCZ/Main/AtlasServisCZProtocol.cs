@@ -23,7 +23,7 @@ namespace Zalvimex.Core.Decoders.AtlasServisCZ.Main
                     // pattern stay in it and the header check fails.
                     var subbuffer = new byte[cr13];
                     Array.Copy(bot.Buffer, 0, subbuffer, 0, cr13);
-                    if (subbuffer[0] == 0xb5 && subbuffer[1] == 0x65)
+                    if (subbuffer.Length >= 2 && subbuffer[0] == 0xb5 && subbuffer[1] == 0x65)
                     {
                         // Valid packet/Decode
                         bot.ValidPacket = true;
