@@ -9,9 +9,9 @@ using Xunit;
 namespace ScoreConnectIII.Tests
 {
     /// <summary>
-    /// One row per protocol class: a hand-made frame of that vendor goes through ProtocolFactory and
-    /// FramePackage; the decoded fields must match, and only Left (the start of a next frame, or
-    /// nothing) may stay in the buffer.
+    /// One row per protocol class, and one per field once decoded wrong: a hand-made frame of that
+    /// vendor goes through ProtocolFactory and FramePackage; the decoded fields must match, and only
+    /// Left (the start of a next frame, or nothing) may stay in the buffer.
     /// </summary>
     public class VendorProtocolTests
     {
@@ -98,6 +98,9 @@ namespace ScoreConnectIII.Tests
                 s => $"{s.Clock} {s.HomeScoreHundreds}{s.HomeScoreTens}{s.HomeScoreOnes}", "12:34 105"),
             // BlueVane: STX, 16 bytes, ETX; the start of the next frame must stay.
             ["BlueVane"] = R(VendorSport.BlueVane_Basketball, B(2, "123445876524332", 0, 3), B(2, "1"), Cs, "12:34 87"),
+            // Bit 0x20 of byte 15 is the home hundreds digit, also before a 9.
+            ["BlueVane hundreds"] = R(VendorSport.BlueVane_Basketball, B(2, "123445096524332", 0x20, 3), B(2, "1"),
+                s => $"{s.HomeScoreHundreds}{s.HomeScoreTens}{s.HomeScoreOnes}", "109"),
             // Bodet: 01, address, 02, payload ending in 03; message 18 is the clock.
             ["Bodet"] = R(VendorSport.Bodet_Basketball, B(1, "0", 2, "x18", 0, " 123435  2", 3), B(1, "0"),
                 s => $"{s.Clock} {s.Period}", "12:34 2"),
@@ -221,6 +224,8 @@ namespace ScoreConnectIII.Tests
             ["Spectrum Main"] = R(VendorSport.SpectrumV2_Basketball, B(">12:34,87,65,2\r\n"), B(">1"), Cs, "12:34 87"),
             // Spectrum V2W: 35, 41 or 44 bytes before LF.
             ["Spectrum V2W"] = R(VendorSport.SpectrumV2W_Basketball, At(36, ' ', (1, "123487"), (12, "8"), (35, "\n")), B(">1"), Cs, "12:34 87"),
+            // Football: with bit 8 of byte 12 clear, bytes 1-3 are seconds and tenths.
+            ["Spectrum V2W football"] = R(VendorSport.SpectrumV2W_Football, At(36, ' ', (1, "123487"), (12, "0"), (35, "\n")), B(">1"), s => s.Clock, "12.3"),
             // Spectrum V2E: 36 or 44 bytes ending in 0A, then 00.
             ["Spectrum V2E"] = R(VendorSport.SpectrumV2E_Basketball, At(37, ' ', (1, "123487"), (12, "8"), (35, B(0x0A, 0))), B(">"), Cs, "12:34 87"),
             // Spectrum MS250: 13 bytes from 00 0F.
@@ -265,6 +270,8 @@ namespace ScoreConnectIII.Tests
             ["ZalviMex Main"] = R(VendorSport.ZalvimexSBData_Generic, DecoderTests.ZalvimexFrame((0, "28"), (5, "1234"), (9, "087")), B("28"),
                 s => $"{s.ClockDigit1}{s.ClockDigit2}{s.ClockDigit3}{s.ClockDigit4} {s.HomeTens}{s.HomeOnes}", "1234 87"),
             // ZalviMex VirtualBot: 150 sbdata characters and LF; the first two pick the sport.
+            // Tennis: the hour tens come before the hour ones.
+            ["ZalviMex tennis"] = R(VendorSport.ZalvimexSBData_Tennis, DecoderTests.ZalvimexFrame((0, "16"), (2, "1234")), B("16"), s => s.Clock, "12:34"),
             ["ZalviMex VirtualBot"] = R(VendorSport.Zalvimex_VirtualBot, DecoderTests.ZalvimexFrame((0, "03"), (2, "1234"), (10, "087")), B("03"), Cs, "12:34 87"),
         };
 
@@ -280,6 +287,37 @@ namespace ScoreConnectIII.Tests
             protocol.BotDecodedSubject.Subscribe(published.Add);
 
             var bot = protocol.FramePackage(new Bot { Buffer = row.Buffer, VendorCode = row.Code }, new Parms());
+
+            Assert.NotEmpty(published);
+            Assert.Equal(row.Expected, row.Read(bot.Sport));
+            Assert.Equal(row.Left, bot.Buffer);
+        }
+
+        /// <summary>Bytes that once stopped a protocol's framing for good, put before its row's frame.</summary>
+        static readonly Dictionary<string, byte[]> Strays = new()
+        {
+            ["AtlasServisCZ"] = B(13),
+            ["Daktronics Public"] = B(0x16, 0x17),
+            ["Eversan Main"] = B(1, 0, 5),
+            ["HarrisTime"] = B("21\r\n"),
+            ["Nautronic Main"] = B(0xFF, 0x71),
+            ["NisaSport Tv"] = B(4),
+        };
+
+        public static IEnumerable<object[]> StrayNames => Strays.Keys.Select(k => new object[] { k });
+
+        [Theory]
+        [MemberData(nameof(StrayNames))]
+        public void ProtocolDropsStrayBytesAndFramesThePacketAfterThem(string name)
+        {
+            var row = Rows[name];
+            using var protocol = ProtocolFactory.Create(row.Sport);
+            var published = new List<Bot>();
+            protocol.BotDecodedSubject.Subscribe(published.Add);
+
+            // The second call gets what the first one left, as with the next read of the port.
+            var bot = protocol.FramePackage(new Bot { Buffer = B(Strays[name], row.Buffer) }, new Parms());
+            bot = protocol.FramePackage(bot, new Parms());
 
             Assert.NotEmpty(published);
             Assert.Equal(row.Expected, row.Read(bot.Sport));
