@@ -21,8 +21,8 @@ namespace Zalvimex.Core.Decoders.Alge
                     return new Protocol(new TimingDecoder(eventId));
                 }
             },
-            { VendorSport.AlgeTimingCKN_V1_Basketball, () => new Ckn.ProtocolV1(new Ckn.BasketballDecoder(1)) },
-            { VendorSport.AlgeTimingCKN_V2_Basketball, () => new Ckn.ProtocolV2(new Ckn.BasketballDecoder(2)) }
+            { VendorSport.AlgeTimingCKN_V1_Basketball, () => new Ckn.ProtocolV1(new Ckn.BasketballDecoder(Ckn.CknMode.V1)) },
+            { VendorSport.AlgeTimingCKN_V2_Basketball, () => new Ckn.ProtocolV2(new Ckn.BasketballDecoder(Ckn.CknMode.V2)) }
         };
     }
 }

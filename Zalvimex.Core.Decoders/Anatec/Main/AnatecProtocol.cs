@@ -8,7 +8,7 @@ namespace Zalvimex.Core.Decoders.Anatec.Main
         /// <summary>
         /// 13 is the expected frame length for wired controllers.
         /// </summary>
-        public AnatecProtocol(IDecoder decoder) : base(decoder, 13)
+        public AnatecProtocol(IDecoder decoder) : base(decoder, NORMAL_PACKET_SIZE)
         {
         }
     }

@@ -8,7 +8,7 @@ namespace Zalvimex.Core.Decoders.Anatec.Main
         /// <summary>
         /// 23 is the expected frame length for wireless controllers.
         /// </summary>
-        public AnatecWirelessProtocol(IDecoder decoder) : base(decoder, 23)
+        public AnatecWirelessProtocol(IDecoder decoder) : base(decoder, WIRELESS_PACKET_SIZE)
         {
         }
     }

@@ -32,8 +32,8 @@ namespace Zalvimex.Core.Decoders.SwissTiming.Main
                     break;
 
                 case 0x4E: //N
-                    SetName(SportType, packet, 2);
-                    SetName(SportType, packet, 14);
+                    SetName(SportType, packet, HomePacketIndex);
+                    SetName(SportType, packet, VisitorPacketIndex);
                     break;
             }
 
