@@ -155,7 +155,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                                     // the rest of the name stays blank; the name is always exactly
                                     // eight characters, padded with spaces.
                                     bool rr = true;
-                                    var xx = Enumerable.Repeat<char>((char)0x20, (int)8).ToArray<char>();
+                                    var xx = Enumerable.Repeat<char>((char)0x20, 8).ToArray<char>();
                                     for (int kk = 0; kk < 8; kk++)
                                     {
                                         try
@@ -182,7 +182,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                             case 0x02:
                                 {
                                     bool rr = true;
-                                    var xx = Enumerable.Repeat<char>((char)0x20, (int)8).ToArray<char>();
+                                    var xx = Enumerable.Repeat<char>((char)0x20, 8).ToArray<char>();
                                     for (int kk = 0; kk < 8; kk++)
                                     {
                                         try

@@ -217,15 +217,15 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                             Sport.HomeFullTimeouts = DecoderCommon.Digit((byte)(packet[20] | 0x80));
                             // Each player slot is five bytes: two for the number, one for the foul
                             // count and two for points.
-                            Sport.HomePlayer1 = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[5]), (object)DecoderCommon.Digit(packet[6]));
+                            Sport.HomePlayer1 = string.Format("{0}{1}", DecoderCommon.Digit(packet[5]), DecoderCommon.Digit(packet[6]));
                             Sport.HomePlayer1FoulNumber = DecoderCommon.Digit(packet[7]);
-                            Sport.HomePlayer1Points = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[8]), (object)DecoderCommon.Digit(packet[9]));
-                            Sport.HomePlayer2 = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[10]), (object)DecoderCommon.Digit(packet[11]));
+                            Sport.HomePlayer1Points = string.Format("{0}{1}", DecoderCommon.Digit(packet[8]), DecoderCommon.Digit(packet[9]));
+                            Sport.HomePlayer2 = string.Format("{0}{1}", DecoderCommon.Digit(packet[10]), DecoderCommon.Digit(packet[11]));
                             Sport.HomePlayer2FoulNumber = DecoderCommon.Digit(packet[12]);
-                            Sport.HomePlayer2Points = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[13]), (object)DecoderCommon.Digit(packet[14]));
-                            Sport.HomePlayer3 = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[15]), (object)DecoderCommon.Digit(packet[16]));
+                            Sport.HomePlayer2Points = string.Format("{0}{1}", DecoderCommon.Digit(packet[13]), DecoderCommon.Digit(packet[14]));
+                            Sport.HomePlayer3 = string.Format("{0}{1}", DecoderCommon.Digit(packet[15]), DecoderCommon.Digit(packet[16]));
                             Sport.HomePlayer3FoulNumber = DecoderCommon.Digit(packet[17]);
-                            Sport.HomePlayer3Points = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[18]), (object)DecoderCommon.Digit(packet[19]));
+                            Sport.HomePlayer3Points = string.Format("{0}{1}", DecoderCommon.Digit(packet[18]), DecoderCommon.Digit(packet[19]));
                         }
                     }
                     break;
@@ -234,12 +234,12 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                         if (dataleng > 21)
                         {
                             Sport.HomePartialTimeouts = DecoderCommon.Digit((byte)(packet[20] | 0x80));
-                            Sport.HomePlayer4 = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[5]), (object)DecoderCommon.Digit(packet[6]));
+                            Sport.HomePlayer4 = string.Format("{0}{1}", DecoderCommon.Digit(packet[5]), DecoderCommon.Digit(packet[6]));
                             Sport.HomePlayer4FoulNumber = DecoderCommon.Digit(packet[7]);
-                            Sport.HomePlayer4Points = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[8]), (object)DecoderCommon.Digit(packet[9]));
-                            Sport.HomePlayer5 = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[10]), (object)DecoderCommon.Digit(packet[11]));
+                            Sport.HomePlayer4Points = string.Format("{0}{1}", DecoderCommon.Digit(packet[8]), DecoderCommon.Digit(packet[9]));
+                            Sport.HomePlayer5 = string.Format("{0}{1}", DecoderCommon.Digit(packet[10]), DecoderCommon.Digit(packet[11]));
                             Sport.HomePlayer5FoulNumber = DecoderCommon.Digit(packet[12]);
-                            Sport.HomePlayer5Points = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[13]), (object)DecoderCommon.Digit(packet[14]));
+                            Sport.HomePlayer5Points = string.Format("{0}{1}", DecoderCommon.Digit(packet[13]), DecoderCommon.Digit(packet[14]));
                             // Message 24 has only two player slots; byte 17 here carries a
                             // separate single-digit field instead of a third player number.
                             Sport.HomeBottomCenter = DecoderCommon.Digit(packet[17]);
@@ -251,15 +251,15 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                         if (dataleng > 21)
                         {
                             Sport.GuestFullTimeouts = DecoderCommon.Digit((byte)(packet[20] | 0x80));
-                            Sport.GuestPlayer1 = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[5]), (object)DecoderCommon.Digit(packet[6]));
+                            Sport.GuestPlayer1 = string.Format("{0}{1}", DecoderCommon.Digit(packet[5]), DecoderCommon.Digit(packet[6]));
                             Sport.GuestPlayer1FoulNumber = DecoderCommon.Digit(packet[7]);
-                            Sport.GuestPlayer1Points = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[8]), (object)DecoderCommon.Digit(packet[9]));
-                            Sport.GuestPlayer2 = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[10]), (object)DecoderCommon.Digit(packet[11]));
+                            Sport.GuestPlayer1Points = string.Format("{0}{1}", DecoderCommon.Digit(packet[8]), DecoderCommon.Digit(packet[9]));
+                            Sport.GuestPlayer2 = string.Format("{0}{1}", DecoderCommon.Digit(packet[10]), DecoderCommon.Digit(packet[11]));
                             Sport.GuestPlayer2FoulNumber = DecoderCommon.Digit(packet[12]);
-                            Sport.GuestPlayer2Points = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[13]), (object)DecoderCommon.Digit(packet[14]));
-                            Sport.GuestPlayer3 = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[15]), (object)DecoderCommon.Digit(packet[16]));
+                            Sport.GuestPlayer2Points = string.Format("{0}{1}", DecoderCommon.Digit(packet[13]), DecoderCommon.Digit(packet[14]));
+                            Sport.GuestPlayer3 = string.Format("{0}{1}", DecoderCommon.Digit(packet[15]), DecoderCommon.Digit(packet[16]));
                             Sport.GuestPlayer3FoulNumber = DecoderCommon.Digit(packet[17]);
-                            Sport.GuestPlayer3Points = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[18]), (object)DecoderCommon.Digit(packet[19]));
+                            Sport.GuestPlayer3Points = string.Format("{0}{1}", DecoderCommon.Digit(packet[18]), DecoderCommon.Digit(packet[19]));
                         }
                     }
                     break;
@@ -268,12 +268,12 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                         if (dataleng > 21)
                         {
                             Sport.GuestPartialTimeouts = DecoderCommon.Digit((byte)(packet[20] | 0x80));
-                            Sport.GuestPlayer4 = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[5]), (object)DecoderCommon.Digit(packet[6]));
+                            Sport.GuestPlayer4 = string.Format("{0}{1}", DecoderCommon.Digit(packet[5]), DecoderCommon.Digit(packet[6]));
                             Sport.GuestPlayer4FoulNumber = DecoderCommon.Digit(packet[7]);
-                            Sport.GuestPlayer4Points = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[8]), (object)DecoderCommon.Digit(packet[9]));
-                            Sport.GuestPlayer5 = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[10]), (object)DecoderCommon.Digit(packet[11]));
+                            Sport.GuestPlayer4Points = string.Format("{0}{1}", DecoderCommon.Digit(packet[8]), DecoderCommon.Digit(packet[9]));
+                            Sport.GuestPlayer5 = string.Format("{0}{1}", DecoderCommon.Digit(packet[10]), DecoderCommon.Digit(packet[11]));
                             Sport.GuestPlayer5FoulNumber = DecoderCommon.Digit(packet[12]);
-                            Sport.GuestPlayer5Points = string.Format("{0}{1}", (object)DecoderCommon.Digit(packet[13]), (object)DecoderCommon.Digit(packet[14]));
+                            Sport.GuestPlayer5Points = string.Format("{0}{1}", DecoderCommon.Digit(packet[13]), DecoderCommon.Digit(packet[14]));
                             Sport.InboundChannelNumber = DecoderCommon.Digit(packet[17]);
                         }
                     }

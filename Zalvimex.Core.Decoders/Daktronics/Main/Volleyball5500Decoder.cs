@@ -36,14 +36,14 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                 case 17:  //11
                     // packet(7) - Display ID
 
-                    int displayValue = (int)packet[7];
+                    int displayValue = packet[7];
                     switch (displayValue)
                     {
                         case 1: // Clock
                             // Only byte values 48 and 67 change the status; any other value leaves
                             // the previous InternalClockStatus in place. Byte 13 is read without a
                             // length check.
-                            int clockstatus = (int)packet[13];
+                            int clockstatus = packet[13];
                             switch (clockstatus)
                             {
                                 case 48: // Clock is stopped
@@ -60,7 +60,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                             // 19 exists, while the 46 branch also reads index 20.
                             if (packetLength > 20)
                             {
-                                int clockmode = (int)packet[19];
+                                int clockmode = packet[19];
                                 switch (clockmode)
                                 {
                                     // Layout 32 shows minutes and seconds, so tenths are forced to
@@ -98,7 +98,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                 case 33:  //21
                     // packet(7) - Display ID
 
-                    displayValue = (int)packet[7];
+                    displayValue = packet[7];
                     switch (displayValue)
                     {
                         case 1: // Home Score
@@ -207,7 +207,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                 case 81:  //51
                     // packet(7) - Display ID
 
-                    displayValue = (int)packet[7];
+                    displayValue = packet[7];
                     switch (displayValue)
                     {
                         case 1: // Home Team Alphameric
@@ -283,7 +283,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                 case 49:  //31
                     // packet(7) - Display ID
 
-                    displayValue = (int)packet[7];
+                    displayValue = packet[7];
                     switch (displayValue)
                     {
                         case 3:

@@ -30,7 +30,7 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                     // Packet 221 splits its payload into two equal halves, home then guest, after
                     // one byte; e.g. packet[1] = 17 gives z = 8, so the home name spans 4..11 and
                     // the guest name spans 12..19.
-                    int z = (int)(packet[1] - 1) / 2;
+                    int z = (packet[1] - 1) / 2;
                     int z2 = 4 + z;
 
                     Sport.HomeTeamName = DakText(packet, 4, 4 + z - 1);
