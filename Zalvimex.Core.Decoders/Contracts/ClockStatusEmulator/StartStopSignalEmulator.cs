@@ -129,8 +129,7 @@ namespace Zalvimex.Core.Decoders.Contracts.ClockStatusEmulator
         private char PlayClockStatusEmulation(char emulatedPlayClockStatus, int playClock)
         {
 
-            var currentPlayClock = playClock;
-            if (currentPlayClock != _playClock)
+            if (playClock != _playClock)
             {
                 emulatedPlayClockStatus = 'R';
                 _playClockStopwatch.Restart();
@@ -138,13 +137,13 @@ namespace Zalvimex.Core.Decoders.Contracts.ClockStatusEmulator
             else
             {
                 // Unchanged for 1500 ms counts as stopped.
-                if (currentPlayClock == _playClock && _playClockStopwatch.ElapsedMilliseconds >= 1500)
+                if (playClock == _playClock && _playClockStopwatch.ElapsedMilliseconds >= 1500)
                 {
                     emulatedPlayClockStatus = 'S';
                     _playClockStopwatch.Reset();
                 }
             }
-            _playClock = currentPlayClock;
+            _playClock = playClock;
             return emulatedPlayClockStatus;
         }
 
