@@ -61,9 +61,9 @@ namespace Zalvimex.Core.Entities
         /// Only this overload lets the caller choose the device type; every other one resolves with
         /// Scorelink1.
         /// </summary>
-        public static string GetValue(this EthSerialModeType ethSerialModeTypeethSerialIntModeType, DeviceType deviceType = DeviceType.Scorelink1)
+        public static string GetValue(this EthSerialModeType ethSerialModeType, DeviceType deviceType = DeviceType.Scorelink1)
         {
-            return GetEnumValue<string, EthSerialModeType>(ethSerialModeTypeethSerialIntModeType, deviceType);
+            return GetEnumValue<string, EthSerialModeType>(ethSerialModeType, deviceType);
         }
 
         public static string GetValue(this EthSerialStartCharType ethSerialStartCharType)

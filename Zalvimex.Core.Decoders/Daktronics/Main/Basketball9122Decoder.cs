@@ -14,10 +14,10 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
             Sport.EventId = EventType.Basketball;
 
             // For this controller, byte 0 is the message number and selects the layout.
-            var meslen = packet[0];
+            var messageNumber = packet[0];
             var dataleng = packet[1] + 5;
 
-            switch (meslen)
+            switch (messageNumber)
             {
                 case 0xDD: // Team Names
                     {

@@ -35,16 +35,16 @@ namespace Zalvimex.Core.Decoders.Daktronics.Model4000
                     {
                         // A valid frame is 18 bytes: start, 16 payload bytes and end. Example:
                         // start at 2, end at 19 gives 18.
-                        var numc = htposit - snposit + 1;
-                        var bytess = new byte[16];
+                        var frameLength = htposit - snposit + 1;
+                        var payload = new byte[16];
                         // The copy takes 16 bytes after the start, or fewer when the buffer is
                         // short.
-                        var fftw = Math.Min(16, bot.Buffer.Length - snposit - 1);
-                        Array.Copy(bot.Buffer, snposit + 1, bytess, 0, fftw);
-                        if (numc == 18)
+                        var copyLength = Math.Min(16, bot.Buffer.Length - snposit - 1);
+                        Array.Copy(bot.Buffer, snposit + 1, payload, 0, copyLength);
+                        if (frameLength == 18)
                         {
                             bot.ValidPacket = true;
-                            bot = Decode(bot, bytess);
+                            bot = Decode(bot, payload);
                             bot = InsertSportTeamNames(bot, parms);
                             BotDecodedSubject.OnNext(bot);
                         }

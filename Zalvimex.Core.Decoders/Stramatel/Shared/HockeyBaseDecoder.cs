@@ -45,9 +45,9 @@ namespace Zalvimex.Core.Decoders.Stramatel.Shared
             {
                 // Tenths are not touched in this branch, so a value from an earlier tenths frame
                 // stays in place.
-                var sexTens = Ascii(packet[48]);
+                var secTens = Ascii(packet[48]);
                 var secOnes = Ascii(packet[49]);
-                _sport.ShotClockTens = char.IsWhiteSpace(sexTens) ? '0' : sexTens;
+                _sport.ShotClockTens = char.IsWhiteSpace(secTens) ? '0' : secTens;
                 _sport.ShotClockOnes = char.IsWhiteSpace(secOnes) ? '0' : secOnes;
             }
         }
