@@ -9,9 +9,10 @@ using Xunit;
 namespace ScoreConnectIII.Tests
 {
     /// <summary>
-    /// One row per protocol class, and one per field once decoded wrong: a hand-made frame of that
-    /// vendor goes through ProtocolFactory and FramePackage; the decoded fields must match, and only
-    /// Left (the start of a next frame, or nothing) may stay in the buffer.
+    /// One row per protocol class, plus rows for single fields that need a check of their own: a
+    /// hand-made frame of that vendor goes through ProtocolFactory and FramePackage; the decoded
+    /// fields must match, and only Left (the start of a next frame, or nothing) may stay in the
+    /// buffer.
     /// </summary>
     public class VendorProtocolTests
     {
@@ -293,7 +294,7 @@ namespace ScoreConnectIII.Tests
             Assert.Equal(row.Left, bot.Buffer);
         }
 
-        /// <summary>Bytes that once stopped a protocol's framing for good, put before its row's frame.</summary>
+        /// <summary>Stray bytes that must not stop a protocol's framing, put before its row's frame.</summary>
         static readonly Dictionary<string, byte[]> Strays = new()
         {
             ["AtlasServisCZ"] = B(13),
