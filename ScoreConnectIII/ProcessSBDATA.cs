@@ -6,8 +6,8 @@ public static class ProcessSBDATA
 {
     public static void Process(ConfigData.Bot bot, ConfigData.Parms parms)
     {
-        Zalvimex.Core.Decoders.Contracts.Sport i_SL = bot.Sport;
-        int? newHashCode = i_SL == null ? null : Util.GetIntHashCode(i_SL);
+        Zalvimex.Core.Decoders.Contracts.Sport sport = bot.Sport;
+        int? newHashCode = sport == null ? null : Util.GetIntHashCode(sport);
         if (newHashCode != null && newHashCode.GetValueOrDefault() != bot.OldIntSportHashCode)
         {
             // Push Outgoing data to Monitoring Utility
@@ -18,8 +18,8 @@ public static class ProcessSBDATA
             {
                 // Waiters are released only while the count is zero, so repeated state changes
                 // wake a waiting client at most once instead of piling up permits.
-                SemaphoreSlim x_SSL = (SemaphoreSlim)bot.SBData_Lock_Local[i];
-                try { if (x_SSL.CurrentCount == 0) x_SSL.Release(); } catch { };
+                SemaphoreSlim waiter = (SemaphoreSlim)bot.SBData_Lock_Local[i];
+                try { if (waiter.CurrentCount == 0) waiter.Release(); } catch { };
             }
 
             // Notify NET Client waiting threads

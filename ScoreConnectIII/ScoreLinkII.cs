@@ -72,7 +72,7 @@ public static class ScoreLinkII
     /// Sets the PIC's decoding (>D). Serial decoding ("S") needs PIC firmware 1.1 or later; an
     /// older PIC keeps standard decoding.
     /// </summary>
-    public static void SLIIAndSLPSetPicSecoding(string topic, string picDecode, string picVersion)
+    public static void SLIIAndSLPSetPicDecoding(string topic, string picDecode, string picVersion)
     {
         if (picDecode == "S" && Util.xval(picVersion) < 1.1)
         {

@@ -214,7 +214,7 @@ public class ScoreLink_Init
                 ScoreLinkII.PICComm("Bot Configuration", ">T" + _parms.PIC_TEST + (char)13);
                 // The version is formatted with up to two decimals, for example 1.14 becomes
                 // "1.14" and 1.10 becomes "1.1".
-                ScoreLinkII.SLIIAndSLPSetPicSecoding("Bot Configuration", _parms.PIC_DECODE, _parms.pic_version.ToString("0.##"));
+                ScoreLinkII.SLIIAndSLPSetPicDecoding("Bot Configuration", _parms.PIC_DECODE, _parms.pic_version.ToString("0.##"));
                 #endregion
 
                 switch (_parms.INTERFACE)
