@@ -1017,7 +1017,6 @@ public class ConfigData
             // NetworkMessageType constants, and any other value reads as an error with the
             // no-network text.
             netMsgType.Id = settings.hasnetwork;
-            dynamic updating = settings.updating;
             var msg = new
             {
                 botnum = bot.botnum,
@@ -1025,7 +1024,7 @@ public class ConfigData
                 netMsgType = netMsgType,
                 cloud = bot.cloud, //We dont have this in cloud_status in graph , we need it to display cloud status
                 validpacket = bot.SBData_Lock_Local.Count > 0,
-                updating = updating,
+                updating = settings.updating,
                 sbdata = RXString,
                 init_needed = settings.parms[settings.slot].init_needed,
             };

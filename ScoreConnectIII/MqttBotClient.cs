@@ -130,7 +130,7 @@ using Utils;
 
 				var rawDataFormat = Util.GetRawDataFormat(buffer, commandSize.Value, _rawDataStartDate.Value);
 
-				_brokerService.SendBotData(Bot.botnum, rawDataFormat.ToString(), BotDataType.Raw);
+				_brokerService.SendBotData(Bot.botnum, rawDataFormat, BotDataType.Raw);
 			}
 			catch (Exception ex)
 			{

@@ -821,7 +821,7 @@ public class ScoreLink_Init
                                 if (Util.CheckSiLabsRadio(_bot.stream))
                                 {
                                     //set the bot chanel to the user settings
-                                    if (Util.ConfigureSiLabsRadioInBoundData(_bot.stream, _parms.modem_group_chan.ToString(), (int)_parms.interface_type))
+                                    if (Util.ConfigureSiLabsRadioInBoundData(_bot.stream, _parms.modem_group_chan.ToString(), _parms.interface_type))
                                         _parms.modem_chan = _parms.modem_group_chan;
                                     else
                                     {
@@ -1078,7 +1078,7 @@ public class ScoreLink_Init
                                                                             if (Util.CheckSiLabsRadio(_bot.stream))
                                                                             {
                                                                                 //set the bot chanel to the user settings
-                                                                                if(Util.ConfigureSiLabsRadioInBoundData(_bot.stream, _parms.modem_group_chan.ToString(), (int)_parms.interface_type))
+                                                                                if(Util.ConfigureSiLabsRadioInBoundData(_bot.stream, _parms.modem_group_chan.ToString(), _parms.interface_type))
                                                                                     _parms.modem_chan = _parms.modem_group_chan;
                                                                                 else
                                                                                 {
@@ -1248,7 +1248,7 @@ public class ScoreLink_Init
                                     // Only a client for the same bot number whose connection type
                                     // starts with "BOT" (the box's own connection) is stopped, and only the first
                                     // such client.
-                                    if (_bot != null && ((MqttBotClient)bc).Bot != null && _bot.botnum == ((MqttBotClient)bc).Bot.botnum)
+                                    if (_bot != null && bc.Bot != null && _bot.botnum == bc.Bot.botnum)
                                     {
                                         if (bc.ConnectType.Substring(0, 3) == ConfigData.ConnectionTypes.BOT.ToString())
                                         {
@@ -1527,7 +1527,7 @@ public class ScoreLink_Init
                     for (int i = 0; i < BOTClient.Clients.Count; i++)
                     {
                         BOTClient bc = (BOTClient)BOTClient.Clients[i];
-                        if (bot != null && ((MqttBotClient)bc).Bot != null && bot.botnum == ((MqttBotClient)bc).Bot.botnum)
+                        if (bot != null && bc.Bot != null && bot.botnum == bc.Bot.botnum)
                         {
                             found = true;
                             Util.Debug.Print("USB/Serial Manager", "Re-Starting Serial Handler");
