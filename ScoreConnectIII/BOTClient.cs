@@ -919,7 +919,7 @@ public class BOTClient : MqttBotClient, IDisposable
 	public static void FindRFChanelInBufferAndNotifyByWebSocket(byte[] buff, byte characterToFind, int offset)
 	{
 		if (ConfigData.settings.parms[0].requires_special_instructions > 0 &&
-			ConfigData.settings.parms[0].modem_switch_channel == 128)
+			ConfigData.settings.parms[0].modem_switch_channel == ConfigData.SWITCH_RF_CHANEL_DEFAULT_VALUE)
 		{
 			byte bitPos = 255;
 

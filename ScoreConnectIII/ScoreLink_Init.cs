@@ -100,7 +100,7 @@ public class ScoreLink_Init
         if (hardwareConfiguration.ModemChannel != null)
         {
             //if the user has switch preference enabled then set the bot chanel to switch preference
-            if (_parms.modem_switch_channel == 128)
+            if (_parms.modem_switch_channel == ConfigData.SWITCH_RF_CHANEL_DEFAULT_VALUE)
             {
                 _parms.modem_chan = Convert.ToByte(hardwareConfiguration.ModemChannel.Value);
                 // The group channel is kept equal to the chosen channel, because ProgramRadio and
@@ -1597,7 +1597,7 @@ public class ScoreLink_Init
             _parms.modem_sysid = hardwareConfiguration.ModemId.Value;
 
         //if the user has switch preference enabled then set the bot chanel to switch preference
-        if (hardwareConfiguration.ModemChannel != null && _parms.modem_switch_channel == 128)
+        if (hardwareConfiguration.ModemChannel != null && _parms.modem_switch_channel == ConfigData.SWITCH_RF_CHANEL_DEFAULT_VALUE)
         {
             _parms.modem_chan = Convert.ToByte(hardwareConfiguration.ModemChannel.Value);
             _parms.modem_group_chan = _parms.modem_chan;

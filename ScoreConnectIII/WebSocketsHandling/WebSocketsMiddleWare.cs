@@ -21,7 +21,7 @@ namespace ScoreConnectIII.WebSocketsHandling
 
         public async Task InvokeAsync(HttpContext context)
         {
-            if (context.WebSockets.IsWebSocketRequest && context.Connection.LocalPort!=8083)
+            if (context.WebSockets.IsWebSocketRequest && context.Connection.LocalPort!=Program.MQTT_WEBSOCKET_PORT)
             {
                 WebSocket webSocket = await context.WebSockets.AcceptWebSocketAsync();
                 System.Console.WriteLine("websocket connection accepted!!!");
