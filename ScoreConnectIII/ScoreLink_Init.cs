@@ -24,7 +24,7 @@ public class ScoreLink_Init
     private static int _picBaud = 57600;
     public static int LairdBaud = 57600;
     public static int DigiFairplayBaud = 57600;
-    public static JalmeNia FPInfo = new JalmeNia();
+    public static FairplayInfo FPInfo = new FairplayInfo();
     readonly static double SLII_MINIMUM_PIC_VERSION_FOR_DOING_SERIAL_DECODING = 1.14;
     readonly static double SLPLUS_MINIMUM_PIC_VERSION_FOR_DOING_SERIAL_DECODING = 1.1;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-public class JalmeNia
+public class FairplayInfo
 {
     public static readonly string CR = "\u000D";
     /// <summary>
@@ -26,7 +26,7 @@ public class JalmeNia
 
     public List<HPDT> GroupInfo = new List<HPDT>();
 
-    public JalmeNia()
+    public FairplayInfo()
     {
         // Each entry's list index equals its group number, which GetCommandsListWithDTCommand
         // relies on; insert or reorder entries only if that stays true.
