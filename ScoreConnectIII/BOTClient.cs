@@ -587,9 +587,9 @@ public class BOTClient : MqttBotClient, IDisposable
 
 	private void StreamData(object tparms)
 	{
-		var _parms = (object[])tparms;
-		string typ = (string)_parms[0];
-		ConfigData.Bot bot = (ConfigData.Bot)_parms[1];
+		var streamArgs = (object[])tparms;
+		string typ = (string)streamArgs[0];
+		ConfigData.Bot bot = (ConfigData.Bot)streamArgs[1];
 
 		SemaphoreSlim lck = null;
 		int pos = -1;

@@ -232,7 +232,7 @@ public static class BOTDiscovery
     public static List<BotInfo> Discover(NicInfo nic, string typ, int timeout)
     {
         List<BotInfo> bots = new List<BotInfo>();
-        UdpClient _client = null;
+        UdpClient udpClient = null;
         byte[] message = new byte[4];
         message[0] = 0x00;
         message[1] = 0x00;
@@ -243,30 +243,30 @@ public static class BOTDiscovery
             Debug.Print("Bot's Search", "Looking for bots on Network Adapter: " + nic.address);
             // Binds local port 30718. If another socket already holds it, the constructor throws,
             // the error is swallowed and an empty list is returned.
-            _client = new UdpClient(30718);
-            using (_client)
+            udpClient = new UdpClient(30718);
+            using (udpClient)
             {
                 if (!RuntimeInformation.IsOSPlatform((OSPlatform.OSX)))
                 {
-                    _client.DontFragment = true;
+                    udpClient.DontFragment = true;
                 }
-                _client.EnableBroadcast = true;
+                udpClient.EnableBroadcast = true;
                 // This timeout is what ends RecvUdp. Without it the Join below would wait forever.
-                _client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, timeout);
+                udpClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, timeout);
                 string broadcast = GetBroadcastAddress(nic.address, nic.subnet);
                 IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(nic.address), 30718);
                 Thread receiveThread = new Thread(new ParameterizedThreadStart(RecvUdp));
                 object[] receiveData = new object[]
-                    { nic.address, _client, endPoint, bots, typ, true };
+                    { nic.address, udpClient, endPoint, bots, typ, true };
                 receiveThread.IsBackground = true;
                 // The receiver starts before the broadcast goes out so that early replies are not
                 // missed.
                 receiveThread.Start(receiveData);
-                SendUdp(_client, 30718, broadcast, message);
+                SendUdp(udpClient, 30718, broadcast, message);
                 // Blocks until the receive thread times out. Each call therefore lasts at least
                 // the timeout.
                 receiveThread.Join();
-                _client.Close();
+                udpClient.Close();
                 Thread.Sleep(10);
             }
         }
@@ -331,20 +331,20 @@ public static class BOTDiscovery
         message[3] = (byte)(0xe0 + record);
         try
         {
-            TcpClient _client = new TcpClient(addr, 30718);
-            using (_client)
+            TcpClient client = new TcpClient(addr, 30718);
+            using (client)
             {
-                NetworkStream _stream = _client.GetStream();
-                using (_stream)
+                NetworkStream stream = client.GetStream();
+                using (stream)
                 {
-                    _stream.Write(message, 0, 4);
+                    stream.Write(message, 0, 4);
                     // A single Read can return fewer bytes than asked. Any unfilled tail stays
                     // zero, and a failed connection returns an all-zero buffer of full size.
-                    _stream.Read(setup, 0, size);
-                    _stream.Close();
+                    stream.Read(setup, 0, size);
+                    stream.Close();
                 }
             }
-            _client.Close();
+            client.Close();
         }
         catch (Exception ex)
         {
@@ -371,18 +371,18 @@ public static class BOTDiscovery
         setup[3] = (byte)(0xc0 + record);
         try
         {
-            TcpClient _client = new TcpClient(addr, 30718);
-            using (_client)
+            TcpClient client = new TcpClient(addr, 30718);
+            using (client)
             {
-                NetworkStream _stream = _client.GetStream();
-                using (_stream)
+                NetworkStream stream = client.GetStream();
+                using (stream)
                 {
-                    _stream.Write(setup, 0, size);
-                    _stream.Read(message, 0, 4);
-                    _stream.Close();
+                    stream.Write(setup, 0, size);
+                    stream.Read(message, 0, 4);
+                    stream.Close();
                 }
             }
-            _client.Close();
+            client.Close();
             // Success means the fourth byte of the reply equals 0xb0 plus the record number. A
             // missing reply leaves it zero.
             if (message[3] == (byte)(0xb0 + record))
