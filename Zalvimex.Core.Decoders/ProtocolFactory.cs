@@ -120,10 +120,10 @@ namespace Zalvimex.Core.Decoders
         {
             // Lookup is linear over all vendor maps; each call builds a new protocol and decoder,
             // so no state is shared between callers.
-            foreach (var vendorCode in _protocolList)
+            foreach (var vendorCodes in _protocolList)
             {
-                if (vendorCode.ContainsKey(vendorSport))
-                    return vendorCode[vendorSport]();
+                if (vendorCodes.ContainsKey(vendorSport))
+                    return vendorCodes[vendorSport]();
             }
 
             // Null here means the brand and sport pair is not registered anywhere.

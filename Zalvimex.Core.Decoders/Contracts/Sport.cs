@@ -187,13 +187,13 @@ namespace Zalvimex.Core.Decoders.Contracts
         }
         
         /// <summary>
-        /// Left-aligns prop in [startChar, offsetChar], both inclusive, padding on the right and
+        /// Left-aligns prop in [startChar, endChar], both inclusive, padding on the right and
         /// cutting off the overflow; null or empty fills spaces.
         /// </summary>
-        protected void InsertData(string prop, int startChar, int offsetChar)
+        protected void InsertData(string prop, int startChar, int endChar)
         {
             var index = 0;
-            for (var characterIndex = startChar; characterIndex <= offsetChar; characterIndex++)
+            for (var characterIndex = startChar; characterIndex <= endChar; characterIndex++)
             {
                 if (string.IsNullOrEmpty(prop) || index >= prop.Length)
                 {

@@ -89,13 +89,13 @@ namespace Zalvimex.Core.Decoders.Utilities
                 // If this call throws, the bot passed in is kept, so nothing from the failed step
                 // is assigned back.
                 bot = decodeFunction(bot);
-                var message = bot.Sport;
+                var sport = bot.Sport;
                 // Only sport records are stamped. The device number becomes six uppercase hex
                 // digits (255 gives "0000FF"), and the stamp uses UTC.
-                if (message != null)
+                if (sport != null)
                 {
-                    message.BotNumberHex = bot.Botnum.ToString("X6");
-                    message.TimeStamp = HexDateTime12.DateTimeToHex(DateTime.UtcNow);
+                    sport.BotNumberHex = bot.Botnum.ToString("X6");
+                    sport.TimeStamp = HexDateTime12.DateTimeToHex(DateTime.UtcNow);
                 }
             }
             catch (Exception ex)
