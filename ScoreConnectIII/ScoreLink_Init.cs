@@ -1219,13 +1219,13 @@ public class ScoreLink_Init
                             // Ensure we have the correct settings (do this if we can't find the dev_type in report)
                             UpdateParmsValuesFromConfiguration(configuration);
 
-                            ScoreLink.ReportRoot xbr = ScoreLink.DoReport();
+                            ScoreLink.ReportRoot reportRoot = ScoreLink.DoReport();
 
-                            Util.Debug.Print("Bot Configuration", "ScoreLink Device type:" + xbr.report.device_type);
-                            _parms.device_type = xbr.report.device_type;
+                            Util.Debug.Print("Bot Configuration", "ScoreLink Device type:" + reportRoot.report.device_type);
+                            _parms.device_type = reportRoot.report.device_type;
 
-                            Util.Debug.Print("Bot Configuration", "ScoreLink Firmware version:" + xbr.report.firmware_version);
-                            _parms.serial = xbr.serial_num;
+                            Util.Debug.Print("Bot Configuration", "ScoreLink Firmware version:" + reportRoot.report.firmware_version);
+                            _parms.serial = reportRoot.serial_num;
                             Util.Debug.Print("Bot Configuration", "ScoreLink Interface Serial number:" + _parms.serial);
 
                             // UDS1100 devices are not moved to 57600 and rebooted. They get their
