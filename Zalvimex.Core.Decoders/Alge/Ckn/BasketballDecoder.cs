@@ -197,16 +197,16 @@ namespace Zalvimex.Core.Decoders.Alge.Ckn
             var a2 = 8;     // sequence length
 
             var list = packet.ToList();
-            var nameavalue = list.GetRange(a1, a2);
+            var nameBytes = list.GetRange(a1, a2);
             // Each byte is cast straight to a char, so only single-byte text maps directly.
-            var namevar = nameavalue.Select(x => (char)x).ToArray();
-            char[] homeTeamName = namevar;
+            var nameChars = nameBytes.Select(x => (char)x).ToArray();
+            char[] homeTeamName = nameChars;
 
             // Skips 4 bytes after the home name: 3 + 8 + 4 = 15.
             a1 = a1 + a2 + 4;
-            nameavalue = list.GetRange(a1, a2);
-            namevar = nameavalue.Select(x => (char)x).ToArray();
-            char[] guestTeamName = namevar;
+            nameBytes = list.GetRange(a1, a2);
+            nameChars = nameBytes.Select(x => (char)x).ToArray();
+            char[] guestTeamName = nameChars;
 
             _sport.HomeTeamName = new string(homeTeamName);
             _sport.GuestTeamName = new string(guestTeamName);

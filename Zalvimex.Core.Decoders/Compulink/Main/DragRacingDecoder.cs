@@ -29,15 +29,15 @@ namespace Zalvimex.Core.Decoders.Compulink.Main
             // The detailed variant is published on channel '1', the basic one on '0'.
             _sport.ChannelNumber = _sport.IsDetailed ? '1' : '0';
 
-            var gsz = Encoding.UTF8.GetString(packet);
+            var packetText = Encoding.UTF8.GetString(packet);
             // The first two characters select the record type; the rest is the payload.
-            var ptyp = gsz.Substring(0, 2);
+            var ptyp = packetText.Substring(0, 2);
             // A record starting with "C" that splits into exactly three comma fields is a category
             // header, whatever its second character.
-            if (gsz.Substring(0, 1) == "C" && gsz.Split(',').Length == 3)
+            if (packetText.Substring(0, 1) == "C" && packetText.Split(',').Length == 3)
                 ptyp = "C";
-            var pstr = gsz.Substring(2);
-            MapData(ptyp, gsz, pstr);
+            var pstr = packetText.Substring(2);
+            MapData(ptyp, packetText, pstr);
             return _sport;
         }
 

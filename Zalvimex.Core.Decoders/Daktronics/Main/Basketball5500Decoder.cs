@@ -154,54 +154,54 @@ namespace Zalvimex.Core.Decoders.Daktronics.Main
                                     // Once a byte at or above 128 appears, or the packet runs out,
                                     // the rest of the name stays blank; the name is always exactly
                                     // eight characters, padded with spaces.
-                                    bool rr = true;
-                                    var xx = Enumerable.Repeat<char>((char)0x20, 8).ToArray<char>();
-                                    for (int kk = 0; kk < 8; kk++)
+                                    bool reading = true;
+                                    var teamName = Enumerable.Repeat<char>((char)0x20, 8).ToArray<char>();
+                                    for (int i = 0; i < 8; i++)
                                     {
                                         try
                                         {
-                                            if (rr && packet[13 + kk] < 128)
+                                            if (reading && packet[13 + i] < 128)
                                             {
-                                                xx[kk] = DecoderCommon.Ascii(packet[13 + kk]);
+                                                teamName[i] = DecoderCommon.Ascii(packet[13 + i]);
                                             }
                                             else
                                             {
-                                                rr = false;
+                                                reading = false;
                                             }
                                         }
                                         catch
                                         {
                                             // An index past the end of a short packet lands here
                                             // and ends the name without failing the whole decode.
-                                            rr = false;
+                                            reading = false;
                                         }
                                     }
-                                    Sport.HomeTeamName = new string(xx);
+                                    Sport.HomeTeamName = new string(teamName);
                                     break;
                                 }
                             case 0x02:
                                 {
-                                    bool rr = true;
-                                    var xx = Enumerable.Repeat<char>((char)0x20, 8).ToArray<char>();
-                                    for (int kk = 0; kk < 8; kk++)
+                                    bool reading = true;
+                                    var teamName = Enumerable.Repeat<char>((char)0x20, 8).ToArray<char>();
+                                    for (int i = 0; i < 8; i++)
                                     {
                                         try
                                         {
-                                            if (rr && packet[13 + kk] < 128)
+                                            if (reading && packet[13 + i] < 128)
                                             {
-                                                xx[kk] = DecoderCommon.Ascii(packet[13 + kk]);
+                                                teamName[i] = DecoderCommon.Ascii(packet[13 + i]);
                                             }
                                             else
                                             {
-                                                rr = false;
+                                                reading = false;
                                             }
                                         }
                                         catch
                                         {
-                                            rr = false;
+                                            reading = false;
                                         }
                                     }
-                                    Sport.GuestTeamName = new string(xx);
+                                    Sport.GuestTeamName = new string(teamName);
                                     break;
 
                                 }
