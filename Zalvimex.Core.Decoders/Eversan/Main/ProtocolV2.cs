@@ -88,7 +88,7 @@ namespace Zalvimex.Core.Decoders.Eversan.Main
                             // buffer.
                             if (packet[0] == packetType)
                             {
-                                byte checksumCalc = tooShort ? (byte)0 : XORCheckSum(packet, chksumType, packet.Length);
+                                byte checksumCalc = XORCheckSum(packet, chksumType, packet.Length);
 
                                 if (!tooShort && (checksumCalc == packet[chksum] || (chksum2 > 0 && checksumCalc == packet[chksum2])))
                                 {
