@@ -22,8 +22,9 @@ namespace Zalvimex.Core.Decoders.Spectrum.MS250
                 {
                     if (i < 0)
                     {
-                        // No packet start before the marker: drop bytes that cannot begin a packet.
-                        bot.Buffer = Util.RemoveFromStart(bot.Buffer, i == -1 ? 1 : bot.Buffer.Length - 2);
+                        // No marker yet: only the last two bytes can still begin one, so the rest
+                        // is dropped.
+                        bot.Buffer = Util.RemoveFromStart(bot.Buffer, bot.Buffer.Length - 2);
                         continue;
                     }
 
