@@ -9,13 +9,12 @@ namespace Zalvimex.Core.Decoders.Anatec
     internal static class AnatecMapRegistrations
     {
         /// <summary>
-        /// The AnatecBasketball entry builds a baseball decoder, so that vendor code yields
-        /// baseball state.
+        /// The basketball decoder reads bytes up to 21, so it takes the 23-byte wireless framing.
         /// </summary>
         internal static readonly Dictionary<VendorSport, Func<IProtocol>> VendorCodes = new Dictionary<VendorSport, Func<IProtocol>>
         {
             {VendorSport.Anatec_Baseball,() => new AnatecProtocol(new BaseballDecoder())},
-            {VendorSport.Anatec_Basketball,() => new AnatecProtocol(new BasketballDecoder())},
+            {VendorSport.Anatec_Basketball,() => new AnatecWirelessProtocol(new BasketballDecoder())},
             {VendorSport.Anatec_Wireless_Basketball,() => new AnatecWirelessProtocol(new BasketballDecoder())},
             {VendorSport.Anatec_Wireless_Baseball,() => new AnatecWirelessProtocol(new BaseballDecoder())}
         };

@@ -88,6 +88,8 @@ namespace ScoreConnectIII.Tests
                 s => $"{s.Balls}{s.Strikes} {s.HomeRunTens}{s.HomeRunOnes}", "32 12"),
             // Anatec wireless: 23 bytes from 0x0D to 0x0A.
             ["Anatec wireless"] = R(VendorSport.Anatec_Wireless_Basketball, B("\r2403042T1256043 08712\n"), B("\r2"), Cs, "12:34 87"),
+            // Anatec basketball: its layout reads bytes 1-21, so it takes the 23-byte frame.
+            ["Anatec basketball"] = R(VendorSport.Anatec_Basketball, B("\r2403042T1256043 08712\n"), B("\r2"), Cs, "12:34 87"),
             // AtlasServisCZ: B5 65 and the frame up to a CR; the length picks the layout (159 here).
             ["AtlasServisCZ"] = R(VendorSport.AtlasServisCZ_Basketball,
                 At(159, 0, (0, 0xB5), (1, 0x65), (3, B(127, 7)), (9, B(6, 91 | 0x80, 79, 102))).Append((byte)13).ToArray(), B(0xB5, 0x65), Cs, "12:34 87"),
@@ -200,6 +202,10 @@ namespace ScoreConnectIII.Tests
             ["OES"] = R(VendorSport.OES_Basketball,
                 Set(B(2, "t12342876533", "45 ", 0, 0, "24", 0, "\r"), -2, a => Sum(a, 0, 20) % 128 < 32 ? Sum(a, 0, 20) % 128 + 32 : Sum(a, 0, 20) % 128),
                 B(2, "t"), Cs, "12:34 87"),
+            // OES 9000: 72 bytes; pitch count at 19-21 before the speed at 22-24, home innings 1-3 at 50-52.
+            ["OES 9000 pitch count"] = R(VendorSport.OES_Baseball9000,
+                Set(At(72, ' ', (0, 2), (1, "t"), (19, "087"), (22, "092"), (50, "123"), (71, "\r")), -2, a => Sum(a, 0, 70) % 128 < 32 ? Sum(a, 0, 70) % 128 + 32 : Sum(a, 0, 70) % 128),
+                B(2, "t"), s => $"{s.PitchCount} {s.HomeInning1}{s.HomeInning2}{s.HomeInning3}", "087 123"),
             // PannoneScore: 82 ... 83, XOR of bytes 1 to L-3 before the 83; byte 61 picks basketball.
             ["PannoneScore"] = R(VendorSport.PannoneScore_Autodetect, Set(At(64, 0, (0, B(0x82, 1, 0x12, 0x34, 0x24)), (63, 0x83)), 62, a => Xor(a, 1, 62)),
                 B(0x82, 1), s => s.Clock, "12:34"),
@@ -210,6 +216,11 @@ namespace ScoreConnectIII.Tests
             // tens are masked with 3 and 7.
             ["PIC55AA Nevco"] = R(VendorSport.PIC55AA_Nevco_Hockey,
                 Pic(183, At(32, 0, (11, 7), (13, 8), (15, 1), (17, 2), (19, 3), (21, 4), (25, 2))), B(0x55), Cs, "12:34 87"),
+            // Nevco 761 soccer and 827 football: the home score is nibble 0 of bytes 15 and 13.
+            ["PIC55AA Nevco soccer 761"] = R(VendorSport.PIC55AA_Nevco_Soccer_Code761,
+                Pic(183, At(32, 0, (11, 7), (13, 8), (15, 1), (17, 2), (19, 3), (21, 4))), B(0x55), Cs, "12:34 87"),
+            ["PIC55AA Nevco football 827"] = R(VendorSport.PIC55AA_Nevco_Football_Code827,
+                Pic(183, At(32, 0, (11, 7), (13, 8), (15, 1), (17, 2), (19, 3), (21, 4))), B(0x55), Cs, "12:34 87"),
             // PIC 55 AA, code 186: Fairplay MP-69 payload.
             ["PIC55AA FairplayMp69"] = R(VendorSport.PIC55AA_FairplayMP69_Basketball_Code0,
                 Pic(186, 0, 0, 2, 0x65, 0x87, 0x34, 0x12), B(0x55), Cs, "12:34 87"),
@@ -267,6 +278,9 @@ namespace ScoreConnectIII.Tests
             // Westerstrand 200: '?' ... ETX and an XOR byte after it; command '!' is the clock.
             ["Westerstrand Model200"] = R(VendorSport.Westerstrand200_basketball, Set(B("?   ! 1234", 3, 0), -1, a => Xor(a, 0, 11)), B("? "),
                 s => s.Clock, "12:34"),
+            // Command '&' with byte 8 a space: the guest score is bytes 6 and 7, as for home.
+            ["Westerstrand Model200 guest score"] = R(VendorSport.Westerstrand200_basketball, Set(B("?   &)87 ", 3, 0), -1, a => Xor(a, 0, 10)), B("? "),
+                s => $"{s.GuestScoreHundreds}{s.GuestScoreTens}{s.GuestScoreOnes}", " 87"),
             // ZalviMex Main: 150 sbdata characters and LF; the generic layout.
             ["ZalviMex Main"] = R(VendorSport.ZalvimexSBData_Generic, DecoderTests.ZalvimexFrame((0, "28"), (5, "1234"), (9, "087")), B("28"),
                 s => $"{s.ClockDigit1}{s.ClockDigit2}{s.ClockDigit3}{s.ClockDigit4} {s.HomeTens}{s.HomeOnes}", "1234 87"),

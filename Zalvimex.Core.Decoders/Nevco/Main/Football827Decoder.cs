@@ -55,8 +55,8 @@ namespace Zalvimex.Core.Decoders.Nevco.Main
                 _sport.ClockTenthsSecond = Bcd(packet[32]);
             }
 
-            _sport.HomeScoreTens = Bcd(packet[15], 1);
-            _sport.HomeScoreOnes = BcdZeroBlank(packet[13], 1);
+            _sport.HomeScoreTens = Bcd(packet[15]);
+            _sport.HomeScoreOnes = BcdZeroBlank(packet[13]);
 
             _sport.GuestScoreTens = Bcd(packet[33]);
 

@@ -42,10 +42,10 @@ namespace Zalvimex.Core.Decoders.Nevco.Main
             _sport.ClockSecondOnes = Bcd(packet[23], 0);
             _sport.ClockTenthsSecond = '0';
 
-            // Score and shot digits read nibble 1 of bytes whose nibble 0 carries clock or guest
-            // score digits, so the nibble index matters.
-            _sport.HomeScoreTens = Bcd(packet[15], 1);
-            _sport.HomeScoreOnes = BcdZeroBlank(packet[13], 1);
+            // The home score is nibble 0 of bytes 15 and 13, as in the other Nevco decoders; shot
+            // digits read nibble 1 of bytes whose nibble 0 carries clock or guest score digits.
+            _sport.HomeScoreTens = Bcd(packet[15], 0);
+            _sport.HomeScoreOnes = BcdZeroBlank(packet[13], 0);
             _sport.GuestScoreTens = Bcd(packet[33], 0);
             _sport.GuestScoreOnes = BcdZeroBlank(packet[31], 0);
 

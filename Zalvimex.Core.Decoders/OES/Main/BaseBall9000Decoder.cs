@@ -96,9 +96,8 @@ namespace Zalvimex.Core.Decoders.OES.Main
                 // Three digits joined in order, e.g. '0','8','7' gives "087"; no trimming or
                 // numeric parsing is done.
                 SportType.PitchSpeed = $"{OESAscii(packet[22])}{OESAscii(packet[23])}{OESAscii(packet[24])}";
-                // These bytes are the same 50-52 already read as HomeInning1-3, so pitch count and
-                // those innings always show the same digits.
-                SportType.PitchCount = $"{OESAscii(packet[50])}{OESAscii(packet[51])}{OESAscii(packet[52])}";
+                // Three digits just before the pitch speed, as in the pro standard format.
+                SportType.PitchCount = $"{OESAscii(packet[19])}{OESAscii(packet[20])}{OESAscii(packet[21])}";
             }
             return SportType;
         }

@@ -135,13 +135,11 @@ namespace Zalvimex.Core.Decoders.Westerstrand.Model200
                     }
                     else if (packet[5] == 41)
                     {
-                        // A space in byte 8 leaves only byte 7 as the guest score; tens and
-                        // hundreds are blanked, so a two digit guest score in this form shows its
-                        // ones digit only.
+                        // A space in byte 8 leaves bytes 6 and 7 as the guest score, as for home.
                         if (packet[8] == 32)
                         {
                             _sport.GuestScoreHundreds = ' ';
-                            _sport.GuestScoreTens = ' ';
+                            _sport.GuestScoreTens = Ascii(packet[6]);
                             _sport.GuestScoreOnes = Ascii(packet[7]);
                         }
                         else
