@@ -172,10 +172,10 @@ namespace Zalvimex.Core.Decoders.Utilities
         public static string CreateJSON(string tag, string key, string value)
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append("{\"" + tag + "\":{");   //{"Open":{
-            // Quotes and backslashes in value, tag or key are not escaped; RemoveSpecialCharacters
-            // only drops chars outside printable ASCII.
-            sb.Append("\"" + key + "\":\"" + Util.RemoveSpecialCharacters(value) + "\",");
+            sb.Append("{\"" + System.Text.Json.JsonEncodedText.Encode(tag ?? "").ToString() + "\":{");   //{"Open":{
+            // RemoveSpecialCharacters drops chars outside printable ASCII; tag, key and value are
+            // JSON-escaped.
+            sb.Append("\"" + System.Text.Json.JsonEncodedText.Encode(key ?? "").ToString() + "\":\"" + System.Text.Json.JsonEncodedText.Encode(Util.RemoveSpecialCharacters(value)).ToString() + "\",");
 
             // remove last comma and cap it
             string s = sb.ToString();
@@ -197,7 +197,7 @@ namespace Zalvimex.Core.Decoders.Utilities
         public static string CreateJSON(string key, string value)
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append("{\"" + key + "\":\"" + Util.RemoveSpecialCharacters(value) + "\",");
+            sb.Append("{\"" + System.Text.Json.JsonEncodedText.Encode(key ?? "").ToString() + "\":\"" + System.Text.Json.JsonEncodedText.Encode(Util.RemoveSpecialCharacters(value)).ToString() + "\",");
 
             // remove last comma and cap it
             string s = sb.ToString();

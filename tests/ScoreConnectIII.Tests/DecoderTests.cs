@@ -64,5 +64,13 @@ namespace ScoreConnectIII.Tests
             Assert.Empty(published);
             Assert.Empty(errors);
         }
+
+        [Fact]
+        public void CreateJsonEscapesQuotesAndBackslashes()
+        {
+            var json = Zalvimex.Core.Decoders.Utilities.Util.CreateJSON("Open", "team", "A\"B\\C");
+
+            Assert.Equal("A\"B\\C", (string)Newtonsoft.Json.Linq.JObject.Parse(json)["Open"]["team"]);
+        }
     }
 }
