@@ -28,20 +28,28 @@ namespace ScoreConnectIII.WebSocketsHandling
              
                 var ConnId = _manager.AddSocket(webSocket);
 
-                await ReceiveMessage(webSocket, async (result, buffer) =>
+                try
                 {
-                    if (result.MessageType==WebSocketMessageType.Text)
+                    await ReceiveMessage(webSocket, async (result, buffer) =>
                     {
-                        var message = Encoding.UTF8.GetString(buffer, 0, result.Count);
-                        await SendToAllInsteadOfId(message,ConnId);
-                    }
-                    else if (result.MessageType == WebSocketMessageType.Close)
-                    {
-                        var socket = _manager.RemoveSocketWithId(ConnId);
-                        await socket.CloseAsync(result.CloseStatus.Value, result.CloseStatusDescription, CancellationToken.None);
-                        System.Console.WriteLine("Websocket connection closed");
-                    }
-                });
+                        if (result.MessageType==WebSocketMessageType.Text)
+                        {
+                            var message = Encoding.UTF8.GetString(buffer, 0, result.Count);
+                            await SendToAllInsteadOfId(message,ConnId);
+                        }
+                        else if (result.MessageType == WebSocketMessageType.Close)
+                        {
+                            var socket = _manager.RemoveSocketWithId(ConnId);
+                            await socket.CloseAsync(result.CloseStatus.Value, result.CloseStatusDescription, CancellationToken.None);
+                            System.Console.WriteLine("Websocket connection closed");
+                        }
+                    });
+                }
+                catch (WebSocketException)
+                {
+                    // A client gone without the close handshake.
+                    _manager.RemoveSocketWithId(ConnId);
+                }
             }
             else
             {
@@ -69,13 +77,13 @@ namespace ScoreConnectIII.WebSocketsHandling
 
         
 
-        private async Task ReceiveMessage(WebSocket socket, System.Action<WebSocketReceiveResult,byte[]> handleMessage)
+        private async Task ReceiveMessage(WebSocket socket, System.Func<WebSocketReceiveResult,byte[],Task> handleMessage)
         {
             var buffer = new byte[1024 * 4];
             while (socket.State == WebSocketState.Open)
             {
                 var result= await socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
-                handleMessage(result, buffer);
+                await handleMessage(result, buffer);
             }
         }
     }

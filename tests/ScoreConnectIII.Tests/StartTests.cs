@@ -70,6 +70,42 @@ namespace ScoreConnectIII.Tests
             Assert.StartsWith("02", (string)sbdata["value"]);
         }
 
+        [Fact]
+        public async Task RelayPassesMessagesInQuickSuccessionToTheOtherClients()
+        {
+            using var program = new ProgramProcess();
+            using var page = new ClientWebSocket();
+            using var sender = new ClientWebSocket();
+            await page.ConnectAsync(new Uri($"ws://127.0.0.1:{program.WebPort}/"), CancellationToken.None);
+            await sender.ConnectAsync(new Uri($"ws://127.0.0.1:{program.WebPort}/"), CancellationToken.None);
+            var sent = Enumerable.Range(0, 500).Select(i => $"message {i} " + new string('x', 3000)).ToList();
+
+            // The page reads only after a second, so the relay's sends to it have to wait.
+            var sending = Task.Run(async () =>
+            {
+                foreach (var message in sent)
+                    await sender.SendAsync(Encoding.UTF8.GetBytes(message), WebSocketMessageType.Text, true, CancellationToken.None);
+            });
+            await Task.Delay(1000);
+            var received = new List<string>();
+            var text = new StringBuilder();
+            var buffer = new byte[8192];
+            using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(30));
+            while (received.LastOrDefault() != sent[^1])
+            {
+                var result = await page.ReceiveAsync(buffer, timeout.Token);
+                text.Append(Encoding.UTF8.GetString(buffer, 0, result.Count));
+                if (result.EndOfMessage)
+                {
+                    received.Add(text.ToString());
+                    text.Clear();
+                }
+            }
+            await sending;
+
+            Assert.Equal(sent, received.Where(m => m.StartsWith("message ")));
+        }
+
         private static async Task<string> ReceiveText(ClientWebSocket socket, Func<string, bool> wanted)
         {
             using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(15));
