@@ -440,19 +440,12 @@ public static class BOTDiscovery
         byte[] buffer = new byte[1024];
         try
         {
-            // These using blocks dispose the shared client and stream when this call ends, so each
-            // read or write needs a new OpenTCP first.
-            using (_client)
-            {
-                using (_stream)
-                {
-                    _stream.ReadTimeout = timeout;
-                    // One Read of at most 1024 bytes. A longer message is cut, and a multi-byte
-                    // UTF-8 character can be split.
-                    int size = _stream.Read(buffer, 0, buffer.Length);
-                    msg = System.Text.Encoding.UTF8.GetString(buffer, 0, size);
-                }
-            }
+            // The shared client and stream stay open for the next read or write; CloseTCP ends them.
+            _stream.ReadTimeout = timeout;
+            // One Read of at most 1024 bytes. A longer message is cut, and a multi-byte
+            // UTF-8 character can be split.
+            int size = _stream.Read(buffer, 0, buffer.Length);
+            msg = System.Text.Encoding.UTF8.GetString(buffer, 0, size);
         }
         catch (Exception ex)
         {
@@ -465,20 +458,13 @@ public static class BOTDiscovery
         byte[] buffer = new byte[1024];
         try
         {
-            using (_client)
-            {
-                using (_stream)
-                {
-
-                    // Discards unread input so that the next ReadTCP sees the answer to this
-                    // message and not older data.
-                    while (_stream.DataAvailable)
-                        _stream.Read(buffer, 0, buffer.Length);
-                    _stream.WriteTimeout = timeout;
-                    buffer = System.Text.Encoding.UTF8.GetBytes(msg);
-                    _stream.Write(buffer, 0, buffer.Length);
-                }
-            }
+            // Discards unread input so that the next ReadTCP sees the answer to this
+            // message and not older data.
+            while (_stream.DataAvailable)
+                _stream.Read(buffer, 0, buffer.Length);
+            _stream.WriteTimeout = timeout;
+            buffer = System.Text.Encoding.UTF8.GetBytes(msg);
+            _stream.Write(buffer, 0, buffer.Length);
         }
         catch (Exception ex)
         {

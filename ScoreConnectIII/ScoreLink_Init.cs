@@ -281,8 +281,8 @@ public class ScoreLink_Init
                             {
                                 ScoreLinkII.PICComm("Bot Configuration", ">I4" + (char)13);
 
-                                // Version 1.14 defer to new setup instructions with 
-                                if (_parms.pic_version == 1.14)
+                                // Version 1.14 and later defer to new setup instructions with 
+                                if (_parms.pic_version >= 1.14)
                                 {
                                     ScoreLinkII.PICSwitch("Bot Configuration", ">M4" + _parms.POLARITY + "6N" + (char)13); // TX from radio to nc
                                     // The custom serial string is sent only when it is present.
@@ -1709,8 +1709,7 @@ public class ScoreLink_Init
         {
             if (ScoreLink.OpenJSON(parameters.scorelink_address, Credentials.ScoreLink.xPico_Password, !ConfigData.CancelToken.IsCancellationRequested, !ConfigData.CancelToken.IsCancellationRequested) >= 0)
             {
-                // This path uses the NIC address from parameters, not the serverAddress argument.
-                ScoreLink.Send(ScoreLink.SetPrimaryServer(parameters.scorelink_nic, 1402, Credentials.Cloud.BackupServer_Address, 1402), 10);
+                ScoreLink.Send(ScoreLink.SetPrimaryServer(serverAddress, 1402, Credentials.Cloud.BackupServer_Address, 1402), 10);
                 ScoreLink.Send(ScoreLink.Reboot(), 10);
                 ScoreLink.CloseJSON();
             }

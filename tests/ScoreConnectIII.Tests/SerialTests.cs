@@ -51,6 +51,24 @@ namespace ScoreConnectIII.Tests
         }
 
         [Fact]
+        public void CustomSerialDecodingSendsItsSerialStringToANewerPic()
+        {
+            var link = Link();
+            var record = Path.GetTempFileName();
+            using var board = ProgramProcess.StartStandIn("serial_scoreboard.py", $"--link {link} --version 1.15 --record {record}");
+            // Configuration 36: Funtronix, custom serial decoding with 7E1.
+            using var program = new ProgramProcess(settings =>
+            {
+                Board(link, initNeeded: true)(settings);
+                settings.parms[0].vendorConfiguration = 36;
+            });
+
+            ProgramProcess.WaitFor(() => !program.ReadSettings().parms[0].init_needed, "the configuration", 60);
+
+            Assert.Contains(">S7E1", File.ReadAllLines(record));
+        }
+
+        [Fact]
         public async Task ControllerFramesOnTheSerialPortArriveDecoded()
         {
             var link = Link();
