@@ -107,6 +107,12 @@ namespace ScoreConnectIII
             {
                 FileProvider  = new  PhysicalFileProvider(System.AppContext.BaseDirectory+"/wwwroot")
             } );
+            // The bundled network chip firmware (www/Update), fetched by the box it updates.
+            app.UseStaticFiles(new StaticFileOptions()
+            {
+                FileProvider = new PhysicalFileProvider(Directory.CreateDirectory(System.AppContext.BaseDirectory + "/www").FullName),
+                ServeUnknownFileTypes = true
+            });
             app.UseRouting();
             app.UseAuthorization();
             

@@ -8,6 +8,7 @@ using UtilDebug = Util.Debug;
 public class TwoFortyUpdateCheck
 {
     private const int UPDATE_CHECKS_DELAY_IN_MS = 5000;
+    private const int UPDATE_CHECKS_MAX = 60;
 
     public static bool Check(double ver, ConfigData.Parms prms)
     {
@@ -42,8 +43,8 @@ public class TwoFortyUpdateCheck
                     thread.IsBackground = true;
                     thread.Start(arg);
 
-                    // Blocks the caller until the update thread ends; the thread only ends once
-                    // the device reports completion, so this can wait indefinitely.
+                    // Blocks the caller until the update thread ends: when the device reports
+                    // completion, or after UPDATE_CHECKS_MAX checks.
                     while (thread.IsAlive) { Thread.Sleep(1000); }
 
 
@@ -71,8 +72,8 @@ public class TwoFortyUpdateCheck
         UtilDebug.Print("Bot Firmware Update", msg);
         WebSocketService.PushDataToWebSocketServer(WebSocketTagType.FirmwareUpdateInfo, msg);
         
-        string url =
-            "https://firmware-storage.example/newcontainer/netchip_5.4.0.0R1.4.0.signed.rom";
+        // The device fetches the bundled image from this box's web host, on the NIC it reaches.
+        string url = $"http://{scorelink_nic}:{ConfigData.WEBSERVER_RUNNING_PORT}/Update/{image}";
         string request = ScoreLinkII.UpdateFirmware(scorelink_address, "1", url, "0");
         var response = ScoreLinkII.WebCall(scorelink_address, request);
         // A response without the in-progress marker is not treated as failure; polling still
@@ -88,8 +89,8 @@ public class TwoFortyUpdateCheck
 
         int counter = 1;
 
-        // Polls every 5 seconds with a counter starting at 1.
-        while (!ScoreLinkII.IsUpdateComplete(scorelink_address))
+        // Polls every 5 seconds with a counter starting at 1, at most UPDATE_CHECKS_MAX times.
+        while (counter <= UPDATE_CHECKS_MAX && !ScoreLinkII.IsUpdateComplete(scorelink_address))
         {
             msg = $"Network Chip firmware update in progress... Status: {counter}";
             UtilDebug.Print("Bot Firmware Update", msg);
@@ -98,7 +99,7 @@ public class TwoFortyUpdateCheck
             counter++;
         }
 
-        msg = "Network Chip firmware update completed";
+        msg = counter <= UPDATE_CHECKS_MAX ? "Network Chip firmware update completed" : "Network Chip firmware update did not complete";
         UtilDebug.Print("Bot Firmware Update", msg);
         WebSocketService.PushDataToWebSocketServer(WebSocketTagType.FirmwareUpdateInfo, msg);
     }

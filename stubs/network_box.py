@@ -7,7 +7,8 @@ Inside, it answers:
   - the discovery broadcast on UDP 30718 (00 00 00 F6 -> a 30-byte reply: F7, the type in bytes
     8-9, the MAC in 24-29), and the setup records on TCP 30718 (record 2 names the box BOT#####);
   - the network chip's web API, JSON posted to http://<box>/api with the ScoreLinkII credentials
-    (version, report, gpio, server, serial, save, reboot, update_firmware, update_status, and
+    (version, report, gpio, server, serial, save, reboot, update_firmware, which fetches the image
+    at the url it is given, update_status, and
     settings, which gives back what was saved), and
     the older box's JSON-line session on TCP 10001 (password, server, serial, report, reboot);
   - after a reboot it connects to the primary server it was given with BOT#####, answers the PIC's
@@ -28,6 +29,7 @@ import subprocess
 import sys
 import threading
 import time
+import urllib.request
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
 sys.path.insert(0, os.path.dirname(os.path.abspath(__file__)))
@@ -69,6 +71,11 @@ class Box:
             threading.Thread(target=self.reboot, daemon=True).start()
             return {"status": "rebooting"}
         if name == "update_firmware":
+            try:
+                urllib.request.urlopen(request["url"], timeout=5).read()
+            except (OSError, ValueError) as error:
+                print("box: can't fetch %s: %s" % (request["url"], error), file=sys.stderr, flush=True)
+                return {"status": "error"}
             self.update_polls = 0
             return {"status": "in_progress"}
         if name == "update_status":

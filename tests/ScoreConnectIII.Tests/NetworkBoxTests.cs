@@ -1,4 +1,7 @@
+using System.Net;
 using System.Net.Http.Headers;
+using System.Net.Sockets;
+using System.Text;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -79,9 +82,49 @@ namespace ScoreConnectIII.Tests
         }
 
         [Fact]
+        public void OlderBoxGetsTheGivenPrimaryServer()
+        {
+            using var box = StartBox();
+            Credentials.ScoreLink.ScoreLinkConf = new Credentials.Configurations.ScoreLink { XpicoPassword = "xpico" };
+            Credentials.Cloud.CloudConf = new Credentials.Configurations.Cloud { BotServerAddress = "127.0.0.2", BackupServerAddress = "127.0.0.2" };
+            ConfigData.CancelToken ??= new CancellationTokenSource();
+            var parms = new ConfigData.Parms { scorelink_typ = ConfigData.BotOptions.ScoreLink.ToString(), scorelink_address = "10.77.0.2", scorelink_nic = "10.77.0.1" };
+
+            Assert.True(ScoreLink_Init.SetBotPrimaryServerAddressOverNetwork(parms, "127.0.0.2"));
+
+            Assert.Equal("127.0.0.2", (string)Ask("settings")["server"]["primary"]["host"]);
+        }
+
+        [Fact]
+        public void TextConnectionCarriesACommandAndThenItsReply()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Assert.True(BOTDiscovery.OpenTCP("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port));
+            using var peer = listener.AcceptTcpClient();
+            try
+            {
+                BOTDiscovery.WriteTCP("report\r", 1000);
+                var buffer = new byte[64];
+                var count = peer.GetStream().Read(buffer);
+                peer.GetStream().Write(Encoding.ASCII.GetBytes("ok " + Encoding.ASCII.GetString(buffer, 0, count)));
+
+                Assert.Equal("ok report\r", BOTDiscovery.ReadTCP(2000));
+            }
+            finally
+            {
+                BOTDiscovery.CloseTCP();
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void NetworkChipFirmwareUpdateRunsToCompletionAndIsSkippedWhenCurrent()
         {
             using var box = StartBox();
+            // The box fetches the image from the program's web host, which serves www/ of this folder.
+            using var program = new ProgramProcess();
+            ConfigData.WEBSERVER_RUNNING_PORT = program.WebPort;
             var image = Path.Combine(AppContext.BaseDirectory, "www", "Update", ConfigData.firmware.twoforty_file);
             try
             {
