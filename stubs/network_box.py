@@ -8,8 +8,7 @@ Inside, it answers:
     8-9, the MAC in 24-29), and the setup records on TCP 30718 (record 2 names the box BOT#####);
   - the network chip's web API, JSON posted to http://<box>/api with the ScoreLinkII credentials
     (version, report, gpio, server, serial, save, reboot, update_firmware, which fetches the image
-    at the url it is given, update_status, and
-    settings, which gives back what was saved), and
+    at the url it is given, update_status, and settings, which gives back what was saved), and
     the older box's JSON-line session on TCP 10001 (password, server, serial, report, reboot);
   - after a reboot it connects to the primary server it was given with BOT#####, answers the PIC's
     commands there as the serial stand-in does (GPIO15 low is command mode), and then sends a

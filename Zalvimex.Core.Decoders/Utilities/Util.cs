@@ -9,6 +9,7 @@ namespace Zalvimex.Core.Decoders.Utilities
     using System.Reflection;
     using System.Security.Cryptography;
     using System.Text;
+    using System.Text.Json;
     using System.Threading;
     using System.ComponentModel;
     using System.Diagnostics;
@@ -172,10 +173,10 @@ namespace Zalvimex.Core.Decoders.Utilities
         public static string CreateJSON(string tag, string key, string value)
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append("{\"" + System.Text.Json.JsonEncodedText.Encode(tag ?? "").ToString() + "\":{");   //{"Open":{
+            sb.Append("{\"" + JsonEncodedText.Encode(tag ?? "").ToString() + "\":{");   //{"Open":{
             // RemoveSpecialCharacters drops chars outside printable ASCII; tag, key and value are
             // JSON-escaped.
-            sb.Append("\"" + System.Text.Json.JsonEncodedText.Encode(key ?? "").ToString() + "\":\"" + System.Text.Json.JsonEncodedText.Encode(Util.RemoveSpecialCharacters(value)).ToString() + "\",");
+            sb.Append("\"" + JsonEncodedText.Encode(key ?? "").ToString() + "\":\"" + JsonEncodedText.Encode(Util.RemoveSpecialCharacters(value)).ToString() + "\",");
 
             // remove last comma and cap it
             string s = sb.ToString();
@@ -197,7 +198,7 @@ namespace Zalvimex.Core.Decoders.Utilities
         public static string CreateJSON(string key, string value)
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append("{\"" + System.Text.Json.JsonEncodedText.Encode(key ?? "").ToString() + "\":\"" + System.Text.Json.JsonEncodedText.Encode(Util.RemoveSpecialCharacters(value)).ToString() + "\",");
+            sb.Append("{\"" + JsonEncodedText.Encode(key ?? "").ToString() + "\":\"" + JsonEncodedText.Encode(Util.RemoveSpecialCharacters(value)).ToString() + "\",");
 
             // remove last comma and cap it
             string s = sb.ToString();
